@@ -1,0 +1,4 @@
+/// <summary>
+/// Same signature as TimeOutDelegate, but a separate, non-interchangeable delegate type.
+/// </summary>
+public delegate void WarningWindowCallBack();
