@@ -1,6 +1,7 @@
 public enum CmdType
 {
 	Null = 0,
+	KeepLive = 0x0000AA00,
 
 	/// <summary>
 	/// Every code except Null is 0xAA00 plus a low byte; for example, Login is 0xAA01.
@@ -28,4 +29,25 @@ public enum CmdType
 	DouType = 0x0000AA92,
 	DouOpen = 0x0000AA93,
 	WinScore = 0x0000AA94,
+
+	// A reply carries the code of its request.
+	LoginBack = Login,
+	BackTable = ReqTable,
+	SitDownBack = SitDown,
+	SitUpBack = SitUp,
+	CoinToScoreBack = CoinToScore,
+	ScoreToCoinBack = ScoreToCoin,
+	OnceCardBack = OnceCard,
+	TwiceCardBack = TwiceCard,
+	DouTypeBack = DouType,
+	DouOpenBack = DouOpen,
+	WinScoreBack = WinScore,
+}
+
+public static class COMMAND_ID
+{
+	/// <summary>
+	/// What GetCmdType gives when no command is waiting.
+	/// </summary>
+	public const CmdType IDLE = CmdType.Null;
 }

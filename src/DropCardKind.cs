@@ -4,6 +4,8 @@ public enum DropCardKind
     /// _kong is 0, the value an unset field of this type holds.
     /// </summary>
     _kong = 0,
+    _NoDrop = _kong,
+    _bukejue = _kong,
     _danzhang = 1,
     _duizi = 2,
 	_3dai1dui = 3,

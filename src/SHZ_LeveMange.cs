@@ -3,20 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Part of a pay line a win covers, by position among its five cells: left3 is 0–2, left4 is 0–3,
-/// right3 is 2–4, right4 is 1–4, five is all of them. Null means no win.
-/// </summary>
-public enum LinkType
-{
-    Null,
-    left3,
-    left4,
-    right3,
-    right4,
-    five
-}
-
-/// <summary>
 /// Builds the 15-cell result, finds wins on up to nine pay lines, and reports payouts, bonus counts
 /// and a prize hint. Symbol 8 is wild.
 /// </summary>

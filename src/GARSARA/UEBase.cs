@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GARSARA.Poker;
 
 namespace GARSARA{
     public class UEBase : Spawn {

@@ -55,7 +55,7 @@ namespace GARSARA.Poker
             // take effect at startup.
             LibAlg.run.onSetBGM = (bool on) =>
             {
-                audio.mute = !on;
+                audioA.mute = !on;
             };
             LibAlg.run.onSE = (bool on) =>
             {

@@ -96,6 +96,19 @@ namespace GARSARA.Poker
         /// One past the last hand type, FiveBars (12).
         /// </summary>
         CardsTypeMax     = 13,       //最大牌
+
+        Null             = Disorder,
+        None             = Disorder,
+        HighCard         = Disorder,
+        ThreeOfAKind     = ThrOfAKind,
+    }
+
+    /// <summary>
+    /// Card rank in the positive order, A first; RKing is the wild king.
+    /// </summary>
+    public enum Rank
+    {
+        RA, R2, R3, R4, R5, R6, R7, R8, R9, R10, RJ, RQ, RK, RKing
     }
 
     [Flags]

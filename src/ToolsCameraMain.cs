@@ -1,0 +1,6 @@
+/// <summary>
+/// The scene's main camera.
+/// </summary>
+public class ToolsCameraMain : ToolsCamera
+{
+}
