@@ -1,15 +1,35 @@
-// The host's scene and resource tables: for each scene, its root objects, the scripts on each,
+// The host's scene and resource tables (one file per part of the program, Scenes.*.cs): for each scene, its root objects, the scripts on each,
 // and the prefabs and array sizes that the code relies on. Everything else a scene would hold is
 // a blank placeholder (see stubs/UnityEngine/Engine.cs).
 using System;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
+        Lobby();
+        Fish();
+        Animal();
+        Priravio();
+        Shz();
+        Ddz();
+        Wzq();
+        Att();
+        Landlord();
     }
+
+    // Each part of the program adds its scenes in a file of its own.
+    static partial void Lobby();
+    static partial void Fish();
+    static partial void Animal();
+    static partial void Priravio();
+    static partial void Shz();
+    static partial void Ddz();
+    static partial void Wzq();
+    static partial void Att();
+    static partial void Landlord();
 
     /// <summary>The object at PATH (made with its parents where missing), with these scripts added.</summary>
     static GameObject Add(string path, params Type[] scripts)
