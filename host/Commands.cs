@@ -30,6 +30,8 @@ public class Commands
     /// <summary>Points the fixed addresses at <paramref name="web"/> and fills the scene table.</summary>
     public static void Setup(string web)
     {
+        // The game's data folders (Application.dataPath...) are under the working folder.
+        System.IO.Directory.SetCurrentDirectory(AppContext.BaseDirectory);
         playShareData.IP_web = web;
         playShareData.IP_local = web;
         Scenes.Register();

@@ -51,6 +51,15 @@ public static partial class Scenes
         return g;
     }
 
+    /// <summary>A prefab whose art is blank placeholders, with these scripts.</summary>
+    static GameObject Prefab(string name, string tag, params Type[] scripts) => Engine.Prefab(() =>
+    {
+        var g = Engine.Placeholder(name, null);
+        if (tag != null) g.tag = tag;
+        foreach (var t in scripts) g.AddComponent(t);
+        return g;
+    });
+
     static FieldInfo Field(object target, string name) =>
         target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
         ?? throw new ArgumentException(target.GetType().Name + " has no field " + name);

@@ -16,9 +16,9 @@ public class DonnotDel : MonoBehaviour
 	{
 		if (!startOnce) {
 			clone= Instantiate(netGameObject) as GameObject;		
+			DontDestroyOnLoad(clone);
+			startOnce = true;
 		}
-		
-		DontDestroyOnLoad(clone);
 	}
 	
 	

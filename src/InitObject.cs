@@ -10,7 +10,7 @@ public class InitObject : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
     {
-        string path = "http://127.0.0.1:63309/_scene/login/{0}.assetbundle";
+        string path = (UnityNetwork.playShareData.GAME_LOAD_TYPE == 0 ? UnityNetwork.playShareData.IP_local : UnityNetwork.playShareData.IP_web) + "windows/login/{0}.assetbundle";
         string temps = Application.dataPath + "/Assets/login.xml";
 
         XmlDocument xmlDoc = new XmlDocument();

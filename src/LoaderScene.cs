@@ -88,7 +88,7 @@ public class LoaderScene : MonoBehaviour {
             }
             else if (UnityNetwork.playShareData.GAME_LOAD_GAME == 5)
             {
-                gamePath = "game_cattle";
+                gamePath = "game_cattles";
             }
             else 
             {
@@ -164,7 +164,7 @@ public class LoaderScene : MonoBehaviour {
         }
         else if (UnityNetwork.playShareData.GAME_LOAD_GAME == 5)
         {
-            Application.LoadLevel("game_cattle");
+            Application.LoadLevel("game_cattles");
         }
     }
 

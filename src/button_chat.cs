@@ -41,6 +41,7 @@ public class button_chat : MonoBehaviour {
 			}
 			
 			cclient = netMessage.GetComponent<ChatClient>();
+			Messenger.AddListener<NetBitStream>("chatMessage", chatMessage);
 		}
 		textList.Clear ();
 
@@ -81,6 +82,18 @@ public class button_chat : MonoBehaviour {
 
 			playSayMessage.text = string.Empty;
 		}
+	}
+
+	void OnDestroy()
+	{
+		Messenger.RemoveListener<NetBitStream>("chatMessage", chatMessage);
+	}
+
+	void chatMessage(NetBitStream stream)
+	{
+		string message;
+		stream.ReadString(out message);
+		receiveChatMessage(message);
 	}
 
 	public void receiveChatMessage(string message)

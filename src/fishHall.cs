@@ -146,7 +146,7 @@ public class fishHall : MonoBehaviour
 			
 			if(obj ==null)
 			{
-				Instantiate(obj,transform.position,transform.rotation);
+				obj = (GameObject)Instantiate(Resources.Load("MusicMngr"),transform.position,transform.rotation);
 			}
 			
 			if( obj.GetComponent<MusicMngr>().volumes > 0.0f)
@@ -484,7 +484,7 @@ public class fishHall : MonoBehaviour
 				int iCount = (seatCount - corssSeatCount) / 8;
 
 				if (corssSetObj2 == null) {
-					corssSetObj2 = Resources.Load ("AllPrefab/hall/corssSett") as GameObject;
+					corssSetObj2 = Resources.Load ("AllPrefab/hall/corssSet2") as GameObject;
 				}
 
 				for (int i = 0; i < iCount; ++i) {

@@ -261,8 +261,9 @@ public class register : MonoBehaviour {
 				successObj.text = string.Format("接收人不存在！");
 			} else if (errIndex == 2) {
 				successObj.text = string.Format("分数不够！");
+			} else {
+				successObj.text = string.Format("充值失败！");
 			}
-			successObj.text = string.Format("充值失败！");
 		} else if (isRecharge == 1) {
 			successObj.text = string.Format("充值成功！");
 		}
@@ -364,7 +365,7 @@ public class register : MonoBehaviour {
     {
         form = new WWWForm();
 
-        form.AddField("acc", password_username.value);
+        form.AddField("acc", shareDate.play_ID);
         StartCoroutine(Recharge());
     }
 

@@ -129,6 +129,14 @@ public class selectGame : MonoBehaviour
 
 	void Awake()
 	{
+        if (!playShareData.DEBUG_GAME)
+        {
+            if (MusicMngr.GetSingleton() == null)
+            {
+                GameObject musicMngrObj = Resources.Load("MusicMngr") as GameObject;
+                Instantiate(musicMngrObj, transform.position, transform.rotation);
+            }
+        }
 
         if (!playShareData.DEBUG_GAME)
         {
@@ -219,22 +227,11 @@ public class selectGame : MonoBehaviour
 
     void OnEnable()
     {
-        DisConnectServer();
-
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
 
         getPressButton = false;
         currentDownload = false;
-
-        if (!playShareData.DEBUG_GAME)
-        {
-            if (MusicMngr.GetSingleton() == null)
-            {
-                GameObject musicMngrObj = Resources.Load("MusicMngr") as GameObject;
-                Instantiate(musicMngrObj, transform.position, transform.rotation);
-            }
-        }
         
         warnMessage.text = string.Empty;
 
@@ -578,7 +575,7 @@ public class selectGame : MonoBehaviour
                 shareDate.play_currentGame = playShareData.GAME_FISH_SHARK;
             }
 
-            modleName = "game_priravio";
+            modleName = "game_PRIRAVIO";
 
             shareDate.play_currentGames = "一键十二鲨";
 
@@ -900,6 +897,25 @@ public class selectGame : MonoBehaviour
                 shareDate = playShareData.getInstance();
             }
             shareDate.play_currentGame = playShareData.GAME_FISH_PlayDownScore;
+            Application.LoadLevel(playShareData.FISH_GAME_REGISTER);
+        }
+    }
+
+    public void recharge()
+    {
+        openRegister(playShareData.GAME_FISH_payScore);
+    }
+
+    public void pointScore()
+    {
+        openRegister(playShareData.GAME_FISH_pointScore);
+    }
+
+    void openRegister(int mode)
+    {
+        if (Application.loadedLevelName != playShareData.FISH_GAME_REGISTER)
+        {
+            shareDate.play_currentGame = mode;
             Application.LoadLevel(playShareData.FISH_GAME_REGISTER);
         }
     }

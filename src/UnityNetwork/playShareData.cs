@@ -142,11 +142,11 @@ namespace UnityNetwork
 		public static string FISH_GAME_HAPPY = "game_fishHappy";	//欢乐鱼乐圈
 		public static string FISH_GAME_3dHORSE = "game_horse";		//3D赛马
 		public static string FISH_GAME_PERSON = "game_onePerson";	//一色通赔
-		public static string FISH_GAME_CATTLE = "game_cattle";		//竞净
+		public static string FISH_GAME_CATTLE = "game_cattles";		//竞净
 		public static string FISH_GAME_MONEYTREE = "game_moneyTree";//金银岛
 		public static string FISH_GAME_LUCKLION = "game_animal";	//幸运荧火虫（猴王）
 		public static string FISH_GAME_NMW = "game_nmw";			//糯米网
-		public static string FISH_GAME_SHARK = "game_priravio";		//盛宴
+		public static string FISH_GAME_SHARK = "game_PRIRAVIO";		//盛宴
 		public static string FISH_GAME_MARGIN = "game_shuiHu";		//水浒
 		public static string FISH_GAME_LANDLORDS = "game_poker";	//牌九
 		public static string FISH_GAME_ATT = "game_ATT";			//森林舞会

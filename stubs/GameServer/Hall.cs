@@ -127,6 +127,12 @@ namespace GameServer
             On(36, (s, m) => s.Send(36, Server.Online, s.account?.score ?? 0, s.account?.bank ?? 0));
             On(201, (s, m) => s.Send(200, s.account?.score ?? 0, ""));
             On(22, (s, m) => { m.ReadInt(out s.game); Tables(s); });
+            On(10, (s, m) =>
+            {
+                m.ReadString(out string acc);
+                m.ReadString(out string token);
+                s.account = Server.ByToken(acc, token);
+            });
             On(37, (s, m) =>
             {
                 m.ReadInt(out s.game);
@@ -143,9 +149,9 @@ namespace GameServer
             On(28, (s, m) => Leave(s));
             On(11, (s, m) =>
             {
-                m.ReadInt(out _);
-                m.ReadInt(out _);
-                m.ReadInt(out _);
+                m.ReadInt(out s.game);
+                m.ReadInt(out s.table);
+                m.ReadInt(out s.seat);
                 m.ReadString(out string text);
                 foreach (var o in Others(s)) o.Send(11, text);
             });

@@ -58,12 +58,20 @@ namespace UnityEngine
             return new[] { Blank(type ?? typeof(GameObject), path.Substring(path.LastIndexOf('/') + 1)) };
         }
 
-        /// <summary>Builds a prefab: objects made inside <paramref name="build"/> are assets and run no scripts.</summary>
+        /// <summary>Builds a prefab: objects made inside <paramref name="build"/> are assets and run no
+        /// scripts; the null serialized fields of its scripts are blank placeholders.</summary>
         public static GameObject Prefab(Func<GameObject> build)
         {
             bool was = buildingAsset;
             buildingAsset = true;
-            try { return build(); } finally { buildingAsset = was; }
+            try
+            {
+                var g = build();
+                foreach (var t in g.transform.Subtree().ToArray())
+                    foreach (var m in t.gameObject.components.OfType<MonoBehaviour>().ToArray()) Fill(m);
+                return g;
+            }
+            finally { buildingAsset = was; }
         }
 
         /// <summary>Destroys every object and forgets all state: a fresh engine (tests).</summary>
@@ -167,14 +175,14 @@ namespace UnityEngine
         {
             for (; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!serializedOnly || ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly))
+                    if (!serializedOnly || ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly))
                         yield return f;
         }
 
         /// <summary>Fills the null serialized fields of a scene script with blank placeholders.</summary>
         static void Fill(MonoBehaviour m)
         {
-            if (m.GetType().Assembly == typeof(Engine).Assembly) return;
+            if (IsStandIn(m.GetType())) return;
             foreach (var f in Fields(m.GetType(), true))
             {
                 if (f.IsDefined(typeof(HideInInspector))) continue;

@@ -192,14 +192,19 @@ namespace UnityEngine
         public static bool CleanCache() { WWW.cache.Clear(); return true; }
     }
 
+    public class GUIContent
+    {
+        public string text;
+        public GUIContent(string text) { this.text = text; }
+    }
+
     public class TextEditor
     {
         /// <summary>The process-wide clipboard the stand-in keeps.</summary>
         public static string clipboard = "";
-        public string content { get; set; } = "";
-        public string text { get => content; set => content = value; }
-        public void SelectAll() { }
-        public void Copy() => clipboard = content;
+        public GUIContent content = new GUIContent("");
+        public void OnFocus() { }
+        public void Copy() => clipboard = content.text;
     }
 
     public struct NetworkPlayer

@@ -101,7 +101,7 @@ public class UIButton : MonoBehaviour, IShown
         EventDelegate.Execute(onClick);
         current = null;
     }
-    string IShown.Shown => isEnabled ? "button" : "button(off)";
+    string IShown.Shown => (isEnabled ? "button" : "button(off)") + (normalSprite != "" ? " sprite=" + normalSprite : "");
 }
 
 public class UIInput : MonoBehaviour, IShown

@@ -1,0 +1,36 @@
+// The lobby's scenes: boot (LoaderScene), login, register, selectGame, hallScene, loadProgress,
+// exitGame; the MusicMngr and table prefabs of Resources.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static partial void Lobby()
+    {
+        var netMessage = Prefab("NetMessage", "NetMessage", typeof(ChatClient));
+        Engine.AddScene("boot", () => Add("LoaderScene", typeof(LoaderScene)));
+        Engine.AddScene("login", () =>
+            Set(Add("login", typeof(getPublicId), typeof(DonnotDel), typeof(InitObject), typeof(login)).GetComponent<DonnotDel>(), "netGameObject", netMessage));
+        Engine.AddScene("register", () => Add("register", typeof(register)));
+        Engine.AddScene("selectGame", () => Add("selectGame", typeof(selectGame)));
+        Engine.AddScene("hallScene", () =>
+        {
+            var hall = Add("hallScene", typeof(fishHall)).GetComponent<fishHall>();
+            foreach (var (field, path) in new[] { ("corssSetObj", "corssSet"), ("corssSetObj2", "corssSet2"), ("corssSetObj_five", "corssSet_2") })
+                Set(hall, field, Resources.Load("AllPrefab/hall/" + path));
+            Add("Scroll View", typeof(UIScrollView));
+            Add("Scroll View/All_corssSet", typeof(UIWrapContent)).tag = "All_corssSet";
+        });
+        Engine.AddScene("loadProgress", () => Size(Add("loadProgress", typeof(setProgressBack)).GetComponent<setProgressBack>(), "backLogo", 12));
+        Engine.AddScene("exitGame", () => Add("exitGame", typeof(exitGame)));
+
+        Engine.AddResource("MusicMngr", () => Engine.Prefab(() =>
+        {
+            var music = Engine.Placeholder("MusicMngr", null);
+            music.tag = "MusicMngr";
+            Size(music.AddComponent<MusicMngr>(), "mGameBgMusicClip", 10);
+            return music;
+        }));
+        foreach (var name in new[] { "corssSet", "corssSet2", "corssSet_2" })
+            Engine.AddResource("AllPrefab/hall/" + name, () => Prefab(name, null, typeof(updateSeat)));
+    }
+}
