@@ -90,7 +90,9 @@ namespace GameServer
                     var stream = new NetBitStream();
                     stream.BeginRead(new NetPacket(body), out int id);
                     if (handlers.TryGetValue(id, out var handler))
-                        lock (Server.Lock) handler(session, stream);
+                        lock (Server.Lock)
+                            try { handler(session, stream); }
+                            catch (IndexOutOfRangeException) { Console.Error.WriteLine("message " + id + " too short"); }
                 }
             }
             catch (Exception) { }

@@ -39,6 +39,14 @@ namespace GameServer
         {
             HttpPort = httpPort;
             TcpPort = tcpPort;
+            Reset();
+            Web.Start(httpPort);
+            Hall.Start(tcpPort);
+        }
+
+        /// <summary>Back to the first state: two accounts, no tables yet.</summary>
+        public static void Reset()
+        {
             lock (Lock)
             {
                 Accounts.Clear();
@@ -47,8 +55,6 @@ namespace GameServer
                 Add("13800000001", "玩家一", "123456", 100000);
                 Add("13800000002", "玩家二", "123456", 50000);
             }
-            Web.Start(httpPort);
-            Hall.Start(tcpPort);
         }
 
         public static Account Add(string acc, string name, string pass, int score)

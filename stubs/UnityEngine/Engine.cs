@@ -77,7 +77,7 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets all state: a fresh engine (tests).</summary>
         public static void Reset()
         {
-            foreach (var g in Live.ToArray()) if (g.transform.parent == null) DestroyNow(g);
+            foreach (var g in Roots().OrderBy(g => g.keep)) DestroyNow(g);
             Live.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
             pendingScene = null; pendingAsync = null; SceneName = ""; Errors.Clear();
             time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = 0; frameCount = 0; timeScale = 1;
