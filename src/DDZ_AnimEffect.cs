@@ -157,7 +157,7 @@ public class DDZ_AnimEffect : MonoBehaviour {
         InsShunlian(posi, root.ass.lianDuiPrefed);
     }
     /// <summary>
-    /// Position 1 uses the own spot, 2 the left spot and 3 the right spot. Any other value keeps
+    /// Position 1 uses the own spot, 2 the right spot and 3 the left spot. Any other value keeps
     /// the own spot.
     /// </summary>
     void InsShunlian(int posi, GameObject go)
@@ -169,8 +169,8 @@ public class DDZ_AnimEffect : MonoBehaviour {
         effe.transform.localScale = Vector3.zero;
         Vector3 v = myPlayVec;
         if (posi == 1) v = myPlayVec;
-        if (posi == 2) v = leftPlayVec;
-        if (posi == 3) v = rightPlayVec;
+        if (posi == 2) v = rightPlayVec;
+        if (posi == 3) v = leftPlayVec;
         effe.transform.localPosition = v;
         effe.transform.DOScale(1f, 0.8f).SetEase(Ease.OutElastic);
         Destroy(effe.gameObject, 1.2f);

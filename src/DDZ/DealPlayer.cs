@@ -320,6 +320,13 @@ namespace DDZ {
                     r.pokerGroupType = PokerGroup.Error;
                 }
             }
+            //王炸不能带牌
+            else if (pokerlist._TwoJoker.Count > 0)
+            {
+                // Both jokers go out only alone, as the rocket above. With any other card they
+                // form none of the groups below.
+                r.pokerGroupType = PokerGroup.Error;
+            }
             //5张单牌
             else if (pokerlist._A.Count >= 5 && pokerlist._AA.Count == 0 && pokerlist._AAA.Count == 0 && pokerlist._AAAA.Count == 0)
             {
@@ -846,7 +853,7 @@ namespace DDZ {
             else if (deal.lastpokerResult.pokerGroupType == PokerGroup.Bomb && allPokerlist.aaaaCount > 0)
             {
                 DDZ_Card conformCard = allPokerlist.GetConformCard(4, deal.lastpokerResult.grade);
-                if (conformCard == null || allPokerlist.aCount == 0)
+                if (conformCard == null)
                 {
                     return null;
                 }
@@ -862,7 +869,7 @@ namespace DDZ {
                 {
                     // -1 accepts a four of any grade against any non-bomb shape.
                     DDZ_Card conformCard = allPokerlist.GetConformCard(4, -1);
-                    if (conformCard == null || allPokerlist.aCount == 0)
+                    if (conformCard == null)
                     {
                         return null;
                     }
