@@ -100,6 +100,8 @@ namespace UnityEngine
         public bool activeInHierarchy => !destroyed && !asset && m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool active { get => activeInHierarchy; set => SetActive(value); }
         public bool CompareTag(string t) => m_tag == t;
+        // Unity 4 shortcut.
+        public Collider collider => GetComponent<Collider>();
 
         public void SetActive(bool value)
         {

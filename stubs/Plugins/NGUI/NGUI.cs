@@ -72,16 +72,35 @@ public class UI2DSpriteAnimation : MonoBehaviour
     public int framesPerSecond = 30;
     public Sprite[] frames;
     public bool loop = true;
+    float playedFor;
     public bool isPlaying => enabled;
     public void Play() => enabled = true;
     public void Pause() => enabled = false;
+    // As NGUI: it stops without frames, or after its last frame when it does not loop.
+    void Update()
+    {
+        playedFor += Time.deltaTime;
+        if (frames == null || frames.Length == 0 || (!loop && playedFor * framesPerSecond >= frames.Length)) enabled = false;
+    }
 }
 
 public class UIButton : MonoBehaviour, IShown
 {
     public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public string normalSprite = "", pressedSprite = "", disabledSprite = "";
+    public string pressedSprite = "", disabledSprite = "";
+    string normal = "";
+    /// <summary>As NGUI: the sprite of an enabled button changes with it.</summary>
+    public string normalSprite
+    {
+        get => normal;
+        set
+        {
+            normal = value;
+            var s = GetComponent<UISprite>();
+            if (s != null && isEnabled) s.spriteName = value;
+        }
+    }
     bool enabledState = true;
     public bool isEnabled
     {
@@ -215,12 +234,14 @@ public class UIEventListener : MonoBehaviour
     public delegate void BoolDelegate(GameObject go, bool state);
     public VoidDelegate onClick;
     public VoidDelegate onDragOver;
+    public VoidDelegate onDragEnd;
     public BoolDelegate onPress;
 
     public static UIEventListener Get(GameObject go) => go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
     void OnClick() => onClick?.Invoke(gameObject);
     void OnPress(bool pressed) => onPress?.Invoke(gameObject, pressed);
     void OnDragOver(GameObject dragged) => onDragOver?.Invoke(gameObject);
+    void OnDragEnd() => onDragEnd?.Invoke(gameObject);
 }
 
 /// <summary>Plays a value from `from` to `to` over `duration`, forward or back.</summary>
