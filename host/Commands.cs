@@ -9,6 +9,7 @@
 //   load SCENE                          opening another scene
 //   quit                                closing the program (OnApplicationQuit)
 // A PATH is the names from a root object down, joined by '/'; quote it when it holds spaces.
+// A last part #N is the Nth child (from 0), for children that share a name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -81,9 +82,17 @@ public class Commands
     static GameObject Target(List<string> words, int index)
     {
         if (words.Count <= index) throw new ArgumentException("a path is missing");
-        var g = Engine.Find(words[index]);
+        var g = Find(words[index]);
         if (g == null) throw new ArgumentException("no object " + words[index]);
         return g;
+    }
+
+    static GameObject Find(string path)
+    {
+        int cut = path.LastIndexOf("/#");
+        if (cut < 0 || !int.TryParse(path.Substring(cut + 2), out int n)) return Engine.Find(path);
+        var parent = Engine.Find(path.Substring(0, cut));
+        return parent != null && n >= 0 && n < parent.transform.childCount ? parent.transform.GetChild(n).gameObject : null;
     }
 
     static string Inactive(GameObject g) => g.activeInHierarchy ? null : "not active: " + g.name + "\n";
@@ -120,7 +129,7 @@ public class Commands
     {
         if (type == typeof(string)) return text;
         if (type.IsEnum) return Enum.Parse(type, text, true);
-        if (type == typeof(GameObject)) return Engine.Find(text);
+        if (type == typeof(GameObject)) return Find(text);
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
