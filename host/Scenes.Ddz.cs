@@ -32,19 +32,17 @@ public static partial class Scenes
                 for (int i = 0; i < 2; i++) Add("Effect/" + path + "/" + i);
 
             var ass = root.GetComponent<DDZ_Assets>();
-            Set(ass, "myPokerPrefed", Engine.Prefab(() => new GameObject("Card", typeof(UI2DSprite), typeof(BoxCollider))));
-            Set(ass, "oppPokerBackPrefed", Engine.Prefab(() => new GameObject("CardBack")));
-            Set(ass, "feijiPrefed", Engine.Prefab(() => new GameObject("Feiji")));
-            Set(ass, "shunZiPrefed", Engine.Prefab(() => new GameObject("ShunZi")));
-            Set(ass, "lianDuiPrefed", Engine.Prefab(() => new GameObject("LianDui")));
-            Set(ass, "bombPrefed", Engine.Prefab(() =>
-            {
-                var bomb = new GameObject("Bomb", typeof(UI2DSpriteAnimation));
-                var anim = bomb.GetComponent<UI2DSpriteAnimation>();
-                anim.loop = false;
-                Size(anim, "frames", 12);
-                return bomb;
-            }));
+            Set(ass, "myPokerPrefed", Prefab("Card", null, typeof(UI2DSprite), typeof(BoxCollider)));
+            Set(ass, "oppPokerBackPrefed", Prefab("CardBack", null));
+            Set(ass, "feijiPrefed", Prefab("Feiji", null));
+            Set(ass, "shunZiPrefed", Prefab("ShunZi", null));
+            Set(ass, "lianDuiPrefed", Prefab("LianDui", null));
+            // A bomb is shown while its animation plays: 12 frames at 30 a second, once.
+            var bomb = Prefab("Bomb", null, typeof(UI2DSpriteAnimation));
+            var anim = bomb.GetComponent<UI2DSpriteAnimation>();
+            anim.loop = false;
+            Size(anim, "frames", 12);
+            Set(ass, "bombPrefed", bomb);
             Size(ass, "numSound", 15);
             Size(ass, "pairSound", 13);
             Size(ass, "threeSound", 13);

@@ -227,7 +227,7 @@ public class DdzTests
         Do("click Button/Set");
         Assert.True(Shown("Button/SoundPanel"));
         Do("click Button/SoundPanel/SoundEffect");
-        Assert.Equal("ON", Engine.Find("Button/SoundPanel/SoundEffect").GetComponent<UISprite>().spriteName);
+        Assert.Equal("ON", Engine.Find("Button/SoundPanel/SoundEffect").GetComponent<UIButton>().normalSprite);
         Assert.False(audio[1].mute);
         Assert.True(audio[0].mute);
         Do("click Button/SoundPanel/SoundBG");
@@ -237,7 +237,7 @@ public class DdzTests
 
         Do("click Button/Exit");
         Engine.Frame(0.05f);
-        Assert.True(Engine.SceneName == "exitGame" || Engine.Errors.Any(e => e.Contains("'exitGame'")));
+        Assert.Equal("exitGame", Engine.SceneName);
     }
 
     static PokerGroupResult Group(params int[] ids)

@@ -88,19 +88,7 @@ public class UIButton : MonoBehaviour, IShown
 {
     public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    public string pressedSprite = "", disabledSprite = "";
-    string normal = "";
-    /// <summary>As NGUI: the sprite of an enabled button changes with it.</summary>
-    public string normalSprite
-    {
-        get => normal;
-        set
-        {
-            normal = value;
-            var s = GetComponent<UISprite>();
-            if (s != null && isEnabled) s.spriteName = value;
-        }
-    }
+    public string normalSprite = "", pressedSprite = "", disabledSprite = "";
     bool enabledState = true;
     public bool isEnabled
     {
