@@ -422,6 +422,8 @@ public class EnermyPlayer : Player {
 				choosenCardList.Add (card1);
 				ptManager.showEffect ("王炸");
 				msManager.playEffectMusic ("zhadan", false);
+				gmManager.lastDriopKind = DropCardKind._shuangwangzha;
+				return true;
 			}
 		}
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using MusicManager = PRIRAVIO.PRIRAVIO_MusicManager;
 
 public class Player : MonoBehaviour
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using MusicManager = PRIRAVIO.PRIRAVIO_MusicManager;
 /// <summary>
 /// The local human's seat. Keeps the bid, play, pass, hint, ready and leave buttons in step with
 /// the game phase. Checks the current selection against the last play on the table and can pick a
@@ -341,7 +342,7 @@ public class SelfPlayer : Player
 			}		
 		}
         //王炸
-        if (differentCardList[0].Count == 2 && differentCardList[1].Count == 0 && differentCardList[2].Count == 0 && differentCardList[2].Count == 0 && differentCardList[0][0].cardCompareValue == 17 && differentCardList[0][1].cardCompareValue == 19)
+        if (differentCardList[0].Count == 2 && differentCardList[1].Count == 0 && differentCardList[2].Count == 0 && differentCardList[3].Count == 0 && differentCardList[0][0].cardCompareValue == 17 && differentCardList[0][1].cardCompareValue == 19)
 		{
             // Two distinct cards with compare values 17 and 19 and no duplicates. This is accepted
             // whatever is on the table.
@@ -859,7 +860,7 @@ public class SelfPlayer : Player
                     cardsList[index_ - 1].SetIsChosen();
                     cardsList[index_ - 2].SetIsChosen();
                     dropKindString = "3ge";
-                    gmManager.lastDropCompareValue = card.cardCompareValue;
+                    tempLastCompareValue = card.cardCompareValue;
 
                     return true;
 
@@ -1011,6 +1012,7 @@ public class SelfPlayer : Player
                 big.SetIsChosen();
                 small.SetIsChosen();
                 dropKindString = "wangzha";
+                return true;
             }
         }
         // Pairs and singles return from their own blocks and never reach the bomb search above.
