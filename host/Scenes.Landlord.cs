@@ -32,9 +32,10 @@ public static partial class Scenes
             var seats = new Player[3];
             for (int i = 0; i < 3; i++)
             {
-                var seat = (Player)Add("Canvas/Player" + i, i == 2 ? self : typeof(EnermyPlayer)).GetComponent(i == 2 ? self : typeof(EnermyPlayer));
+                var type = i == 2 ? self : typeof(EnermyPlayer);
+                var seat = (Player)Add("Canvas/Player" + i, type).GetComponent(type);
                 seat.playerIndex = i;
-                seat.playerName = "Player" + i;
+                // Scene references: left empty, each would become a blank placeholder manager whose Awake takes the instance.
                 seat.gmManager = gm;
                 seat.msManager = music;
                 seat.ptManager = table;
