@@ -26,8 +26,8 @@ public static class Play
             HttpPort = FreePort();
             TcpPort = FreePort();
             Server.Start(HttpPort, TcpPort);
-            Commands.Setup("http://127.0.0.1:" + HttpPort + "/games/");
         }
+        Commands.Setup("http://127.0.0.1:" + HttpPort + "/games/");
         ChatClient.GetSingleton()?._chatMgr.client.Disconnect(0);
         Engine.Reset();
         var manager = new NetworkManager();
