@@ -62,7 +62,7 @@ public class ATT_FXManage : MonoBehaviour
         {
             playFX = StartCoroutine(ShowLen(5, 3));
         }
-        else if (winType == GARSARA.Poker.CardType.StrFlush)
+        else if (winType == GARSARA.Poker.CardType.FiveOfAKind)
         {
             playFX = StartCoroutine(ShowLen(6, 3));
         }

@@ -47,7 +47,7 @@ public enum CmdType
 public static class COMMAND_ID
 {
 	/// <summary>
-	/// What GetCmdType gives when no command is waiting.
+	/// What GetCmdType gives when no command is waiting; GetCmdType logs every other command.
 	/// </summary>
-	public const CmdType IDLE = CmdType.Null;
+	public const CmdType IDLE = CmdType.KeepLive;
 }

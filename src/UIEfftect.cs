@@ -17,17 +17,17 @@ public class UIEfftect : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Sound and the hint text play even for CardType.Null. Only the fire effect is skipped for it.
+	/// Nothing plays for CardType.Null: no sound, hint or fire.
 	/// </summary>
 	public void ShowWinfire(CardType type)
 	{
-		AudioHandle.instance.PlayWinPrize(type);
-		UIWInHint.instance.ShowHint(type);
-
 		if(type==CardType.Null)
 		{
 			return;
 		}
+
+		AudioHandle.instance.PlayWinPrize(type);
+		UIWInHint.instance.ShowHint(type);
 
 		// Maps the enum value to a fire child: 1..7 to t-1, 8 to 6 (shared with 7), 9 to 7, 11 to
 		// 8, and 10 or 12 and above to 9.

@@ -202,8 +202,8 @@ namespace GARSARA.Poker
 
 			UIEfftect.instence.ShowWinfire(type);
 			
-			// The type must have a row on this board, since GetItem returns null otherwise.
-			Item item=GetItem(type);
+			// Five kings (FiveBars) have no row of their own: they light the FiveOfAKind row.
+			Item item=GetItem(type==CardType.FiveBars?CardType.FiveOfAKind:type);
 			item.content.color=Color.yellow;
 			
 			for(int i=0;i<Item.list.Count;i++)

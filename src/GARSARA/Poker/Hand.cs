@@ -206,8 +206,8 @@ namespace GARSARA.Poker {
             List<List<Card>> list = new List<List<Card>>();
             for (int i = 0; i < tmp.Count; i++) {
                 list.Add(new List<Card>());
+                int amount = 0;
                 for (int j = 0; j < cardMax; j++) {
-                    int amount = 0;
                     List<Card> temp = new List<Card>();
                     // Each card tries window centres from its rank -2 to +2, limited to 2..10, and
                     // collects cards within 2 of the centre. A card of rank 6 tries windows 2–6

@@ -13,6 +13,7 @@ namespace GARSARA.Poker
 
         void Start()
         {
+            StartCoroutine(LoginHall());
         }
 
         // Update is called once per frame

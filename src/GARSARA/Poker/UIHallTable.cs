@@ -26,6 +26,7 @@ namespace GARSARA.Poker
 				// The seat stays hidden until the first table-status reply arrives.
 				status.spriteName="没人座";
 				seat.gameObject.SetActive(false);
+				seat.onClick.Add(new EventDelegate(()=>ac(seat.transform)));
 			}
 
 			public Transform transform {get;private set;}
@@ -78,10 +79,16 @@ namespace GARSARA.Poker
 
 			// Resets the login state before the lobby subscribes to LibAlg events.
 			LibAlg.run.login_game=LoginStatus.Idle;
+			StartCoroutine(LibAlg.CLoginGame());
 
 			LibAlg.onLogin+=OnLogin;
 			LibAlg.onTableStatus+=OnTableStatus;
 			LibAlg.onSit+=OnSit;
+		}
+
+		void Update()
+		{
+			LibAlg.GetCmdType();
 		}
 
 		void OnDisable()
@@ -125,7 +132,7 @@ namespace GARSARA.Poker
 			if(LibAlg.player.active)
 			{
 				LibAlg.run.table=mSitTable;
-				LoadScene.LoadLevel(SceneName.ATTMain);
+				LoadScene.LoadLevel(SceneName.game_ATT);
 			}
 			else
 			{

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Network = GARSARA.Net.Network;
 
 namespace GARSARA.Poker
 {
@@ -55,7 +56,7 @@ namespace GARSARA.Poker
             // Must match the password that UserRegister sends.
             LibAlg.run.password = "123456";
 			LibAlg.IP = GetIP();
-			Application.LoadLevel ("table");
+			LoadScene.LoadLevel (SceneName.ATTTable);
 		}
 
 		private void UserRegister(string userName) {

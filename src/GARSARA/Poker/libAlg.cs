@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net.Sockets;
+using Network = GARSARA.Net.Network;
 
 namespace GARSARA.Poker
 {
@@ -238,7 +239,7 @@ namespace GARSARA.Poker
             {
                 yield return null;
             }
-            if (run.login_game != LoginStatus.Idle)
+            if (run.login_game == LoginStatus.Idle)
             {
                 run.login_game = LoginStatus.Logining;
                 network.Connect(IP, gamePort);
@@ -317,7 +318,7 @@ namespace GARSARA.Poker
 
         public static void SendDouType(int type)
         {
-            local.SendDouType();
+            local.SendDouType(type);
         }
 
         public static void SendDouOpen(bool small)
