@@ -35,7 +35,7 @@ namespace GameServer
         public static int HttpPort, TcpPort;
         static readonly Random random = new Random();
 
-        public static void Start(int httpPort, int tcpPort)
+        public static void Start(int httpPort, int tcpPort, int attHallPort = 9000, int attGamePort = 9081)
         {
             HttpPort = httpPort;
             TcpPort = tcpPort;
@@ -49,6 +49,7 @@ namespace GameServer
             }
             Web.Start(httpPort);
             Hall.Start(tcpPort);
+            Att.Start(attHallPort, attGamePort);
         }
 
         public static Account Add(string acc, string name, string pass, int score)

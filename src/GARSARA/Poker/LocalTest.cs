@@ -50,6 +50,11 @@ namespace GARSARA.Poker
         {
             instence = this;
             LibAlg.local = this;
+            // 比倍历史: the cabinet's earlier double-up cards
+            for (int i = 0; i < AlgDef.HISTORY_MAX; i++)
+            {
+                LibAlg.player.doubleHistory[i] = (byte)Random.Range(0, KING + 1);
+            }
         }
 
         IEnumerator Answer(System.Action dis)
