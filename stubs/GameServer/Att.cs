@@ -13,14 +13,14 @@ namespace GameServer
 {
     public static class Att
     {
-        public class User
+        class User
         {
             public string name, nickname, pass;
             public int coin = 10000, score;
         }
 
-        public const int TableMax = 10, BetMax = 1000, BetMin = 10, OneCoinScore = 100;
-        public static readonly Dictionary<string, User> Users = new Dictionary<string, User>();
+        const int TableMax = 10, BetMax = 1000, BetMin = 10, OneCoinScore = 100;
+        static readonly Dictionary<string, User> Users = new Dictionary<string, User>();
         /// <summary>Table number to the user sitting there, or null.</summary>
         public static readonly string[] Seats = new string[TableMax];
         static TcpListener hall, game;
