@@ -35,13 +35,14 @@ namespace GameServer
         public static int HttpPort, TcpPort;
         static readonly Random random = new Random();
 
-        public static void Start(int httpPort, int tcpPort)
+        public static void Start(int httpPort, int tcpPort, int attHallPort = 9000, int attGamePort = 9081)
         {
             HttpPort = httpPort;
             TcpPort = tcpPort;
             Reset();
             Web.Start(httpPort);
             Hall.Start(tcpPort);
+            Att.Start(attHallPort, attGamePort);
         }
 
         /// <summary>Back to the first state: two accounts, no tables yet.</summary>

@@ -13,10 +13,8 @@ public class DdzTests
 
     public DdzTests()
     {
-        Engine.Reset();
         DDZ_Data.isPlaySoundEffect = DDZ_Data.isPlaySoundGB = false;
-        Commands.Setup(Commands.DefaultWeb);
-        Engine.LoadScene("game_poker");
+        Play.Start("game_poker");
         Run(1.1f);
     }
 
