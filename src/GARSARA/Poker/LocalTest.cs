@@ -215,28 +215,29 @@ namespace GARSARA.Poker
         int Jackpot(CardType type)
         {
             int share = Mathf.Clamp(mBet, 0, 80);
-            int paid;
             switch (type)
             {
                 case CardType.FiveBars:
                 case CardType.FiveOfAKind:
-                    paid = LibAlg.player.bonus5K * share / 80;
-                    LibAlg.player.bonus5K -= paid;
-                    return paid;
+                    return Pay(ref LibAlg.player.bonus5K, share);
                 case CardType.RoyalFlush:
-                    paid = LibAlg.player.bonusRS * share / 80;
-                    LibAlg.player.bonusRS -= paid;
-                    return paid;
+                    return Pay(ref LibAlg.player.bonusRS, share);
                 case CardType.StrFlush:
-                    paid = LibAlg.player.bonusSF * share / 80;
-                    LibAlg.player.bonusSF -= paid;
-                    return paid;
+                    return Pay(ref LibAlg.player.bonusSF, share);
                 case CardType.FourOfAKind:
-                    paid = LibAlg.player.bonus4K * share / 80;
-                    LibAlg.player.bonus4K -= paid;
-                    return paid;
+                    return Pay(ref LibAlg.player.bonus4K, share);
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The share (of 80) of a jackpot pool that a bet wins, taken from the pool.
+        /// </summary>
+        static int Pay(ref int pool, int share)
+        {
+            int paid = pool * share / 80;
+            pool -= paid;
+            return paid;
         }
     }
 }
