@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityNetwork;
-using Proto3;
 using UnityEngine.UI;
 
 /// <summary>
@@ -186,7 +185,7 @@ public class Animal_UIRoot : MonoBehaviour
 			{
 				playId.text = shareDate.play_funs_name;
 				userScore.text = shareDate.game_show_score.ToString();
-				userOnline.text = shareDate.animal_result.animal3d_caiJing.ToString();
+				userOnline.text = shareDate.play_onLine_count.ToString();
 			}
 			else {
 				shareDate.play_ID = "10000";
@@ -194,23 +193,23 @@ public class Animal_UIRoot : MonoBehaviour
 				shareDate.play_onLine_count = 10000;
 				playId.text = shareDate.play_funs_name;
 				userScore.text = shareDate.game_show_score.ToString();
-				userOnline.text = shareDate.animal_result.animal3d_caiJing.ToString();
+				userOnline.text = shareDate.play_onLine_count.ToString();
 			}
 
 			//设置历史记录
 			this.historySprite = new string[MAX_BIG_POINT + 9];
 			this.historySprite[ 2 ] = "ptkj_tz_2";
-			this.historySprite[ 0 ] = "ptkj_tz_3";
+			this.historySprite[ 0 ] = "ptkj_tz_1";
 			this.historySprite[ 1 ] = "tskj_tz_2";
 			this.historySprite[ 5 ] = "ptkj_sz_1";
 			this.historySprite[ 3 ] = "tskj_hz_6";
-			this.historySprite[ 4 ] = "tskj_sz_1";
+			this.historySprite[ 4 ] = "tskj_hz_4";
 			this.historySprite[ 8 ] = "ptkj_xm_1";
 			this.historySprite[ 6 ] = "ptkj_xm_2";
 			this.historySprite[ 7 ] = "ptkj_xm_3";
 			this.historySprite[ 11 ] = "ptkj_hz_1";
 			this.historySprite[ 9 ] = "ptkj_hz_3";
-			this.historySprite[ 10 ] = "tskj_xm_2";
+			this.historySprite[ 10 ] = "ptkj_sz_3";
 
 			this.history_zxh[ 0 ] = "闲";
 			this.history_zxh[ 1 ] = "和";
@@ -294,7 +293,6 @@ public class Animal_UIRoot : MonoBehaviour
 			this.bShowHistory = false;
 			this.mc_historyObj.SetActive( false );
 
-			this.userOnline.text = "0";
 			//自动押注
 			this.ob_showAutoOp.SetActive( false );
 

@@ -295,13 +295,14 @@ public class Animal_music : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// 0 plays mWin_z, 1 plays mWin_h, and any other id plays mWin_x.
+	/// Ids as animal3d_type_zhx: 0 plays mWin_x (闲), 1 plays mWin_h (和), and any other id plays
+	/// mWin_z (庄).
 	/// </summary>
 	public void play_winZHX( int id )
 	{
 		if ( id == 0) 
 		{
-			_playSound( sWin_zhx, mWin_z);
+			_playSound( sWin_zhx, mWin_x);
 		}
 		else if( id == 1)
 		{
@@ -309,7 +310,7 @@ public class Animal_music : MonoBehaviour {
 		}
 		else
 		{
-			_playSound( sWin_zhx, mWin_x);
+			_playSound( sWin_zhx, mWin_z);
 		}
 	}
 	

@@ -88,10 +88,8 @@ public class Animal_winPlane : MonoBehaviour
         
         //设置幸运获奖的精灵字符串数组
 		sp_luckId=new string[8];
-		// The entries are not in numeric order. Slot 0 holds "_002" and slot 1 holds "_001", so
-		// the array index, not the suffix, decides which sprite a count shows.
-		sp_luckId[0]="玩家数字_002";
-		sp_luckId[1]="玩家数字_001";
+		sp_luckId[0]="玩家数字_001";
+		sp_luckId[1]="玩家数字_002";
 		sp_luckId[2]="玩家数字_003";
 		sp_luckId[3]="玩家数字_004";
 		sp_luckId[4]="玩家数字_005";

@@ -188,7 +188,7 @@ namespace UnityNetwork
 			play_3d_openTime = 0;
 			play_3d_minBet = 1;
 			play_3d_maxBet = 1000;
-			play_3d_betPoints = 12;
+			play_3d_betPoints = 15;
 			play_3d_endTime = 0;
 
 			//游戏标识
@@ -302,9 +302,9 @@ namespace UnityNetwork
 		public int play_3d_maxBet;			//投注最高倍数
 		public int play_3d_betPoints;		//投注点数
 		/// <summary>
-		/// The 12 points match play_3d_betPoints and the 12-slot result arrays.
+		/// All players' bets on each of the play_3d_betPoints spots (12 animals, 庄/和/闲).
 		/// </summary>
-		public int[] play_3d_betPoint = new int[12];    //所有下注点数 
+		public int[] play_3d_betPoint = new int[15];    //所有下注点数 
 		public int play_3d_endTime;			//结束下注的时间
 		public int play_3d_caiJing;			//竞猜结果
 		public ANIMAL3D_RESULT animal_result = new ANIMAL3D_RESULT();				//开奖结果
