@@ -117,7 +117,7 @@ public class WZQ_ChessboardControl : MonoBehaviour {
 			_x = x;
 			_y = y;
 			nowChessSpr = (GameObject)Instantiate(ass.chessSprite);
-			nowChessSpr.GetComponent<UISprite>().spriteName = root.data.myChessIsblack ? "黑棋子2" : "白棋子2";
+			nowChessSpr.GetComponent<UISprite>().spriteName = root.myChessColor == 1 ? "黑棋子2" : "白棋子2";
 			nowChessSpr.transform.SetParent(transform);
             nowChessSpr.transform.localScale = Vector3.one;
             nowChessSpr.transform.localPosition = boardPois[boardId[x, y]];
@@ -225,6 +225,7 @@ public class WZQ_ChessboardControl : MonoBehaviour {
 	/// </summary>
 	public void DoWin(bool winColorIsBlack)
 	{
+		root.data.isWin = winColorIsBlack == (root.myChessColor == 1);
 		for (int i = 0; i < lineWinPosi.Length-1; i++)
 		{
 			UISprite spr = Chess[lineWinPosi[i]].GetComponent<UISprite>();

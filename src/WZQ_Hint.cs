@@ -222,7 +222,7 @@ public class WZQ_Hint : MonoBehaviour
         // Clicks outside BeforeGame only log.
         if(root.gameState == WZQ_Root.GameState.BeforeGame)
         {
-            btn.gameObject.SetActive(true);
+            btn.gameObject.SetActive(false);
             net.WaitReadyClick();
         }
     }
