@@ -98,12 +98,13 @@ public class WZQ_Network : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// Back to the ready state: the ready button and its countdown, which leaves the table at 0.
+	/// Back to the ready state: the bet opens, the ready button and its countdown, which leaves the table at 0.
 	/// </summary>
 	public void WaitReady(bool isReady)
 	{
 		root.data.isReady = isReady;
 		root.gameState = WZQ_Root.GameState.BeforeGame;
+		root.btn.isUsingBet = true;
 		hint.WaitReady();
 		root.info.ReadyTimeDown(sendExitGameMessage, readyTime);
 	}

@@ -58,7 +58,7 @@ public class UISprite : UIWidget
     public UIAtlas atlas;
     public UISpriteData GetAtlasSprite() => atlas == null ? null : atlas.GetSprite(spriteName);
     public void MakePixelPerfect() { }
-    public override string Shown => "sprite=" + spriteName;
+    public override string Shown => "sprite=" + spriteName + (alpha < 1 ? " alpha=" + alpha.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : "");
 }
 
 public class UI2DSprite : UIWidget
