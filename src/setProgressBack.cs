@@ -170,9 +170,10 @@ public class setProgressBack : MonoBehaviour {
         {
             async = Application.LoadLevelAsync("game_WZQ");
         }
-        // Yielding the AsyncOperation resumes this coroutine once the scene has finished loading.
+        // Yielding the AsyncOperation resumes this coroutine once the scene has finished loading;
+        // then the loading screen, kept across the switch, goes.
         yield return async;
-       
+        Destroy(gameObject);
 
     }
 

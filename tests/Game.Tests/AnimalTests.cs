@@ -173,8 +173,7 @@ public class AnimalTests
         Hall.AnimalNextTypes.Enqueue(0);
         Assert.Equal("2", Text("EndTime/showEndTime"));
         BetAll();
-        Play.Do("wait 1.2");
-        Assert.Equal("0", Text("EndTime/showEndTime"));
+        Assert.True(Until(() => Text("EndTime/showEndTime") == "0"));
         Assert.True(Until(() => !Main.canSendPlayBetMsg));
         Assert.False(Active("UIRoot/EndTime"));
 

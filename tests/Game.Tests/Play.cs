@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityNetwork;
@@ -44,6 +45,9 @@ public static class Play
         PlayerPrefs.Reload();
         DonnotDel.startOnce = false;
         playShareData.GAME_LOAD_GAME = 0;
+        // A new start of the program: no listeners, and the shared data begins again.
+        ((System.Collections.IDictionary)typeof(Messenger).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        typeof(playShareData).GetField("shareData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public static int FreePort()
