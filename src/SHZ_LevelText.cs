@@ -104,7 +104,7 @@ public class SHZ_LevelText : MonoBehaviour
 
     // 当前的押注轮数
     public int Bet
-    { get { if (bet == null) bet = transform.Find("Text_TotalBet").GetComponent<Text>(); ; return int.Parse(bet.text); } set { bet.text = value.ToString(); } }
+    { get { if (bet == null) bet = transform.Find("Text_Bet").GetComponent<Text>(); ; return int.Parse(bet.text); } set { bet.text = value.ToString(); } }
 
     /// <summary>
     /// 脚本初始化

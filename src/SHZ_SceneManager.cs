@@ -96,7 +96,7 @@ public class SHZ_SceneManager : MonoBehaviour
     /// </summary>
     public void Activebibeo()
     {
-        if (bibeiSceneObj != null)
+        if (levelSceneObj != null)
             levelSceneObj.SetActive(false);
         if (jiangliSceneObj != null)
             jiangliSceneObj.SetActive(false);
@@ -112,7 +112,7 @@ public class SHZ_SceneManager : MonoBehaviour
     {
         if (bibeiSceneObj != null)
             bibeiSceneObj.SetActive(false);
-        if (jiangliSceneObj != null)
+        if (levelSceneObj != null)
             levelSceneObj.SetActive(false);
 
         // jiangliSceneObj must be assigned, since it is activated unconditionally.

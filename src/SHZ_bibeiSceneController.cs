@@ -177,12 +177,12 @@ public class SHZ_bibeiSceneController : MonoBehaviour {
     }
 
     /// <summary>
-    /// daxiaoShow 1–6 comes from SignNum. For 0, SignSprte stays null, and Image then shows the
-    /// prefab's own sprite.
+    /// daxiaoShow 1–6 comes from SignNum. Any other value, such as the 0 of OpenType wu, adds no
+    /// sign.
     /// </summary>
     public void ShowSign(int daxiaoShow)
     {
-        if (daxiaoShow>0&&daxiaoShow<0)
+        if (daxiaoShow<1||daxiaoShow>6)
         {
             return;
         }

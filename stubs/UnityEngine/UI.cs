@@ -79,10 +79,16 @@ namespace UnityEngine.UI
         public Texture texture;
     }
 
+    public struct SpriteState
+    {
+        public Sprite highlightedSprite, pressedSprite, disabledSprite;
+    }
+
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
+        public SpriteState spriteState;
         public virtual bool IsInteractable() => interactable && enabled;
     }
 
