@@ -179,13 +179,21 @@ namespace UnityEngine
                         yield return f;
         }
 
+        static readonly HashSet<(MonoBehaviour, string)> unassigned = new HashSet<(MonoBehaviour, string)>();
+        /// <summary>Host: serialized fields that the scene leaves empty; they stay null, as in Unity, instead of
+        /// getting placeholders (scripts that look their parts up when a field is null).</summary>
+        public static void Unassigned(MonoBehaviour script, params string[] fields)
+        {
+            foreach (var f in fields) unassigned.Add((script, f));
+        }
+
         /// <summary>Fills the null serialized fields of a scene script with blank placeholders.</summary>
         static void Fill(MonoBehaviour m)
         {
             if (IsStandIn(m.GetType())) return;
             foreach (var f in Fields(m.GetType(), true))
             {
-                if (f.IsDefined(typeof(HideInInspector))) continue;
+                if (f.IsDefined(typeof(HideInInspector)) || unassigned.Remove((m, f.Name))) continue;
                 var ft = f.FieldType;
                 object v = f.GetValue(m);
                 if (typeof(Object).IsAssignableFrom(ft))

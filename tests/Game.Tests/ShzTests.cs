@@ -1,0 +1,101 @@
+extern alias server;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityNetwork;
+using Xunit;
+using Account = server::GameServer.Account;
+using Hall = server::GameServer.Hall;
+using Server = server::GameServer.Server;
+
+[Collection("engine")]
+public class ShzTests
+{
+    const string Level = "SHZ/Canvas/Level/LevelPanel/", Texts = Level + "LevelText/", Bibei = "SHZ/Canvas/Bibei/BiBeiPanel/",
+        Jiangli = "SHZ/Canvas/Jiangli/", Safe = "SHZ/Canvas/Chuqufeng/";
+
+    // Cells are column * 3 + row. Only line 1 (the middle row: cells 1, 4, 7, 10, 13) pays: three of symbol 4 from the left.
+    static readonly int[] LineOne = { 0, 4, 1, 1, 4, 2, 2, 4, 3, 3, 5, 0, 5, 6, 7 };
+    // Line 1 holds four of symbol 7 (the big prize); no other line pays.
+    static readonly int[] FourSevens = { 0, 7, 1, 1, 7, 2, 2, 7, 3, 3, 7, 0, 5, 6, 5 };
+    // Line 1 holds three wilds and symbol 5 from the left: a run of four with three wilds, one bonus round.
+    static readonly int[] ThreeWilds = { 0, 8, 1, 1, 8, 2, 2, 8, 3, 3, 5, 0, 5, 6, 7 };
+
+    static playShareData Share => playShareData.getInstance();
+    static Account Player => Server.Accounts["13800000001"];
+
+    static string Shown(string path) => Engine.Find(path)?.GetComponent<Text>()?.text;
+    static bool Active(string path) => Engine.Find(path)?.activeInHierarchy == true;
+    static string Sprite(string path) => Engine.Find(path).GetComponent<Image>().sprite?.name;
+    static string[] Children(string path) => Engine.Find(path).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
+    static SHZ_GameData Data => SHZ_GameData.instance;
+
+    static void Deal(params int[][] deals)
+    {
+        lock (Server.Lock) foreach (var d in deals) Hall.ShzDeals.Enqueue(d);
+    }
+
+    /// <summary>Logged in, seated at table 1 of the game and shown the score.</summary>
+    static void Enter()
+    {
+        Play.LogIn();
+        lock (Server.Lock) Hall.ShzDeals.Clear();
+        Share.play_currentGame = playShareData.GAME_FISH_MARGIN;
+        Share.play_currentTable = Share.play_currentSeat = 1;
+        Play.Do("load game_shuiHu");
+        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == "100000"));
+        Assert.Equal("玩家一", Shown(Level + "RightTop/playerName"));
+    }
+
+    static void Spin(int[] cells)
+    {
+        Deal(cells);
+        Play.Do("call SHZ/Canvas/Level SHZ_LevelSceneController Play");
+    }
+
+    /// <summary>Spins LineOne at bet 5 and waits for the win show to end: win 75.</summary>
+    static void SpinAWin()
+    {
+        Spin(LineOne);
+        Assert.True(Play.Until(() => Active(Level + "Button/Button_GainReturn") && Active(Level + "Button/Button_Once")));
+        Assert.Equal("75", Shown(Texts + "Text_TotalWin"));
+    }
+
+    [Fact]
+    public void ASpinShowsItsLineWinsTheFullScreenAndTheBigPrizeAndPaysTheCredit()
+    {
+        Enter();
+        Play.Do("click " + Level + "Button/Button_Bet");
+        Assert.Equal(("10", "90", "9"), (Shown(Texts + "Text_Bet"), Shown(Texts + "Text_TotalBet"), Shown(Texts + "Text_Line")));
+
+        Spin(LineOne);
+        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == "99910" && Engine.Find(Level + "Items/0/ItemScroll") != null));
+        Assert.True(Play.Until(() => Active(Level + "Line/1")));
+        Assert.Equal(new[] { 1, 4, 7 }, Enumerable.Range(0, 15).Where(i => Active(Level + "Borders/" + i + "/Border")));
+        Assert.Equal("kuang3", Sprite(Level + "Borders/4/Border"));
+        Assert.Equal("150", Shown(Texts + "Cue/CueScore"));
+        Assert.True(Play.Until(() => Active(Level + "Button/Button_GainReturn")));
+        Assert.Equal(new[] { "Item4" }, Children(Level + "Items/7"));
+        Assert.Equal(("150", 100060), (Shown(Texts + "Text_TotalWin"), Player.score));
+        Play.Do("click " + Level + "Button/Button_GainReturn");
+        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == "100060" && Shown(Texts + "Text_TotalWin") == "0"));
+
+        // A full screen of symbol 0: five on each of the nine lines (9 × 50) and 20 times the total bet.
+        Spin(Enumerable.Repeat(0, 15).ToArray());
+        Assert.True(Play.Until(() => Children(Level + "Line").Length == 9 && Enumerable.Range(0, 15).All(i => Active(Level + "Borders/" + i + "/Border"))));
+        Assert.True(Play.Until(() => Active(Texts + "Text_PrizeWinScore")));
+        Assert.Equal(("W2250", 100060 - 90 + 2250), (Shown(Texts + "Text_PrizeWinScore"), Player.score));
+        Play.Do("click " + Level + "Button/Button_GainReturn");
+        Assert.True(Play.Until(() => !Active(Texts + "Text_PrizeWinScore") && Shown(Texts + "Text_Credit") == "102220"));
+
+        Spin(FourSevens);
+        Assert.True(Play.Until(() => Active(Texts + "Text_PrizeWinScore")));
+        Assert.Equal("W320", Shown(Texts + "Text_PrizeWinScore"));
+        Assert.Equal("kuang4", Sprite(Level + "Borders/10/Border"));
+        Play.Do("click " + Level + "Button/Button_GainReturn");
+        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == "102450"));
+        Assert.Equal(102450, Player.score);
+        Assert.Empty(Engine.Errors);
+    }
+}
