@@ -98,4 +98,71 @@ public class ShzTests
         Assert.Equal(102450, Player.score);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void TheGambleBetsBigTieOrSmallAtARateRollsTheDiceAndReturnsToTheReels()
+    {
+        Enter();
+        SpinAWin();
+        Play.Do("click " + Level + "Button/Button_Once");
+        Assert.True(Active("SHZ/Canvas/Bibei") && !Active("SHZ/Canvas/Level"));
+        Play.Frame();
+        Assert.Equal(("99955", "75", "0"), (Shown(Bibei + "BibeiText/Text_Credit"), Shown(Bibei + "BibeiText/Text_TotalBet"), Shown(Bibei + "BibeiText/Text_TotalWin")));
+
+        // 4 + 5 is big and no pair: twice the stake.
+        Deal(new[] { 4, 5 });
+        Play.Do("call SHZ/Canvas/Bibei SHZ_bibeiSceneController YaDa");
+        Assert.True(Play.Until(() => Active(Bibei + "shaizi/ShaiZi")));
+        Assert.Equal("4-5", Sprite(Bibei + "shaizi/ShaiZi"));
+        Assert.True(Play.Until(() => Engine.Find(Bibei + "Button/Button_Start").GetComponent<Button>().interactable));
+        Assert.Equal(("150", "0"), (Shown(Bibei + "BibeiText/Text_TotalWin"), Shown(Bibei + "BibeiText/Text_TotalBet")));
+        Assert.Equal(new[] { "Sign" }, Children(Bibei + "RecordGrid"));
+        Assert.Equal("da_win", Sprite(Bibei + "RecordGrid/Sign"));
+        Assert.Equal(100105, Player.score);
+        Play.Do("call SHZ/Canvas/Bibei SHZ_bibeiSceneController GianReturn");
+        Assert.True(Play.Until(() => Active("SHZ/Canvas/Level") && !Active("SHZ/Canvas/Bibei")));
+        Assert.Equal(("100105", "0"), (Shown(Texts + "Text_Credit"), Shown(Texts + "Text_TotalWin")));
+
+        // Half the win (75, rounded up) on small; 3 + 4 is a tie: lost.
+        SpinAWin();
+        Play.Do("click " + Level + "Button/Button_Half");
+        Play.Frame();
+        Assert.Equal(("100097", "38"), (Shown(Bibei + "BibeiText/Text_Credit"), Shown(Bibei + "BibeiText/Text_TotalBet")));
+        Deal(new[] { 3, 4 });
+        Play.Do("call SHZ/Canvas/Bibei SHZ_bibeiSceneController YaXiao");
+        Assert.True(Play.Until(() => Shown(Bibei + "BibeiText/Text_TotalBet") == "0" && Sprite(Bibei + "shaizi/ShaiZi") == "3-4"));
+        Assert.True(Play.Until(() => Active("SHZ/Canvas/Level")));
+        Assert.Equal(("100097", 100097), (Shown(Texts + "Text_Credit"), Player.score));
+        Assert.Equal(new[] { "da_win", "he" }, Engine.Find(Bibei + "RecordGrid").GetComponentsInChildren<Image>(true).Select(i => i.sprite.name));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ABonusRunsTheLampAndTheDoorsRoundByRoundThenPaysAndReturnsToTheReels()
+    {
+        Enter();
+        // Round 1: the lamp stops on symbol 4 (lamp 19), three doors show it from the left: 45 × 50 × 3 and 45 × 20.
+        // Round 2: an exit lamp (0), no door pays; the one round is used up.
+        Deal(ThreeWilds, new[] { 19, 4, 4, 4, 2 }, new[] { 0, 1, 2, 3, 5 });
+        Play.Do("call SHZ/Canvas/Level SHZ_LevelSceneController Play");
+        Assert.True(Play.Until(() => Active("SHZ/Canvas/Jiangli")));
+        Assert.False(Active("SHZ/Canvas/Level"));
+        Assert.Equal(("99955", "45", "120", "1"), (Shown(Jiangli + "TextJiangli/Text_Credit"), Shown(Jiangli + "TextJiangli/Text_ToatalBet"),
+            Shown(Jiangli + "TextJiangli/Text_ToatalWin"), Shown(Jiangli + "TextJiangli/Text_Times")));
+        Assert.True(Play.Until(() => Children(Jiangli + "JiangliPanel/FlashItems").Length > 0));
+        Assert.True(Play.Until(() => Active(Jiangli + "JiangliPanel/DoorRate/left")));
+        Assert.Equal(new[] { "Door4", "Door4", "Door4", "Door2" }, Enumerable.Range(0, 4).Select(i => Engine.Find(Jiangli + "JiangliPanel/ScrollItems/" + i).transform.GetChild(0).name));
+        Assert.True(Play.Until(() => Active(Jiangli + "JiangliPanel/ItemRate/4")));
+        Assert.True(Play.Until(() => Children(Jiangli + "JiangliPanel/FlashItems").SequenceEqual(new[] { "19" })));
+        Assert.Equal(new[] { "0", "1", "2" }, Children(Jiangli + "JiangliPanel/BorderItems"));
+        Assert.Equal("7770", Shown(Jiangli + "TextJiangli/Text_ToatalWin"));
+
+        Assert.True(Play.Until(() => Active(Jiangli + "TextJiangli/Text_EndWinScore")));
+        Assert.Equal(("W7770", "0"), (Shown(Jiangli + "TextJiangli/Text_EndWinScore"), Shown(Jiangli + "TextJiangli/Text_Times")));
+        Assert.Contains(Assert.Single(Children(Jiangli + "JiangliPanel/FlashItems")), new[] { "0", "6", "12", "18" });
+        Play.Do("click " + Jiangli + "GainButton");
+        Assert.True(Play.Until(() => Active("SHZ/Canvas/Level")));
+        Assert.Equal(("107725", "0", 107725), (Shown(Texts + "Text_Credit"), Shown(Texts + "Text_TotalWin"), Player.score));
+        Assert.Empty(Engine.Errors);
+    }
 }
