@@ -36,15 +36,19 @@ public class ShzTests
         lock (Server.Lock) foreach (var d in deals) Hall.ShzDeals.Enqueue(d);
     }
 
-    /// <summary>Logged in, seated at table 1 of the game and shown the score.</summary>
-    static void Enter()
+    /// <summary>Logged in with this score, seated at table 1 of the game and shown the score.</summary>
+    static void Enter(int score = 100000)
     {
         Play.LogIn();
-        lock (Server.Lock) Hall.ShzDeals.Clear();
+        lock (Server.Lock)
+        {
+            Hall.ShzDeals.Clear();
+            Player.score = score;
+        }
         Share.play_currentGame = playShareData.GAME_FISH_MARGIN;
         Share.play_currentTable = Share.play_currentSeat = 1;
         Play.Do("load game_shuiHu");
-        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == "100000"));
+        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == score.ToString()));
         Assert.Equal("玩家一", Shown(Level + "RightTop/playerName"));
     }
 
@@ -164,5 +168,80 @@ public class ShzTests
         Assert.True(Play.Until(() => Active("SHZ/Canvas/Level")));
         Assert.Equal(("107725", "0", 107725), (Shown(Texts + "Text_Credit"), Shown(Texts + "Text_TotalWin"), Player.score));
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheSafeBoxStoresAndTakesScoreTheServerHoldsAndTheVolumeSliderSetsTheSounds()
+    {
+        Enter(100);
+        Play.Do("click " + Level + "Button/Button_Cunqufeng");
+        Play.Frame();
+        Assert.Equal(("100", "0"), (Shown(Safe + "Fenzhi"), Shown(Safe + "BiZhi")));
+        Play.Do("click " + Safe + "Button_cunfeng");
+        Assert.True(Play.Until(() => Shown(Safe + "BiZhi") == "100"));
+        Assert.Equal(("0", "0", 0, 100), (Shown(Safe + "Fenzhi"), Shown(Texts + "Text_Credit"), Player.score, Player.bank));
+        Play.Do("click " + Safe + "Button_cunfeng");
+        Play.Do("wait 0.5");
+        Assert.Equal((0, 100), (Player.score, Player.bank));
+
+        // With no credit the start button asks for score and opens the safe box.
+        Play.Do("click " + Level + "Button/Button_Cunqufeng");
+        Play.Do("call SHZ/Canvas/Level SHZ_LevelSceneController Play");
+        Assert.True(Active(Safe.TrimEnd('/')) && Active(Texts + "Cue/CueAddCores"));
+        Play.Do("click " + Safe + "Button_qufeng");
+        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == "100"));
+        Play.Do("click " + Safe + "Button_qufeng");
+        Play.Do("wait 0.5");
+        Assert.Equal(("100", "0", 100, 0), (Shown(Safe + "Fenzhi"), Shown(Safe + "BiZhi"), Player.score, Player.bank));
+
+        var sounds = SHZAudio.instance;
+        Play.Do("call SHZ SHZ_SceneManager SetAudioContorlAcitve");
+        Play.Frame();
+        Assert.Equal(0.8f, sounds.audio2.volume);
+        Play.Do("call SHZ/Canvas/AudioControl/Slider Slider set_value 0.3");
+        Play.Frame();
+        Assert.Equal(new[] { 0.3f, 0.3f, 0.3f }, new[] { sounds.audio1, sounds.audio2, sounds.audio3 }.Select(a => a.volume));
+        Spin(LineOne);
+        Play.Do("wait 0.5");
+        Assert.True(sounds.audio1.isPlaying);
+        Assert.Equal("levelStart", sounds.audio1.clip.name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ReturnClosesTheHelpThenLeavesTheSeatForTheHall()
+    {
+        Play.LogIn();
+        Play.Do("call selectGame selectGame onclck 9");
+        Assert.True(Play.Until(() => PlayerPrefs.GetInt("SelectGameObject9") == 1));
+        Play.Do("call selectGame selectGame onclck 9");
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Play.Get<fishHall>("hallScene").bGetTableMessage));
+        Play.Do("call hallScene fishHall sixLionButtonClick2");
+        Assert.True(Play.Until(() => Shown(Texts + "Text_Credit") == "100000"));
+        Assert.Equal("玩家一", Server.TablesOf(10)[0].seats[2]);
+
+        Play.Do("click " + Level + "RightTop/Button_Explain");
+        Play.Do("click " + Level + "RightTop/Button_Return");
+        Assert.False(Active(Level + "RightTop/Explain"));
+        Assert.Equal("game_shuiHu", Engine.SceneName);
+        Play.Do("click " + Level + "RightTop/Button_Return");
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
+        Assert.True(Play.Until(() => Server.TablesOf(10)[0].seats.Count == 0));
+    }
+
+    [Theory]
+    [InlineData(3, new[] { 3, 1, 3, 2 }, new[] { 0, 2 }, DoorWinRate.notWin, 2)]
+    [InlineData(4, new[] { 4, 4, 4, 2 }, new[] { 0, 1, 2 }, DoorWinRate.left, 3)]
+    [InlineData(2, new[] { 1, 4, 4, 4 }, new[] { 1, 2, 3 }, DoorWinRate.right, 0)]
+    [InlineData(-1, new[] { 5, 5, 5, 5 }, new[] { 0, 1, 2, 3 }, DoorWinRate.mid, 0)]
+    [InlineData(5, new[] { 5, 5, 5, 5 }, new[] { 0, 1, 2, 3 }, DoorWinRate.mid, 4)]
+    [InlineData(0, new[] { 1, 2, 1, 2 }, new int[0], DoorWinRate.notWin, 0)]
+    public void TheLampsSymbolPaysForEachDoorShowingItAndEqualDoorsPayByTheirSide(int stop, int[] doors, int[] flash, DoorWinRate rate, int many)
+    {
+        Engine.Reset();
+        var manager = new GameObject("Jiangli", typeof(SHZ_JiangLiManager)).GetComponent<SHZ_JiangLiManager>();
+        var shown = manager.CheckDoorWin(stop, doors, out DoorWinRate door, out bool itemWin, out int itemMany);
+        Assert.Equal(flash, shown);
+        Assert.Equal((rate, many > 0, many), (door, itemWin, itemMany));
     }
 }
