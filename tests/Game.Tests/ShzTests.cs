@@ -225,8 +225,8 @@ public class ShzTests
         Assert.False(Active(Level + "RightTop/Explain"));
         Assert.Equal("game_shuiHu", Engine.SceneName);
         Play.Do("click " + Level + "RightTop/Button_Return");
-        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
-        Assert.True(Play.Until(() => Server.TablesOf(10)[0].seats.Count == 0));
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Play.Get<fishHall>("hallScene").bGetTableMessage));
+        Assert.Empty(Server.TablesOf(10)[0].seats);
     }
 
     [Theory]
