@@ -1,5 +1,4 @@
 extern alias server;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,7 +28,6 @@ public class ShzTests
     static bool Active(string path) => Engine.Find(path)?.activeInHierarchy == true;
     static string Sprite(string path) => Engine.Find(path).GetComponent<Image>().sprite?.name;
     static string[] Children(string path) => Engine.Find(path).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
-    static SHZ_GameData Data => SHZ_GameData.instance;
 
     static void Deal(params int[][] deals)
     {
