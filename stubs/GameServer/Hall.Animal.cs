@@ -82,11 +82,7 @@ namespace GameServer
         }
 
         /// <summary>Handles a message of the animal game's sessions; other games' go to the handler registered before.</summary>
-        static void OnAnimal(int id, Action<Session, NetBitStream> handler)
-        {
-            handlers.TryGetValue(id, out var other);
-            On(id, (s, m) => { if (s.game % 100 == AnimalGame) handler(s, m); else other?.Invoke(s, m); });
-        }
+        static void OnAnimal(int id, Action<Session, NetBitStream> handler) => On(id, s => s.game % 100 == AnimalGame, handler);
 
         static Table AnimalTable(Session s) => s.table == 0 ? null : Server.TablesOf(AnimalGame).FirstOrDefault(t => t.id == s.table);
 

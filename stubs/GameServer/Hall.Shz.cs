@@ -41,15 +41,7 @@ namespace GameServer
         static readonly int[] ShzItemBet = { 2, 5, 10, 20, 50, 70, 100, 200 };
 
         /// <summary>A handler for a player in the SHZ game; other sessions go on to the handler registered before.</summary>
-        static void OnShz(int id, Action<Session, NetBitStream, ShzPlayer> handler)
-        {
-            handlers.TryGetValue(id, out var other);
-            On(id, (s, m) =>
-            {
-                if (shz.TryGetValue(s, out var p)) handler(s, m, p);
-                else other?.Invoke(s, m);
-            });
-        }
+        static void OnShz(int id, Action<Session, NetBitStream, ShzPlayer> handler) => On(id, s => shz.ContainsKey(s), (s, m) => handler(s, m, shz[s]));
 
         static int[] ShzDeal(Func<int[]> random) => ShzDeals.Count > 0 ? ShzDeals.Dequeue() : random();
 

@@ -42,6 +42,13 @@ namespace GameServer
 
         static void On(int id, Action<Session, NetBitStream> handler) => handlers[id] = handler;
 
+        /// <summary>A handler for one game's sessions; the others go on to the handler registered before.</summary>
+        static void On(int id, Func<Session, bool> mine, Action<Session, NetBitStream> handler)
+        {
+            handlers.TryGetValue(id, out var other);
+            On(id, (s, m) => { if (mine(s)) handler(s, m); else other?.Invoke(s, m); });
+        }
+
         public static void Start(int port)
         {
             listener?.Stop();
