@@ -95,14 +95,17 @@ public class Commands
         return parent != null && n >= 0 && n < parent.transform.childCount ? parent.transform.GetChild(n).gameObject : null;
     }
 
+    /// <summary>A part the object has (GetComponent would add a blank one to a placeholder).</summary>
+    static T Part<T>(GameObject g) => g.GetComponents<T>().FirstOrDefault();
+
     static string Inactive(GameObject g) => g.activeInHierarchy ? null : "not active: " + g.name + "\n";
 
     static string Click(GameObject g)
     {
         if (Inactive(g) is string no) return no;
-        var button = g.GetComponent<Button>();
+        var button = Part<Button>(g);
         if (button != null && button.IsInteractable()) button.onClick.Invoke();
-        var toggle = g.GetComponent<Toggle>();
+        var toggle = Part<Toggle>(g);
         if (toggle != null && toggle.IsInteractable()) toggle.isOn = !toggle.isOn;
         g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
@@ -136,9 +139,9 @@ public class Commands
     static string Type(GameObject g, string text)
     {
         if (Inactive(g) is string no) return no;
-        var input = g.GetComponent<UIInput>();
+        var input = Part<UIInput>(g);
         if (input != null) { input.value = text; return ""; }
-        var field = g.GetComponent<InputField>();
+        var field = Part<InputField>(g);
         if (field != null) { field.text = text; return ""; }
         return "no input on " + g.name + "\n";
     }
