@@ -70,9 +70,9 @@ namespace PRIRAVIO
             StartCoroutine(runLights(AppConst.prizes[0].animaGameIndex, rotateCount));
         }
         /// <summary>
-        /// Moves the pointer one slot at a time and stops once the delay per slot goes above 0.6 s.
-        /// The stopIndex parameter hides the field of the same name, and only the field is reset at
-        /// the end.
+        /// Moves the pointer one slot at a time and stops on stopIndex once it has slowed down over
+        /// the six slots before it. The stopIndex parameter hides the field of the same name, and
+        /// only the field is reset at the end.
         /// </summary>
         public IEnumerator runLights(int stopIndex, int rotateCount)
         {
@@ -111,8 +111,8 @@ namespace PRIRAVIO
                 {
                     roundCount++;
                 }
-                // Stop rule: once the delay has grown past 0.6 s, this slot is the winner.
-                if (rotateSpeed > 0.6f)
+                // Stop rule: once slowing has begun, the target slot is the winner.
+                if (offset > 0 && index == stopIndex % 28)
                 {
                     Animals[index].AnimalWin();
                     lastWinAnimalIndex = index;
@@ -155,8 +155,8 @@ namespace PRIRAVIO
                     // Adds 28 to targets 0..5 so that stopIndex - 6 stays inside the 0..27 index
                     // range. For example, target 3 becomes 31 and slowing starts at slot 25.
                     stopIndex = stopIndex < 6 ? stopIndex + 28 : stopIndex;
-                    // Slowing starts six slots before the target and adds 0.1 s per slot. This
-                    // lead, the 0.1 step and the 0.6 s threshold together decide the landing slot.
+                    // Slowing starts six slots before the target and adds 0.1 s per slot up to the
+                    // target.
                     if (roundCount >= rotateCount && index == stopIndex - 6)
                     {
                         offset = 0.1f;
@@ -201,7 +201,7 @@ namespace PRIRAVIO
                 {
                     roundCount++;
                 }
-                if (rotateSpeed > 0.6f)
+                if (offset > 0 && index == stopIndex % 28)
                 {
                     Animals[index].AnimalWin();
                     lastWinAnimalIndex = index;
@@ -216,7 +216,7 @@ namespace PRIRAVIO
                         // and the "caijin" sound.
                         if (AppConst.prizes.Length > 2 && AppConst.prizes[2] != null)
                         {
-                            StartCoroutine(runBigPrizeLights(AppConst.prizes[2].animaGameIndex, 6, false));
+                            StartCoroutine(runBigPrizeLights(AppConst.prizes[2].animaGameIndex, 6, true));
                         }
                         else
                         {

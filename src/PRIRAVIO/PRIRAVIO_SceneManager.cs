@@ -263,8 +263,8 @@ namespace PRIRAVIO
                 }
                 else//玩家分数不大于押住分数但又大于0
                 {
-                    setCurrentUserScore(currentUserScore - currentUserScore);
                     ChangeAnimaScore(id, AnimalScore[id] + currentUserScore);
+                    setCurrentUserScore(currentUserScore - currentUserScore);
                     hasYazhu = true;
                     NetMessageSpreader.instance.sendPlayBetMessage();
                 }
@@ -520,19 +520,22 @@ namespace PRIRAVIO
 
         public void setAnimalTime(int id, int value)
         {
-            AnimalTimes[id] = value;
-
-            if (id < 12)
+            if (id < AnimalTimes.Length)
             {
+                AnimalTimes[id] = value;
                 AnimalTimeTexts[id].text = "" + AnimalTimes[id];
             }
         }
 
         public void setPlayersInfo(int index, string name)
         {
-            // Callers pass a 1-based seat, so seats 1 to 6 map to slots 0 to 5. An empty name
-            // shows the empty-seat head picture.
+            // Callers pass a 1-based seat, so seats 1 to 6 map to slots 0 to 5; other seats are
+            // not shown. An empty name shows the empty-seat head picture.
             index--;
+            if (index < 0 || index > 5)
+            {
+                return;
+            }
             if (index >= 0 && index <= 5 && !string.IsNullOrEmpty(name))
             {
                 playerNames[index] = name;
@@ -603,7 +606,8 @@ namespace PRIRAVIO
         public Text timeCounterViewText;
         public void startTimeCounter(TimeOutCallBack _timeoutCallBack, float time)
         {
-            // Any previous callback is dropped, so only the latest one is held.
+            // Any previous callback and count are dropped, so only the latest one runs.
+            CancelInvoke("countingTime");
             timeoutCallBack = null;
             timeoutCallBack += _timeoutCallBack;
             timeLeft = time;
@@ -632,9 +636,14 @@ namespace PRIRAVIO
             }
             else
             {
-                // The counter stops on the tick after reaching 0, so 0 is not shown.
-                // stopTimeCounter also drops the callback without calling it.
+                // The counter stops on the tick after reaching 0, so 0 is not shown; then the
+                // callback runs once.
+                TimeOutCallBack callBack = timeoutCallBack;
                 stopTimeCounter();
+                if (callBack != null)
+                {
+                    callBack();
+                }
             }
         }
 

@@ -145,6 +145,7 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
+        public void ActivateInputField() { }
         string IShown.Shown => "input=\"" + t + "\"";
     }
 
