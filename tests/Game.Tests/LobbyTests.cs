@@ -252,8 +252,7 @@ public class LobbyTests
         Assert.Equal(playShareData.FISH_GAME_SHARK, Engine.Find("selectGame").GetComponent<selectGame>().modleName);
         playShareData.GAME_LOAD_GAME = playShareData.GAME_FISH_SHARK;
         Play.Do("load loadProgress");
-        Play.Do("wait 0.5");
-        Assert.Contains(Engine.Errors, e => e.Contains("'" + playShareData.FISH_GAME_SHARK + "'"));
+        Assert.True(Play.Until(() => Engine.SceneName == playShareData.FISH_GAME_SHARK));
     }
 
     [Fact]
