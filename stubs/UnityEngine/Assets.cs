@@ -84,10 +84,11 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
 
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Renderer, IShown
     {
         public Sprite sprite;
         public Color color = Color.white;
+        string IShown.Shown => sprite == null ? null : "sprite=" + sprite.name;
     }
 
     public class ParticleSystem : Component

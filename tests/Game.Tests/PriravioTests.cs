@@ -26,7 +26,7 @@ public class PriravioTests
     static void Enter(int score = 100000)
     {
         Play.LogIn();
-        Hall.PriravioDrawSeconds = 30;
+        Hall.PriravioDrawSeconds = 40;
         Hall.PriravioNextDraw = null;
         Server.Accounts[Acc].score = score;
         Share.play_currentGame = 9;
@@ -52,7 +52,7 @@ public class PriravioTests
         Assert.True(Play.Until(() => !Shown("kaijiangPanel")));
         Hall.PriravioDrawSeconds = 0;
         Assert.True(Play.Until(BetPhase));
-        Hall.PriravioDrawSeconds = 30;
+        Hall.PriravioDrawSeconds = 40;
     }
 
     [Fact]
@@ -163,9 +163,13 @@ public class PriravioTests
     }
 
     [Fact]
-    public void HistoryKeepsTheLastTwentyNewestFirst()
+    public void TheBoardKeepsTheLastTwentyResultsAndLeavesOutSeatsAndSpotsOffIt()
     {
-        Enter();
+        Play.Start("game_PRIRAVIO");
+        Play.Frame();
+        Scene.setPlayersInfo(7, "玩家七");
+        Scene.setAnimalTime(11, 5);
+        Assert.Empty(Engine.Errors);
         for (int i = 0; i < 21; i++) Scene.showHistory(i % 10, i == 20);
         Assert.Equal(20, Scene.historyIndex.Count);
         Assert.Equal(1, Scene.historyIndex[0]);
