@@ -150,7 +150,8 @@ namespace GameServer
 
         static void PriravioTick()
         {
-            var tables = Server.TablesOf(PriravioGame);
+            // Only tables that exist: the hall or a player made them.
+            var tables = Server.Tables.TryGetValue(PriravioGame, out var list) ? list : new List<Table>();
             foreach (var gone in priravio.Keys.Except(tables).ToArray()) priravio.Remove(gone);
             foreach (var t in tables)
             {

@@ -15,7 +15,7 @@ public class PriravioTests
     static playShareData Share => playShareData.getInstance();
     static PRIRAVIO_SceneManager Scene => PRIRAVIO_SceneManager.instance;
     static PRIRAVIO_CenterOBJ Wheel => PRIRAVIO_CenterOBJ.instance;
-    static server::GameServer.Table Table1 => Server.TablesOf(9)[0];
+    static server::GameServer.Table Table1 { get { lock (Server.Lock) return Server.TablesOf(9)[0]; } }
 
     static string Text(string name) => Play.Get<Text>("PRIRAVIO/" + name).text;
     static bool Shown(string name) => Engine.Find("PRIRAVIO/" + name).activeSelf;
