@@ -1,0 +1,195 @@
+extern alias server;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityNetwork;
+using Xunit;
+using Server = server::GameServer.Server;
+
+[Collection("engine")]
+public class FishTests
+{
+    static playShareData Share => playShareData.getInstance();
+    const string UI = "call \"UI Root\" fishMainUI ";
+    static string Seats => string.Join(",", Server.TablesOf(1)[0].seats.Values);
+    static string Bullet => Play.Text("Main Camera/tPlay2/bullet");
+    static string Cannon => Play.Get<UISprite>("Main Camera/tPlay2/cannon").spriteName;
+
+    /// <summary>Logs in and opens game_fishfrog at table 1, seat 3, as the hall's seat does; waits for the seat.</summary>
+    static fishMain Enter()
+    {
+        Play.LogIn();
+        Share.play_currentGame = playShareData.GAME_FISH_JINCHAN;
+        (Share.play_currentTable, Share.play_currentSeat) = (1, 3);
+        Play.Do("load game_fishfrog");
+        Assert.True(Play.Until(() => Engine.SceneName == "game_fishfrog" && Play.Get<fishMain>("Main Camera").exitEndTime == 1));
+        Play.Frame();
+        return Play.Get<fishMain>("Main Camera");
+    }
+
+    /// <summary>Waits for the hall and its first frame (fishHall.OnDisable needs its Start).</summary>
+    static void InHall()
+    {
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
+        Play.Frame();
+    }
+
+    [Fact]
+    public void TakeScoreAndStoreScoreMoveItAndShowItOnTheScorePanel()
+    {
+        Enter();
+        Assert.Equal("玩家一", Seats);
+        Play.Do(UI + "button_ShowScorePlane");
+        Assert.Equal(("100000", "0"), (Play.Text("UI Root/getScore/value_coin"), Play.Text("UI Root/getScore/value_score")));
+        Play.Do(UI + "button_getScore");
+        Assert.True(Play.Until(() => Play.Text("UI Root/getScore/value_score") == "100000"));
+        Assert.Equal("0", Play.Text("UI Root/getScore/value_coin"));
+        Assert.Equal((0, 100000), (Server.Accounts["13800000001"].score, Server.Accounts["13800000001"].bank));
+
+        Play.Do(UI + "button_saveScore");
+        Assert.True(Play.Until(() => Play.Text("UI Root/getScore/value_coin") == "100000"));
+        Assert.Equal(("0", 100000, 0), (Play.Text("UI Root/getScore/value_score"), Share.play_score, Share.game_show_score));
+    }
+
+    [Fact]
+    public void TheBetWrapsWithinTheTablesLimitsRepeatsWhileHeldAndTheCannonFollows()
+    {
+        var main = Enter();
+        Assert.Equal(("10", "cannon0"), (Bullet, Cannon));
+        Play.Do(UI + "currentPlay_decPower");
+        Assert.Equal(("1000", "cannon1"), (Bullet, Cannon));
+        Play.Do(UI + "currentPlay_addPower");
+        Assert.Equal(("10", "cannon0"), (Bullet, Cannon));
+
+        Play.Do(UI + "pressAddBetButton");
+        Play.Do("wait 1");
+        Play.Do(UI + "releaseAddBetButton");
+        Play.Do("wait 0.5");
+        int held = main.tPlay[2].m_iBet;
+        Assert.InRange(held, 40, 110);
+        Assert.Equal((held.ToString(), held >= main.changeCannonScore1 ? "cannon1" : "cannon0"), (Bullet, Cannon));
+    }
+
+    [Fact]
+    public void LockAutoFireFireRateAndADoubleClickLockAtThePointer()
+    {
+        var main = Enter();
+        Input.mousePosition = new Vector3(3, 4, 9);
+        Play.Do(UI + "currentPlay_doubleClick");
+        Assert.Equal(Quaternion.identity, main.tPlay[2].cannon.transform.rotation);
+
+        Play.Do(UI + "currentPlay_locFish");
+        Assert.Equal((true, "解锁"), (main.bAcanAllFire, Play.Get<UISprite>("UI Root/buttonLock").spriteName));
+        Play.Do(UI + "currentPlay_doubleClick");
+        Assert.Equal(323.13f, main.tPlay[2].cannon.transform.eulerAngles.z, 1);
+
+        Play.Do(UI + "currentPlay_autoFire");
+        Assert.Equal((true, "自动发炮"), (main.bAutoFire, Play.Get<UIButton>("UI Root/spriteAuto").normalSprite));
+        Play.Do("wait 1");
+        Assert.Equal(Time.time, Play.Get<fishMainUI>("UI Root").m_outGameTime);
+
+        Play.Do(UI + "currentPlay_fastSlowButton");
+        Assert.Equal((false, "慢1", 0.5f), (main.bFastSlow, Play.Get<UISprite>("UI Root/buttonFastSlow").spriteName, main.tPlay[2].fireSpace));
+        Play.Do(UI + "currentPlay_fastSlowButton");
+        Assert.Equal((true, "快炮", 0.2f), (main.bFastSlow, Play.Get<UISprite>("UI Root/buttonFastSlow").spriteName, main.tPlay[2].fireSpace));
+    }
+
+    [Fact]
+    public void TheButtonBarHidesAndTheMultiplierPanelToggles()
+    {
+        Enter();
+        Play.Do(UI + "button_hiddenGuiButton");
+        Assert.Equal((false, true), (Engine.Find("UI Root/tween_button_a").activeSelf, Engine.Find("UI Root/tween_button_b").activeSelf));
+        Play.Do(UI + "button_hiddenGuiButton");
+        Assert.Equal((true, false), (Engine.Find("UI Root/tween_button_a").activeSelf, Engine.Find("UI Root/tween_button_b").activeSelf));
+        Play.Do(UI + "showMulti");
+        Assert.True(Engine.Find("UI Root/showMultis").activeSelf);
+        Play.Do(UI + "showMulti");
+        Assert.False(Engine.Find("UI Root/showMultis").activeSelf);
+    }
+
+    [Fact]
+    public void ExitLeavesTheSeatAndGoesBackToTheHall()
+    {
+        Enter();
+        Play.Do(UI + "currentPlay_exit");
+        InHall();
+        Assert.Equal("", Seats);
+    }
+
+    [Fact]
+    public void AnIdlePlayerIsWarnedAt55sActingResetsItAndAt60sItExits()
+    {
+        var main = Enter();
+        var ui = Play.Get<fishMainUI>("UI Root");
+        Assert.True(Play.Until(() => Time.time - ui.m_outGameTime > 57.2f));
+        Assert.Equal("长时间未操作，即将退出游戏", Play.Text("UI Root/systemmessage"));
+        Assert.Equal("由于你长时间未操作 将于2秒后退出游戏", Play.Text("UI Root/outGameMessage"));
+
+        Play.Do(UI + "currentPlay_addPower");
+        Assert.True(Play.Until(() => Play.Text("UI Root/systemmessage") == ""));
+        Assert.Equal(("", false), (Play.Text("UI Root/outGameMessage"), main.sendOnceMsg));
+
+        Play.Do("wait 59");
+        Assert.Equal("game_fishfrog", Engine.SceneName);
+        InHall();
+        Assert.Equal("", Seats);
+    }
+
+    [Fact]
+    public void ChatIsFilteredAndTheVolumeSlidersSetTheVolumes()
+    {
+        Enter();
+        Play.Do("call \"UI Root/button_chat\" button_chat showChatPlane");
+        Play.Do("type \"UI Root/chatPlane/input\" 不要用外挂");
+        Play.Do("click \"UI Root/button_chat\"");
+        Assert.Equal("lines=[[8bddfc]玩家一:[-] 不要用**]", ((IShown)Play.Get<UITextList>("UI Root/chatPlane/textList")).Shown);
+
+        Play.Do("call \"UI Root/voiceMngr\" voiceMngr showButton");
+        Play.Do("call \"UI Root/voiceMngr/setPlane/music_Slider\" UISlider set_value 0.5");
+        Play.Do("call \"UI Root/voiceMngr/setPlane/voice_Slider\" UISlider set_value 0.25");
+        Assert.Equal((0.5f, 0.25f), (MusicMngr.GetSingleton().volumes, MusicMngr.GetSingleton().voicees));
+    }
+
+    [Fact]
+    public void ATakenSeatSendsThePlayerBackAndABetOffTheTableComesBackAsItsMinimum()
+    {
+        Play.LogIn();
+        Server.TablesOf(1)[0].seats[3] = "玩家二";
+        Share.play_currentGame = playShareData.GAME_FISH_JINCHAN;
+        (Share.play_currentTable, Share.play_currentSeat) = (1, 3);
+        Play.Do("load game_fishfrog");
+        InHall();
+        Assert.Equal("玩家二", Seats);
+
+        var main = Enter();
+        main.tPlay[2].updateBullet(5000);
+        main.sendPlayChangeBet(5000);
+        Assert.True(Play.Until(() => Bullet == "10"));
+    }
+
+    [Fact]
+    public void AnotherPlayersBetShowsOnItsSeat()
+    {
+        Enter();
+        Server.Accounts["13800000002"].token = "t2";
+        using var peer = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        peer.Connect(IPAddress.Loopback, Play.TcpPort);
+        Send(peer, 37, 1, "13800000002", "t2", "玩家二");
+        Send(peer, 27, 1, 1, 5);
+        Assert.True(Play.Until(() => Seats.Contains("玩家二")));
+        Send(peer, 34, 300);
+        Assert.True(Play.Until(() => Play.Text("Main Camera/tPlay4/bullet") == "300"));
+        Assert.Equal("cannon1", Play.Get<UISprite>("Main Camera/tPlay4/cannon").spriteName);
+    }
+
+    static void Send(Socket s, int id, params object[] fields)
+    {
+        var m = new NetBitStream();
+        m.WriteInt(id);
+        foreach (var f in fields)
+            if (f is string text) m.WriteString(text); else m.WriteInt((int)f);
+        m.EncodeHeader();
+        s.Send(m.BYTES);
+    }
+}
