@@ -148,7 +148,15 @@ namespace GameServer
                 catch (IndexOutOfRangeException) { if (s.account == null) return; }
                 Tables(s);
             });
-            On(28, (s, m) => Leave(s));
+            On(28, (s, m) =>
+            {
+                m.ReadInt(out int game);
+                m.ReadInt(out int table);
+                var seats = Server.TablesOf(game).FirstOrDefault(t => t.id == table)?.seats;
+                foreach (var seat in seats?.Where(x => x.Value == s.account?.name).ToArray() ?? new KeyValuePair<int, string>[0])
+                    seats.Remove(seat.Key);
+                Leave(s);
+            });
             On(11, (s, m) =>
             {
                 m.ReadInt(out s.game);

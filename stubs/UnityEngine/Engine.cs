@@ -182,7 +182,7 @@ namespace UnityEngine
         /// <summary>Fills the null serialized fields of a scene script with blank placeholders.</summary>
         static void Fill(MonoBehaviour m)
         {
-            if (IsStandIn(m.GetType())) return;
+            if (m.GetType().Assembly == typeof(Engine).Assembly) return;
             foreach (var f in Fields(m.GetType(), true))
             {
                 if (f.IsDefined(typeof(HideInInspector))) continue;

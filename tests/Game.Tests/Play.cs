@@ -21,13 +21,20 @@ public static class Play
     /// <summary>A fresh engine, server state and player prefs; then SCENE built as the first scene.</summary>
     public static void Start(string scene)
     {
+        Reset();
+        Engine.LoadScene(scene);
+    }
+
+    /// <summary>A fresh engine, server state and player prefs, the host's settings pointing at the server.</summary>
+    public static void Reset()
+    {
         if (HttpPort == 0)
         {
             HttpPort = FreePort();
             TcpPort = FreePort();
-            Server.Start(HttpPort, TcpPort);
-            Commands.Setup("http://127.0.0.1:" + HttpPort + "/games/");
+            Server.Start(HttpPort, TcpPort, FreePort(), FreePort());
         }
+        Commands.Setup("http://127.0.0.1:" + HttpPort + "/games/");
         ChatClient.GetSingleton()?._chatMgr.client.Disconnect(0);
         Engine.Reset();
         var manager = new NetworkManager();
@@ -37,7 +44,6 @@ public static class Play
         PlayerPrefs.Reload();
         DonnotDel.startOnce = false;
         playShareData.GAME_LOAD_GAME = 0;
-        Engine.LoadScene(scene);
     }
 
     public static int FreePort()
