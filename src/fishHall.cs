@@ -42,7 +42,7 @@ public class fishHall : MonoBehaviour
 	public GameObject corssSetObj2;
 	public GameObject corssSetObj_five;
 	
-	ArrayList corssSetList;
+	ArrayList corssSetList = new ArrayList();
 	updateSeat seatIndex = null;
 
 	private Vector3 corssScale = new Vector3 (1.0f, 1.0f, 1.0f);
