@@ -11,7 +11,7 @@ public class FishTests
 {
     static playShareData Share => playShareData.getInstance();
     const string UI = "call \"UI Root\" fishMainUI ";
-    static string Seats => string.Join(",", Server.TablesOf(1)[0].seats.Values);
+    static string Seats { get { lock (Server.Lock) return string.Join(",", Server.TablesOf(1)[0].seats.Values); } }
     static string Bullet => Play.Text("Main Camera/tPlay2/bullet");
     static string Cannon => Play.Get<UISprite>("Main Camera/tPlay2/cannon").spriteName;
 
@@ -25,13 +25,6 @@ public class FishTests
         Assert.True(Play.Until(() => Engine.SceneName == "game_fishfrog" && Play.Get<fishMain>("Main Camera").exitEndTime == 1));
         Play.Frame();
         return Play.Get<fishMain>("Main Camera");
-    }
-
-    /// <summary>Waits for the hall and its first frame (fishHall.OnDisable needs its Start).</summary>
-    static void InHall()
-    {
-        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
-        Play.Frame();
     }
 
     [Fact]
@@ -64,10 +57,12 @@ public class FishTests
         Play.Do(UI + "pressAddBetButton");
         Play.Do("wait 1");
         Play.Do(UI + "releaseAddBetButton");
-        Play.Do("wait 0.5");
         int held = main.tPlay[2].m_iBet;
         Assert.InRange(held, 40, 110);
-        Assert.Equal((held.ToString(), held >= main.changeCannonScore1 ? "cannon1" : "cannon0"), (Bullet, Cannon));
+        Assert.True(Play.Until(() => Bullet == held.ToString()));
+        Assert.Equal(held >= main.changeCannonScore1 ? "cannon1" : "cannon0", Cannon);
+        Play.Do("wait 0.5");
+        Assert.Equal(held, main.tPlay[2].m_iBet);
     }
 
     [Fact]
@@ -113,8 +108,7 @@ public class FishTests
     {
         Enter();
         Play.Do(UI + "currentPlay_exit");
-        InHall();
-        Assert.Equal("", Seats);
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Seats == ""));
     }
 
     [Fact]
@@ -123,17 +117,15 @@ public class FishTests
         var main = Enter();
         var ui = Play.Get<fishMainUI>("UI Root");
         Assert.True(Play.Until(() => Time.time - ui.m_outGameTime > 57.2f));
-        Assert.Equal("长时间未操作，即将退出游戏", Play.Text("UI Root/systemmessage"));
         Assert.Equal("由于你长时间未操作 将于2秒后退出游戏", Play.Text("UI Root/outGameMessage"));
+        Assert.True(Play.Until(() => Play.Text("UI Root/systemmessage") == "长时间未操作，即将退出游戏"));
 
         Play.Do(UI + "currentPlay_addPower");
-        Assert.True(Play.Until(() => Play.Text("UI Root/systemmessage") == ""));
         Assert.Equal(("", false), (Play.Text("UI Root/outGameMessage"), main.sendOnceMsg));
-
-        Play.Do("wait 59");
+        Assert.True(Play.Until(() => Play.Text("UI Root/systemmessage") == ""));
+        Assert.True(Play.Until(() => Time.time - ui.m_outGameTime > 59.5f));
         Assert.Equal("game_fishfrog", Engine.SceneName);
-        InHall();
-        Assert.Equal("", Seats);
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Seats == ""));
     }
 
     [Fact]
@@ -155,11 +147,11 @@ public class FishTests
     public void ATakenSeatSendsThePlayerBackAndABetOffTheTableComesBackAsItsMinimum()
     {
         Play.LogIn();
-        Server.TablesOf(1)[0].seats[3] = "玩家二";
+        lock (Server.Lock) Server.TablesOf(1)[0].seats[3] = "玩家二";
         Share.play_currentGame = playShareData.GAME_FISH_JINCHAN;
         (Share.play_currentTable, Share.play_currentSeat) = (1, 3);
         Play.Do("load game_fishfrog");
-        InHall();
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
         Assert.Equal("玩家二", Seats);
 
         var main = Enter();
