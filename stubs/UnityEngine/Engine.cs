@@ -472,10 +472,9 @@ namespace UnityEngine
 
         static void Resume(Coroutine c)
         {
-            if (c.done || !coroutines.Contains(c)) return;
+            if (c.done || !coroutines.Contains(c) || frameCount < c.resumeFrame) return;
             switch (c.waitFor)
             {
-                case null: if (frameCount < c.resumeFrame) return; break;
                 case WaitForSeconds w: if (time < c.until) return; break;
                 case WaitForSecondsRealtime r: if (unscaledTime < c.until) return; break;
                 case Coroutine inner: if (!inner.done) return; break;
@@ -509,9 +508,9 @@ namespace UnityEngine
                     case WaitForSeconds w: c.waitFor = w; c.until = time + w.seconds; return;
                     case WaitForSecondsRealtime r: c.waitFor = r; c.until = unscaledTime + r.seconds; return;
                     case WaitForEndOfFrame _: c.atEndOfFrame = true; return;
-                    case Coroutine inner: if (inner.done) continue; c.waitFor = inner; return;
-                    case CustomYieldInstruction ci: if (!ci.keepWaiting) continue; c.waitFor = ci; return;
-                    case AsyncOperation a: if (a.isDone) continue; c.waitFor = a; return;
+                    case Coroutine inner: c.waitFor = inner; return;
+                    case CustomYieldInstruction ci: c.waitFor = ci; return;
+                    case AsyncOperation a: c.waitFor = a; return;
                     case IEnumerator nested: c.stack.Push(nested); continue;
                     default: return;
                 }
