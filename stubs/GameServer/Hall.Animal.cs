@@ -1,4 +1,4 @@
-// The animal wheel game (game 7, scene game_animal). A player sits with 27 {game, table, seat},
+// Stand-in of the game server, the animal wheel game (game 7, scene game_animal). A player sits with 27 {game, table, seat},
 // bets with 101 {15 spots}, takes or stores score with 205/207 and leaves with 28. Each table runs
 // a round loop: betting for the table's betTime (100 start, 101 all bets, 34 a player's total, 105
 // a refused bet), 102 stop, 103 the result paid by the multipliers the start sent, then a pause

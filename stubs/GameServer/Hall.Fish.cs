@@ -1,4 +1,4 @@
-// The fish games' table (game_fishfrog, game_fishHappy; fishMain): taking a seat (27), the bet
+// Stand-in of the game server, the fish games' table (game_fishfrog, game_fishHappy; fishMain): taking a seat (27), the bet
 // (34), taking and storing score (205/207, answered on 204/206), the idle notice (10001,
 // answered with the system warning 47) and leaving the table (23).
 using System.Collections.Generic;

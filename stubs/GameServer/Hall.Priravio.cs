@@ -1,4 +1,4 @@
-// The PRIRAVIO wheel game (game 9): a seat at a table, each table's round loop (the bet phase,
+// Stand-in of the game server, the PRIRAVIO wheel game (game 9): a seat at a table, each table's round loop (the bet phase,
 // then the draw on the 28-slot wheel), the bets, and taking and storing score in the warehouse.
 // Layouts as the client's NetMessageSpreader reads them.
 using System;
@@ -13,9 +13,8 @@ namespace GameServer
         public const int PriravioGame = 9;
         /// <summary>Seconds a draw lasts before the next bet phase (the wheel's show on the client), and those of a jackpot draw.</summary>
         public static int PriravioDrawSeconds = 40, PriravioJackpotSeconds = 120;
-        /// <summary>The slots of the next draw (where the wheel stops, then a jackpot's second and third prize); null for random ones.
-        /// The environment's PRIRAVIO_DRAW (e.g. "0,5,10") sets the first draw.</summary>
-        public static int[] PriravioNextDraw = Environment.GetEnvironmentVariable("PRIRAVIO_DRAW")?.Split(',').Select(int.Parse).ToArray();
+        /// <summary>The slots of the next draw (where the wheel stops, then a jackpot's second and third prize); null for random ones.</summary>
+        public static int[] PriravioNextDraw;
         /// <summary>The animal on each slot of the wheel: 0-7 animals, 8 the shark, 9 the gold shark (the jackpot).</summary>
         public static readonly int[] PriravioSlots = { 9, 0, 1, 2, 3, 4, 5, 8, 6, 7, 0, 1, 2, 3, 9, 4, 5, 6, 7, 0, 1, 8, 2, 3, 4, 5, 6, 7 };
         /// <summary>What a stake on each of the 11 spots pays, times the stake: spot N wins when animal N is drawn, spot 10 when any of the animals 4-7 is.</summary>

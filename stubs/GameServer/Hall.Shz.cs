@@ -1,4 +1,4 @@
-// The SHZ slot game (game_shuiHu, SHZ_netMessage): entry (209 → 208), the spin on the client's nine
+// Stand-in of the game server, the SHZ slot game (game_shuiHu, SHZ_netMessage): entry (209 → 208), the spin on the client's nine
 // lines (101 → 103), the dice gamble (109 → 110), the bonus rounds (108 → 113), the end of a gamble
 // (107), the safe box (205 → 204, 207 → 206) and the exit (23). The score carries every win at once;
 // the player's pending win (what a gamble may stake) and bonus rounds are kept here.

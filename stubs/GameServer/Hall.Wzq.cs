@@ -1,4 +1,4 @@
-// Five-in-a-row (game 15) at the hall's tables, two players a table, in WZQ_Network's layouts:
+// Stand-in of the game server, five-in-a-row (game 15) at the hall's tables, two players a table, in WZQ_Network's layouts:
 // sitting down (1509), ready with a bet (1501, refused below the table's minimum or above the
 // score), colours and turns (1502, black first), stones relayed (1503) and judged for five in a
 // row here too (1504), concede (1505), draws (1506, 1507, 1508), the turn timer (1510) and

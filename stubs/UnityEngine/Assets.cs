@@ -17,26 +17,18 @@ namespace UnityEngine
         bool playing;
         public AudioClip clip;
         public float volume = 1;
-        public float pitch = 1;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, mute;
         public float time { get => isPlaying ? Time.time - startedAt : 0; set { } }
         public bool isPlaying => playing && (loop || (clip != null && Time.time - startedAt < clip.length));
         public void Play() { playing = clip != null; startedAt = Time.time; }
-        public void Play(ulong delay) => Play();
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
         public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 
     public class Texture : Object
     {
         public int width => 1;
         public int height => 1;
-    }
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { }
     }
 
     public class Shader : Object
@@ -49,40 +41,29 @@ namespace UnityEngine
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public Material() { }
-        public Material(Material source) { mainTexture = source.mainTexture; color = source.color; }
         public Texture mainTexture;
         public Color color = Color.white;
-        public Shader shader;
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
         public void SetTextureOffset(string prop, Vector2 offset) => offsets[prop] = offset;
-        public Vector2 GetTextureOffset(string prop) => offsets.TryGetValue(prop, out var v) ? v : Vector2.zero;
         public void SetFloat(string prop, float value) => floats[prop] = value;
         public void SetInt(string prop, int value) => floats[prop] = value;
         public void SetTexture(string prop, Texture texture) { if (prop == "_MainTex") mainTexture = texture; }
-        public float GetFloat(string prop) => floats.TryGetValue(prop, out var v) ? v : 0;
     }
 
     public class Sprite : Object
     {
         public Rect rect => new Rect(0, 0, 1, 1);
-        public Texture2D texture => null;
     }
-
-    public class Font : Object { }
 
     public class Renderer : Component
     {
         Material[] mats;
         public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
         /// <summary>A blank renderer has two blank materials (the scripts index slot 1).</summary>
         public Material[] materials { get => mats ??= new[] { new Material { name = name }, new Material { name = name } }; set => mats = value; }
         public Material[] sharedMaterials { get => materials; set => materials = value; }
         public Material material { get => materials[0]; set => materials[0] = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer, IShown
     {
@@ -123,7 +104,6 @@ namespace UnityEngine
         public float orthographicSize = 5;
         public bool orthographic;
         public int cullingMask = -1;
-        public float depth;
         public float fieldOfView = 60;
         /// <summary>Screen and world are the same space: the stand-in draws nothing.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p) => p;
@@ -136,10 +116,7 @@ namespace UnityEngine
         internal string state;
         internal float startedAt;
         public bool IsName(string name) => state == name;
-        public float normalizedTime => Time.time - startedAt;
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     /// <summary>Keeps its parameters and the state last played; it animates nothing.</summary>
     public class Animator : Behaviour
@@ -147,15 +124,12 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly AnimatorStateInfo info = new AnimatorStateInfo { state = "" };
         public float speed = 1;
-        public RuntimeAnimatorController runtimeAnimatorController;
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void Play(string state) => Play(state, -1, 0);
         public void Play(string state, int layer) => Play(state, layer, 0);
         public void Play(string state, int layer, float normalizedTime) { info.state = state; info.startedAt = Time.time; }
@@ -165,23 +139,17 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public float speed = 1, time;
-        public string name;
+        public float speed = 1;
     }
-
-    public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
 
     /// <summary>Legacy animation: keeps the clip it plays.</summary>
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         string playing;
-        public WrapMode wrapMode;
-        public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : states[name] = new AnimationState { name = name };
+        public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : states[name] = new AnimationState();
         public bool isPlaying => playing != null;
-        public bool Play() => Play("");
         public bool Play(string name) { playing = name; return true; }
         public void Stop() => playing = null;
-        public bool IsPlaying(string name) => playing == name;
     }
 }

@@ -580,7 +580,6 @@ namespace UnityEngine
         public bool isDone => done;
         public float progress => done ? 1f : 0.9f;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         internal void Finish() => done = true;
     }
 }

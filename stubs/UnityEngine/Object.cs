@@ -8,7 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
 
     public class Object
     {
@@ -22,8 +21,6 @@ namespace UnityEngine
             get => this is Component c && c.m_gameObject != null ? c.m_gameObject.name : m_name ?? "";
             set { if (this is Component c && c.m_gameObject != null) c.m_gameObject.name = value; else m_name = value; }
         }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => id;
 
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static bool operator ==(Object a, Object b)
@@ -41,16 +38,12 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
             => Engine.Clone(original, null, false, t => { t.position = position; t.rotation = rotation; });
         public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
             => Engine.Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Instantiate((Object)original, position, rotation);
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) => Engine.KeepOnLoad(obj);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -99,7 +92,6 @@ namespace UnityEngine
         public bool activeSelf => m_active;
         public bool activeInHierarchy => !destroyed && !asset && m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool active { get => activeInHierarchy; set => SetActive(value); }
-        public bool CompareTag(string t) => m_tag == t;
         // Unity 4 shortcut.
         public Collider collider => GetComponent<Collider>();
 
@@ -137,9 +129,7 @@ namespace UnityEngine
                 c = AddComponent(type);
             return c;
         }
-        public Component GetComponent(string type) => components.FirstOrDefault(x => x.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(x => x is T && !x.destroyed).Cast<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(x => type.IsInstanceOfType(x) && !x.destroyed).ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -176,11 +166,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour m && !m.destroyed) any |= Engine.Message(m, method, value);
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var go in transform.Subtree().Select(t => t.gameObject).Where(g => g.activeInHierarchy).ToArray())
-                go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -220,11 +205,9 @@ namespace UnityEngine
         public GameObject gameObject => m_gameObject;
         public Transform transform => m_gameObject?.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.CompareTag(t);
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
@@ -234,14 +217,10 @@ namespace UnityEngine
         public void SendMessage(string method) => gameObject.SendMessage(method);
         public void SendMessage(string method, object value) => gameObject.SendMessage(method, value);
         public void SendMessage(string method, object value, SendMessageOptions options) => gameObject.SendMessage(method, value, options);
-        public void BroadcastMessage(string method, object value = null) => gameObject.BroadcastMessage(method, value);
 
         // Unity 4 shortcuts.
         public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
-        public AudioSource audio => GetComponent<AudioSource>();
-        public Animation animation => GetComponent<Animation>();
-        public Camera camera => GetComponent<Camera>();
     }
 
     public class Behaviour : Component
@@ -252,14 +231,12 @@ namespace UnityEngine
             get => m_enabled;
             set { if (m_enabled == value) return; m_enabled = value; Engine.EnabledChanged(this); }
         }
-        public bool isActiveAndEnabled => m_enabled && gameObject != null && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, enabledCalled;
 
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -272,14 +249,11 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
         public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
 
         public static void print(object message) => Debug.Log(message);
     }

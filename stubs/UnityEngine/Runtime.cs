@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float deltaTime => Engine.deltaTime;
         public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
         public static float realtimeSinceStartup => Engine.unscaledTime;
-        public static float fixedDeltaTime => Engine.FixedDeltaTime;
         public static int frameCount => Engine.frameCount;
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
     }
@@ -34,9 +33,7 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     /// <summary>Keys and mouse buttons that the host presses; a press lasts one frame.</summary>
@@ -67,14 +64,9 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool anyKeyDown => down.Count > 0;
         public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];
-        public static Touch GetTouch(int index) => touches[index];
     }
-
-    public enum RuntimePlatform { WindowsPlayer, WindowsEditor, OSXPlayer, OSXEditor, LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
     {
@@ -87,19 +79,14 @@ namespace UnityEngine
         public static string dataPath => Folder("Data");
         public static string streamingAssetsPath => Folder(Path.Combine("Data", "StreamingAssets"));
         public static string persistentDataPath => Folder("Persistent");
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isMobilePlatform => false;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static string loadedLevelName => Engine.SceneName;
-        public static int loadedLevel => Engine.SceneIndex(Engine.SceneName);
 
         public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
         public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
         public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
         public static AsyncOperation LoadLevelAsync(int index) => SceneManagement.SceneManager.LoadSceneAsync(index);
         public static void Quit() => Engine.Quit();
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static class Screen
@@ -118,7 +105,6 @@ namespace UnityEngine
     {
         public static string deviceModel => "PC";
         public static string operatingSystem => Environment.OSVersion.ToString();
-        public static string deviceUniqueIdentifier => Environment.MachineName;
     }
 
     public static class Debug
@@ -131,7 +117,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         public static void Break() => Engine.LogSink("Warning", "Debug.Break");
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     /// <summary>PlayerPrefs kept in a file under the persistent data folder.</summary>
@@ -170,9 +155,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) =>
             Values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Set("", null); }
-        public static void Save() { }
     }
 
     public static class Resources
@@ -226,22 +208,19 @@ namespace UnityEngine
     }
 
     public class GUIStyleState { public Color textColor; }
-    public class GUIStyle { public GUIStyleState normal = new GUIStyleState(); public int fontSize; }
-    public class GUISkin { public GUIStyle label = new GUIStyle(); public GUIStyle button = new GUIStyle(); }
+    public class GUIStyle { public GUIStyleState normal = new GUIStyleState(); }
+    public class GUISkin { public GUIStyle label = new GUIStyle(); }
 
     /// <summary>Immediate-mode GUI: OnGUI is not called, nothing is drawn.</summary>
     public static class GUI
     {
         public static GUISkin skin { get; } = new GUISkin();
         public static void Label(Rect r, string text) { }
-        public static void Label(Rect r, string text, GUIStyle style) { }
-        public static bool Button(Rect r, string text) => false;
     }
 
     public static class GUILayout
     {
         public static bool Button(string text, params object[] options) => false;
-        public static void Label(string text, params object[] options) { }
     }
 }
 
@@ -253,13 +232,10 @@ namespace UnityEngine.SceneManagement
         public int buildIndex;
     }
 
-    public enum LoadSceneMode { Single, Additive }
-
     public static class SceneManager
     {
         /// <summary>Loads a scene of the host's table at the end of the frame; a scene not in the table logs Unity's error.</summary>
-        public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
-        public static void LoadScene(string name, LoadSceneMode mode)
+        public static void LoadScene(string name)
         {
             if (!Engine.HasScene(name)) { Engine.LoadScene(name); return; }
             Engine.RequestScene(name);

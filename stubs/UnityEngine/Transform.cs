@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform m_parent;
@@ -67,17 +65,8 @@ namespace UnityEngine
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
 
-        public void Translate(Vector3 v) => Translate(v, Space.Self);
-        public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-        public void Rotate(Vector3 euler, Space space)
-        {
-            var q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+        public void Translate(Vector3 v) => position += rotation * v;
+        public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 
         public bool IsChildOf(Transform p)
@@ -85,15 +74,12 @@ namespace UnityEngine
             for (var t = this; t != null; t = t.m_parent) if (t == p) return true;
             return false;
         }
-        public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (m_parent == null) return;
             m_parent.children.Remove(this);
             m_parent.children.Insert(Mathf.Clamp(index, 0, m_parent.children.Count), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         /// <summary>Finds a child by name or path; under scene content a miss gives a placeholder.</summary>
         public Transform Find(string path)

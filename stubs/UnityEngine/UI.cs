@@ -58,25 +58,14 @@ namespace UnityEngine.UI
     public class Text : Graphic, IShown
     {
         public string text = "";
-        public int fontSize = 14;
-        public Font font;
         string IShown.Shown => "text=\"" + text + "\"";
     }
 
     public class Image : Graphic, IShown
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public Sprite overrideSprite { get => sprite; set => sprite = value; }
-        public float fillAmount = 1;
-        public Type type;
-        public void SetNativeSize() { }
         string IShown.Shown => "sprite=" + (sprite == null ? "none" : sprite.name);
-    }
-
-    public class RawImage : Graphic
-    {
-        public Texture texture;
     }
 
     public struct SpriteState
@@ -87,7 +76,6 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
         public SpriteState spriteState;
         public virtual bool IsInteractable() => interactable && enabled;
     }
@@ -103,13 +91,10 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public ToggleGroup group;
         bool on;
         public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
         string IShown.Shown => "toggle=" + (on ? "on" : "off");
     }
-
-    public class ToggleGroup : MonoBehaviour { }
 
     public class Slider : Selectable, IShown
     {
@@ -125,7 +110,6 @@ namespace UnityEngine.UI
     {
         public class ScrollEvent : UnityEvent<float> { }
         public ScrollEvent onValueChanged = new ScrollEvent();
-        public float size;
         float v;
         public float value { get => v; set { value = Mathf.Clamp01(value); if (v == value) return; v = value; onValueChanged.Invoke(value); } }
         string IShown.Shown => "value=" + v;
@@ -134,9 +118,7 @@ namespace UnityEngine.UI
     public class InputField : Selectable, IShown
     {
         public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public int characterLimit;
         string t = "";
         public string text
@@ -159,10 +141,7 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize = new Vector2(100, 100), spacing;
-        public Constraint constraint;
-        public int constraintCount;
     }
 
     public class CanvasScaler : MonoBehaviour

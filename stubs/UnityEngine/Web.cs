@@ -17,7 +17,6 @@ namespace UnityEngine
         public void AddField(string name, string value) => fields.Add(new KeyValuePair<string, string>(name, value ?? ""));
         public void AddField(string name, int value) => AddField(name, value.ToString());
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
-        public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
     }
 
     public class WWW : CustomYieldInstruction, IDisposable
@@ -98,8 +97,6 @@ namespace UnityEngine
         public Object mainAsset => Get(name.Split('/').Last().Split('.')[0], typeof(GameObject));
         public Object Load(string name) => Get(name, null);
         public Object Load(string name, Type type) => Get(name, type);
-        public Object LoadAsset(string name) => Get(name, null);
-        public T LoadAsset<T>(string name) where T : Object => (T)Get(name, typeof(T));
         public Object[] LoadAll() => assets.Values.Append(mainAsset).Distinct().ToArray();
         public void Unload(bool unloadAllLoadedObjects) { }
     }

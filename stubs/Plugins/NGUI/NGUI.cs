@@ -37,7 +37,6 @@ public class UIWidget : MonoBehaviour, IShown
 public class UILabel : UIWidget
 {
     public string text = "";
-    public int fontSize = 16;
     public override string Shown => "text=\"" + text + "\"";
 }
 
@@ -57,7 +56,6 @@ public class UISprite : UIWidget
     public string spriteName = "";
     public UIAtlas atlas;
     public UISpriteData GetAtlasSprite() => atlas == null ? null : atlas.GetSprite(spriteName);
-    public void MakePixelPerfect() { }
     public override string Shown => "sprite=" + spriteName + (alpha < 1 ? " alpha=" + alpha.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : "");
 }
 
@@ -75,7 +73,6 @@ public class UI2DSpriteAnimation : MonoBehaviour
     float playedFor;
     public bool isPlaying => enabled;
     public void Play() => enabled = true;
-    public void Pause() => enabled = false;
     // As NGUI: it stops without frames, or after its last frame when it does not loop.
     void Update()
     {
@@ -175,10 +172,7 @@ public class UIProgressBar : MonoBehaviour, IShown
 
 public class UISlider : UIProgressBar { }
 
-public class UIScrollBar : UIProgressBar
-{
-    public float barSize = 1;
-}
+public class UIScrollBar : UIProgressBar { }
 
 public class UIScrollView : MonoBehaviour
 {
