@@ -10,7 +10,17 @@ public static partial class Scenes
         Engine.AddScene("boot", () => Add("LoaderScene", typeof(LoaderScene)));
         Engine.AddScene("login", () =>
             Set(Add("login", typeof(getPublicId), typeof(DonnotDel), typeof(InitObject), typeof(login)).GetComponent<DonnotDel>(), "netGameObject", netMessage));
-        Engine.AddScene("register", () => Add("register", typeof(register)));
+        Engine.AddScene("register", () =>
+        {
+            // The up- and down-score remarks are typed into inputs whose labels register reads.
+            var register = Add("register", typeof(register)).GetComponent<register>();
+            foreach (var remark in new[] { "warnUpScore", "warnDownScore" })
+            {
+                var label = Add("register/" + remark, typeof(UIInput), typeof(UILabel)).GetComponent<UILabel>();
+                label.GetComponent<UIInput>().label = label;
+                Set(register, remark, label);
+            }
+        });
         Engine.AddScene("selectGame", () => Add("selectGame", typeof(selectGame)));
         Engine.AddScene("hallScene", () =>
         {

@@ -5,10 +5,9 @@ public class voiceMngr : MonoBehaviour {
     public GameObject setPlaneObj;
 	// Use this for initialization
 	void Start () {
-        // Both sliders start from MusicMngr's single volumes value, not from separate music and
-        // effect levels.
+        // The sliders start from MusicMngr's music and effect volumes.
         music_Slider.value = MusicMngr.GetSingleton().volumes;
-        voice_Slider.value = MusicMngr.GetSingleton().volumes;
+        voice_Slider.value = MusicMngr.GetSingleton().voicees;
 
         // The panel starts hidden, and showButton toggles it.
         setPlaneObj.SetActive(false);

@@ -204,11 +204,12 @@ namespace GameServer
         {
             m.ReadString(out string acc);
             m.ReadInt(out int score);
+            m.ReadString(out string remark);
             int id = down ? 46 : 45;
             if (!Server.Accounts.TryGetValue(acc, out var a)) s.Send(id, 0, 2);
-            else if (a.pending) s.Send(id, 0, 1);
+            else if (a.pending != null) s.Send(id, 0, 1);
             else if (down && score > a.score) s.Send(id, 0, 3);
-            else { a.pending = true; s.Send(id, 1, 0); }
+            else { a.pending = remark; s.Send(id, 1, 0); }
         }
 
         /// <summary>The hall's tables: 22 (the count), then for each table 49 (its limits) and 21 (who sits where).</summary>

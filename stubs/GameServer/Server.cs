@@ -11,8 +11,8 @@ namespace GameServer
         public string acc, name, pass, token = "";
         /// <summary>Score carried by the player, and score stored in the game (the warehouse).</summary>
         public int score, bank;
-        /// <summary>An up- or down-score request waiting for an operator.</summary>
-        public bool pending;
+        /// <summary>The remark of an up- or down-score request waiting for an operator, else null.</summary>
+        public string pending;
     }
 
     public class Table

@@ -1,6 +1,7 @@
 // Stand-in of the game's web and login server: games/public9.xml (the server list, pointing at
-// itself), blank asset bundles under games/, and the form posts the client makes, answered with
-// the JSON keys the client reads ("result" "Success", or a "reason" code).
+// itself), blank asset bundles under games/windows/ (the client's platform folder), and the form
+// posts the client makes, answered with the JSON keys the client reads ("result" "Success", or a
+// "reason" code).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,7 +42,7 @@ namespace GameServer
             if (path == "/games/public9.xml")
                 body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><root><public publicId=\"1\" publicVersion=\"1\"/>" +
                     "<gameObject ip=\"127.0.0.1\" port=\"" + Server.HttpPort + "\" proxy=\"0\"/></root>");
-            else if (path.StartsWith("/games/") && path.EndsWith(".assetbundle"))
+            else if (path.StartsWith("/games/windows/") && path.EndsWith(".assetbundle"))
                 body = new byte[16];
             else if (c.Request.HttpMethod == "POST")
             {

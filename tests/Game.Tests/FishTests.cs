@@ -141,6 +141,9 @@ public class FishTests
         Play.Do("call \"UI Root/voiceMngr/setPlane/music_Slider\" UISlider set_value 0.5");
         Play.Do("call \"UI Root/voiceMngr/setPlane/voice_Slider\" UISlider set_value 0.25");
         Assert.Equal((0.5f, 0.25f), (MusicMngr.GetSingleton().volumes, MusicMngr.GetSingleton().voicees));
+        Play.Do("load game_fishfrog");
+        Play.Do("wait 0.2");
+        Assert.Equal((0.5f, 0.25f), (MusicMngr.GetSingleton().volumes, MusicMngr.GetSingleton().voicees));
     }
 
     [Fact]

@@ -183,7 +183,11 @@ public class LobbyTests
         Assert.Equal("分数太小,申请失败，请重新输入", Answer());
         Play.Do("type register/playUpScore 500");
         Play.Do("call register register playUpScoreSubmit");
+        Assert.Equal("请输入申请的备注信息", Answer());
+        Play.Do("type register/warnUpScore 微信转账");
+        Play.Do("call register register playUpScoreSubmit");
         Assert.Equal("申请成功 请等待服务器处理消息！", Answer());
+        Assert.Equal("微信转账", Server.Accounts["13800000001"].pending);
         Play.Do("call register register playUpScoreSubmit");
         Assert.Equal("有未处理的申请，请等待处理结果！", Answer());
 
@@ -192,8 +196,9 @@ public class LobbyTests
         Play.Do("type register/playDownScore 100001");
         Play.Do("call register register playDownScoreSubmit");
         Assert.Equal("分数太大,申请失败，请重新输入", Answer());
-        Server.Accounts["13800000001"].pending = false;
+        Server.Accounts["13800000001"].pending = null;
         Play.Do("type register/playDownScore 1000");
+        Play.Do("type register/warnDownScore 提现");
         Play.Do("call register register playDownScoreSubmit");
         Assert.Equal("申请成功 请等待服务器处理消息！", Answer());
     }
@@ -203,6 +208,7 @@ public class LobbyTests
     {
         Play.Do("call selectGame selectGame onclck " + button);
         Assert.True(Play.Until(() => PlayerPrefs.GetInt("SelectGameObject" + button) == 1));
+        Assert.Empty(Engine.Errors);
         Assert.Equal("selectGame", Engine.SceneName);
         Play.Do("call selectGame selectGame onclck " + button);
         Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));

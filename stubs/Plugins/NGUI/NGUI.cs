@@ -36,7 +36,9 @@ public class UIWidget : MonoBehaviour, IShown
 
 public class UILabel : UIWidget
 {
-    public string text = "";
+    string t = "";
+    /// <summary>A null text is kept as "", as NGUI's label does.</summary>
+    public string text { get => t; set => t = value ?? ""; }
     public override string Shown => "text=\"" + text + "\"";
 }
 
