@@ -31,7 +31,9 @@ public static partial class Scenes
             Add("Scroll View/All_corssSet", typeof(UIWrapContent)).tag = "All_corssSet";
         });
         Engine.AddScene("loadProgress", () => Size(Add("loadProgress", typeof(setProgressBack)).GetComponent<setProgressBack>(), "backLogo", 12));
-        Engine.AddScene("exitGame", () => Add("exitGame", typeof(exitGame)));
+        // The hall it opens needs the network object; a game not entered through login (the ATT's own hall) has none yet.
+        Engine.AddScene("exitGame", () =>
+            Set(Add("exitGame", typeof(exitGame), typeof(DonnotDel)).GetComponent<DonnotDel>(), "netGameObject", netMessage));
 
         Engine.AddResource("MusicMngr", () => Engine.Prefab(() =>
         {

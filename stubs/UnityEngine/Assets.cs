@@ -100,7 +100,6 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public float nearClipPlane = 0.3f, farClipPlane = 1000;
         public float aspect => (float)Screen.width / Screen.height;
-        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
         public float orthographicSize = 5;
         public bool orthographic;
         public int cullingMask = -1;

@@ -187,14 +187,9 @@ namespace UnityEngine
             return path.Contains('/') ? ph.transform.Find(path.Substring(first.Length + 1)).gameObject : ph;
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            var g = Engine.Live.FirstOrDefault(x => x.m_tag == tag && x.activeInHierarchy);
-            if (g != null) return g;
-            g = Engine.Placeholder(tag, null);
-            g.tag = tag;
-            return g;
-        }
+        /// <summary>As in Unity, null when no active object carries the tag: a scene's tagged objects are in its table.</summary>
+        public static GameObject FindGameObjectWithTag(string tag) =>
+            Engine.Live.FirstOrDefault(x => x.m_tag == tag && x.activeInHierarchy);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.Live.Where(x => x.m_tag == tag && x.activeInHierarchy).ToArray();
     }

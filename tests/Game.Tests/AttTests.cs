@@ -142,6 +142,21 @@ public class AttTests : IDisposable
     }
 
     [Fact]
+    public void ASeatInTheLobbysHallPlaysThePlayersScoreUnderHisName()
+    {
+        Play.LogIn();
+        LobbyTests.EnterHall(11);
+        Assert.True(Play.Until(() => Engine.Find("Scroll View/All_corssSet/corssSet0/message/min") != null));
+        Play.Do("click \"Scroll View/All_corssSet/corssSet0/Label1/Button0\"");
+        Assert.True(Play.Until(() => Engine.SceneName == "game_ATT"));
+        Run(0.2f);
+        Assert.Equal(("100000", "玩家一"), (Text("ATT/UI/Global/UIDGetScore/Background/Coin"), Text("ATT/UI/Global/UISetting/User/Name")));
+        Do("click ATT/UI/Global/UIDGetScore/Background/Pull");
+        Run(0.1f);
+        Assert.Equal("100", Text("ATT/UI/Player0/Score"));
+    }
+
+    [Fact]
     public void CreditExchangeAndSoundSettings()
     {
         Game(1000, 0);
@@ -290,6 +305,9 @@ public class AttTests : IDisposable
         Engine.Frame(0.02f);
         Assert.Equal("exitGame", Engine.SceneName);
         Assert.Equal(800, LibAlg.player.coin);
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
+        Play.Frame();
+        Assert.Empty(Engine.Errors);
     }
 
     [Theory]

@@ -204,7 +204,7 @@ public class LobbyTests
     }
 
     /// <summary>Picks a game: the first pick downloads its bundle, the second opens its hall.</summary>
-    static void EnterHall(int button)
+    internal static void EnterHall(int button)
     {
         Play.Do("call selectGame selectGame onclck " + button);
         Assert.True(Play.Until(() => PlayerPrefs.GetInt("SelectGameObject" + button) == 1));

@@ -50,6 +50,13 @@ namespace GARSARA.Poker
         {
             instence = this;
             LibAlg.local = this;
+            // 大厅进入: the lobby player's score and name, as DDZ_LocalDrive.StartPoker takes them
+            if (UnityNetwork.playShareData.GAME_LOAD_GAME == UnityNetwork.playShareData.GAME_FISH_ATT)
+            {
+                UnityNetwork.playShareData shareData = UnityNetwork.playShareData.getInstance();
+                LibAlg.player.nickname = shareData.play_funs_name;
+                LibAlg.player.coin = shareData.play_score;
+            }
             // 比倍历史: the cabinet's earlier double-up cards
             for (int i = 0; i < AlgDef.HISTORY_MAX; i++)
             {
