@@ -281,6 +281,11 @@ namespace PRIRAVIO
             {
                 return;
             }
+            // The stakes already on the board are given back before the replay.
+            for (int i = 0; i < AnimalScore.Length; i++)
+            {
+                setCurrentUserScore(currentUserScore + AnimalScore[i]);
+            }
             // Animals are replayed in index order against a shrinking balance. An animal whose
             // last bet no longer fits is set to 0 and does not stop the loop.
             for (int i = 0; i < lastAnimalScore.Length; i++)

@@ -94,9 +94,14 @@ public class PriravioTests
         Assert.Equal("0", Text("AnimalScoreTexts5"));
         Do("xuya");
         Assert.Equal(("100", "99800"), (Text("AnimalScoreTexts5"), Text("currentUserScoreText")));
+        // A re-bet gives back what stands on the board, on its own spot and the others.
+        Do("yazhuByID 6");
+        Do("xuya");
+        Assert.Equal(("100", "0", "99800"), (Text("AnimalScoreTexts5"), Text("AnimalScoreTexts6"), Text("currentUserScoreText")));
         Play.Do("click PRIRAVIO/isAutoYazhuToggle");
         Draw(1);
         NextRound();
+        Do("xuya");
         Assert.Equal(("100", "99700"), (Text("AnimalScoreTexts5"), Text("currentUserScoreText")));
 
         // The countdown runs once a second to its end, where bets stop.
