@@ -213,6 +213,7 @@ namespace PRIRAVIO
             stream.ReadInt(out AppConst.prizeScore);
             stream.ReadInt(out AppConst.currentPlayerScore);
             stream.ReadInt(out AppConst.caijinCount);
+            shareData.play_score = AppConst.currentPlayerScore;
             stream.ReadInt(out AppConst.prizeCount);
             AppConst.prizes = new PrizeInfo[AppConst.prizeCount];
             for (int i = 0; i < AppConst.prizeCount; i++)
@@ -249,6 +250,7 @@ namespace PRIRAVIO
             int money;
             stream.ReadInt(out AppConst.currentPlayerScore);
             stream.ReadInt(out money);
+            shareData.play_score = AppConst.currentPlayerScore;
             PRIRAVIO_SceneManager.instance.setFetchSaveScoreText(AppConst.currentPlayerScore, money);
         }
 

@@ -226,13 +226,17 @@ public class PriravioTests
     }
 
     [Fact]
-    public void QuitLeavesTheSeatAndGoesBackToTheHallWithTheStakeReturned()
+    public void QuitLeavesTheSeatAndGoesBackToTheHallWithTheStakeReturnedAndTheScoreOfTheGame()
     {
         Enter();
         Do("yazhuByID 1");
-        Assert.True(Play.Until(() => Server.Accounts[Acc].score == 99990));
+        Draw(1);
+        NextRound();
+        Do("yazhuByID 1");
+        Assert.True(Play.Until(() => Server.Accounts[Acc].score == 99980));
         Do("onQuiteClick");
-        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
-        Assert.True(Play.Until(() => !Table1.seats.ContainsKey(1) && Server.Accounts[Acc].score == 100000));
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Play.Get<fishHall>("hallScene").bGetTableMessage));
+        Assert.Equal("99990", Play.Get<fishHall>("hallScene").userScore.text);
+        Assert.True(Play.Until(() => !Table1.seats.ContainsKey(1) && Server.Accounts[Acc].score == 99990));
     }
 }
