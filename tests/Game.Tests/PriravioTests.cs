@@ -94,9 +94,14 @@ public class PriravioTests
         Assert.Equal("0", Text("AnimalScoreTexts5"));
         Do("xuya");
         Assert.Equal(("100", "99800"), (Text("AnimalScoreTexts5"), Text("currentUserScoreText")));
+        // A re-bet gives back what stands on the board, on its own spot and the others.
+        Do("yazhuByID 6");
+        Do("xuya");
+        Assert.Equal(("100", "0", "99800"), (Text("AnimalScoreTexts5"), Text("AnimalScoreTexts6"), Text("currentUserScoreText")));
         Play.Do("click PRIRAVIO/isAutoYazhuToggle");
         Draw(1);
         NextRound();
+        Do("xuya");
         Assert.Equal(("100", "99700"), (Text("AnimalScoreTexts5"), Text("currentUserScoreText")));
 
         // The countdown runs once a second to its end, where bets stop.
@@ -221,13 +226,17 @@ public class PriravioTests
     }
 
     [Fact]
-    public void QuitLeavesTheSeatAndGoesBackToTheHallWithTheStakeReturned()
+    public void QuitLeavesTheSeatAndGoesBackToTheHallWithTheStakeReturnedAndTheScoreOfTheGame()
     {
         Enter();
         Do("yazhuByID 1");
-        Assert.True(Play.Until(() => Server.Accounts[Acc].score == 99990));
+        Draw(1);
+        NextRound();
+        Do("yazhuByID 1");
+        Assert.True(Play.Until(() => Server.Accounts[Acc].score == 99980));
         Do("onQuiteClick");
-        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
-        Assert.True(Play.Until(() => !Table1.seats.ContainsKey(1) && Server.Accounts[Acc].score == 100000));
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Play.Get<fishHall>("hallScene").bGetTableMessage));
+        Assert.Equal("99990", Play.Get<fishHall>("hallScene").userScore.text);
+        Assert.True(Play.Until(() => !Table1.seats.ContainsKey(1) && Server.Accounts[Acc].score == 99990));
     }
 }
