@@ -11,6 +11,8 @@ namespace GameServer
     {
         /// <summary>Seats at a fish table, as the hall lays them out.</summary>
         const int FishSeats = 6;
+        /// <summary>A session of a fish game, game_fishfrog (1) or game_fishHappy (2); Leave gives it its game score back.</summary>
+        static bool FishGame(Session s) => s.game % 100 is 1 or 2;
         /// <summary>Players who got the idle warning and have not acted since.</summary>
         static readonly HashSet<Session> fishIdle = new HashSet<Session>();
 

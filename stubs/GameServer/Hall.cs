@@ -118,10 +118,11 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>Takes the session's player off its seat.</summary>
+        /// <summary>Takes the session's player off its seat; off a fish table the game score goes back to the carried score.</summary>
         static void Leave(Session s)
         {
             if (s.table == 0) return;
+            if (FishGame(s) && s.account is Account a) (a.score, a.bank) = (a.score + a.bank, 0);
             Server.TablesOf(s.game).FirstOrDefault(t => t.id == s.table)?.seats.Remove(s.seat);
             s.table = s.seat = 0;
         }
