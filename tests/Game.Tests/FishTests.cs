@@ -28,7 +28,7 @@ public class FishTests
     }
 
     [Fact]
-    public void TakeScoreAndStoreScoreMoveItAndShowItOnTheScorePanel()
+    public void TakeScoreAndStoreScoreMoveItAndShowItOnTheScorePanelAndLeavingCarriesItBack()
     {
         Enter();
         Assert.Equal("玩家一", Seats);
@@ -38,6 +38,22 @@ public class FishTests
         Assert.True(Play.Until(() => Play.Text("UI Root/getScore/value_score") == "100000"));
         Assert.Equal("0", Play.Text("UI Root/getScore/value_coin"));
         Assert.Equal((0, 100000), (Server.Accounts["13800000001"].score, Server.Accounts["13800000001"].bank));
+
+        // Leave, then sit again from the game list and the hall: the whole score is carried.
+        Play.Do(UI + "currentPlay_exit");
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
+        Play.Do("call hallScene fishHall onExit");
+        Assert.True(Play.Until(() => Engine.SceneName == "selectGame"));
+        Play.Do("call selectGame selectGame onclck 0");
+        Assert.True(Play.Until(() => PlayerPrefs.GetInt("SelectGameObject0") == 1));
+        Play.Do("call selectGame selectGame onclck 0");
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Play.Text("hallScene/userScore") == "100000"));
+        Play.Do("click \"Scroll View/All_corssSet/corssSet0/Label1/Button2\"");
+        Assert.True(Play.Until(() => Engine.SceneName == "game_fishfrog" && Play.Get<fishMain>("Main Camera").exitEndTime == 1));
+        Play.Do(UI + "button_ShowScorePlane");
+        Assert.Equal(("100000", "0"), (Play.Text("UI Root/getScore/value_coin"), Play.Text("UI Root/getScore/value_score")));
+        Play.Do(UI + "button_getScore");
+        Assert.True(Play.Until(() => Play.Text("UI Root/getScore/value_score") == "100000"));
 
         Play.Do(UI + "button_saveScore");
         Assert.True(Play.Until(() => Play.Text("UI Root/getScore/value_coin") == "100000"));
