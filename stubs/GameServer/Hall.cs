@@ -155,8 +155,8 @@ namespace GameServer
                 }
                 catch (IndexOutOfRangeException) { if (s.account == null) return; }
                 Tables(s);
-                // The hall never asks for the player's score (36): it is told on entry.
-                s.Send(36, Server.Online, s.account.score, s.account.bank);
+                // The fish hall never asks for the score a fish table gave back (36): it is told on entry.
+                if (FishGame(s)) s.Send(36, Server.Online, s.account.score, s.account.bank);
             });
             On(28, (s, m) =>
             {
