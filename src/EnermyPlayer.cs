@@ -496,7 +496,7 @@ public class EnermyPlayer : Player {
 		cardsList.Sort ();
 		int num = 0;
 		// Scans down from the highest card. Each card of value 15 or more adds value - 14, and the
-		// scan stops at the first card below 15. Values 17 and 15 give 3 + 1 = 4.
+		// scan stops at the first card below 15. Values 17 and 16 give 3 + 2 = 5.
 		for (int i = cardsList.Count - 1; i >= 0; i--) {
 			if (cardsList [i].cardCompareValue >= 15) {
 				num += cardsList [i].cardCompareValue - 14;

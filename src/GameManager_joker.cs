@@ -122,7 +122,8 @@ public class GameManager_joker : MonoBehaviour
 		card.cardNumber = id;
 		if (id < 52) {
 			card.cardKind = id / 13;
-			card.cardCompareValue = id % 13 + 3;
+			// The 2 is 16, a gap above the A's 14, so it never joins a run.
+			card.cardCompareValue = id % 13 == 12 ? 16 : id % 13 + 3;
 			card.cardSymbol = symbols [id % 13];
 		} else {
 			// The jokers are 17 and 19, so they never make a run or a pair.

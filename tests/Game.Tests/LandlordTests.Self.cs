@@ -230,6 +230,9 @@ public partial class LandlordTests
     [InlineData(DropCardKind._shuangwangzha, 0, new[] { 14, 14, 14, 14 }, null)]
     [InlineData(DropCardKind._shunzi, 3, new[] { 4, 5, 6, 7, 8 }, "shunzi")]
     [InlineData(DropCardKind._shunzi, 3, new[] { 3, 4, 5, 6, 7 }, null)]
+    [InlineData(DropCardKind._NoDrop, 0, new[] { 10, 11, 12, 13, 14 }, "shunzi")]
+    [InlineData(DropCardKind._NoDrop, 0, new[] { 11, 12, 13, 14, 16 }, null)]
+    [InlineData(DropCardKind._NoDrop, 0, new[] { 13, 13, 14, 14, 16, 16 }, null)]
     [InlineData(DropCardKind._3daidanzhang, 8, new[] { 9, 9, 9, 3 }, "3dai1")]
     [InlineData(DropCardKind._3daidanzhang, 8, new[] { 9, 9, 9, 3, 3 }, null)]
     public void ASelectionIsAKindThatBeatsOnlyTheSameKindHigherOrAsABomb(DropCardKind table, int value, int[] cards, string kind)

@@ -1,6 +1,7 @@
 // The landlord card table (scene "landlord"): the AI seats' turns and rules. The local seat's jobs
 // are in LandlordTests.Self.cs.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,19 +29,16 @@ public partial class LandlordTests
 
     string Do(string command) => commands.Execute(command);
 
-    static string Symbol(int value) =>
-        value == 17 ? "小王" : value == 19 ? "大王" : new[] { "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K", "A", "2" }[value - 3];
-
-    /// <summary>Replaces a seat's hand with fresh cards of these compare values.</summary>
+    /// <summary>Replaces a seat's hand with fresh cards of these compare values, made as the game makes them.</summary>
     void Hand(Player seat, params int[] values)
     {
         foreach (var card in seat.cardsList) Object.Destroy(card.gameObject);
         seat.cardsList.Clear();
         foreach (int value in values)
         {
-            var card = ((GameObject)Object.Instantiate(gm.pokerCardPrefab)).GetComponent<PokerCard>();
-            card.cardCompareValue = value;
-            card.cardSymbol = Symbol(value);
+            // Ids 0-12 are ♠3 up to ♠2 (a 2 is 16); the jokers are 52 (17) and 53 (19).
+            int id = value == 17 ? 52 : value == 19 ? 53 : value == 16 ? 12 : value - 3;
+            var card = (PokerCard)typeof(GameManager_joker).GetMethod("createCard", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gm, new object[] { id });
             card.name = card.cardSymbol;
             card.ownedPlayer = seat;
             seat.addCard(card);
