@@ -87,9 +87,9 @@ public static partial class Scenes
                 Add(bibeiPanel + "Highlight/" + area + "/" + dicePath + "/ShaiZi2", typeof(Image));
             }
             Add(bibeiPanel + "Highlight/WinOperate").SetActive(false);
-            // Children 0-6 are locked while the dice roll.
-            foreach (var button in new[] { "Button_Start", "Button_Xiao", "Button_He", "Button_Da", "Button_Half", "Button_Once", "Button_Duble" })
-                Add(bibeiPanel + "Button/" + button, typeof(Button));
+            // Children 0-6 are locked while the dice roll; the rates (4-6) show only after a won roll.
+            var buttons = new[] { "Button_Start", "Button_Xiao", "Button_He", "Button_Da", "Button_Half", "Button_Once", "Button_Duble" };
+            for (int i = 0; i < buttons.Length; i++) Add(bibeiPanel + "Button/" + buttons[i], typeof(Button)).SetActive(i < 4);
             bibei.SetActive(false);
 
             // The bonus: 24 lamps round 4 doors, the door and lamp symbol multiples, the texts and the collect button.

@@ -135,6 +135,7 @@ public class SHZ_bibeiSceneController : MonoBehaviour {
             }
             SetBibeiButtonActive(true);
             button_Start.interactable = true;
+            halfButton.interactable = OnceButton.interactable = debluButton.interactable = true;
             needyaoshai = true;
         }
         else

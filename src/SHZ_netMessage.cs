@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityNetwork;
 
 /// <summary>
-/// 水浒传的网络消息：把 SHZ_GameData 的请求发给服务器，收到结果后写入 SHZ_GameData，再开始对应的表演。
+/// 水浒传的网络消息：把 SHZ_GameData 的请求发给服务器，收到结果后写入 SHZ_GameData（分数也写入 playShareData，回大厅时显示），再开始对应的表演。
 /// 与 SHZ_SceneManager、SHZ_GameData 在同一个物体上。
 /// </summary>
 public class SHZ_netMessage : MonoBehaviour
@@ -162,6 +162,7 @@ public class SHZ_netMessage : MonoBehaviour
         stream.ReadInt(out wareScore);
         stream.ReadString(out name);
         data.SetNameScroe(score, name);
+        shareDate.play_score = score;
         data.QuCunFeng(score, wareScore);
     }
 
@@ -178,6 +179,7 @@ public class SHZ_netMessage : MonoBehaviour
         stream.ReadInt(out bet);
         stream.ReadInt(out totalbet);
         data.SaveBaseScore(credit, totalWin, line, bet, totalbet);
+        shareDate.play_score = credit;
         // 新数组：转轮表演时还要从上一局的图标开始转
         data.surfaceList = new int[15];
         for (int i = 0; i < 15; i++)
@@ -212,6 +214,7 @@ public class SHZ_netMessage : MonoBehaviour
         stream.ReadInt(out data.bibeiSize);
         stream.ReadInt(out data.totalwin);
         stream.ReadInt(out data.credit);
+        shareDate.play_score = data.credit;
         data.StartBibei();
     }
 
@@ -229,6 +232,7 @@ public class SHZ_netMessage : MonoBehaviour
         stream.ReadInt(out data.jlwin);
         stream.ReadInt(out data.jlmaliTimes);
         stream.ReadInt(out data.credit);
+        shareDate.play_score = data.credit;
         data.StartJiangLi();
     }
 
@@ -241,6 +245,7 @@ public class SHZ_netMessage : MonoBehaviour
         stream.ReadInt(out score);
         stream.ReadInt(out wareScore);
         data.QuCunFeng(score, wareScore);
+        shareDate.play_score = score;
     }
     #endregion
 }

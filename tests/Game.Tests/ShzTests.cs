@@ -110,6 +110,8 @@ public class ShzTests
         Assert.True(Active("SHZ/Canvas/Bibei") && !Active("SHZ/Canvas/Level"));
         Play.Frame();
         Assert.Equal(("99955", "75", "0"), (Shown(Bibei + "BibeiText/Text_Credit"), Shown(Bibei + "BibeiText/Text_TotalBet"), Shown(Bibei + "BibeiText/Text_TotalWin")));
+        // Nothing is won in the gamble yet: no rate is offered.
+        Assert.Equal(new[] { "Button_Start", "Button_Xiao", "Button_He", "Button_Da" }, Children(Bibei + "Button"));
 
         // 4 + 5 is big and no pair: twice the stake.
         Deal(new[] { 4, 5 });
@@ -121,21 +123,34 @@ public class ShzTests
         Assert.Equal(new[] { "Sign" }, Children(Bibei + "RecordGrid"));
         Assert.Equal("da_win", Sprite(Bibei + "RecordGrid/Sign"));
         Assert.Equal(100105, Player.score);
+
+        // The won 150 is staked again at double; 5 + 6 is big: 600.
+        Play.Do("click " + Bibei + "Button/Button_Duble");
+        Assert.True(Play.Until(() => Shown(Bibei + "BibeiText/Text_TotalBet") == "300" && Engine.Find(Bibei + "Button/Button_Da").GetComponent<Button>().interactable));
+        Deal(new[] { 5, 6 });
+        Play.Do("call SHZ/Canvas/Bibei SHZ_bibeiSceneController YaDa");
+        Assert.True(Play.Until(() => Shown(Bibei + "BibeiText/Text_TotalWin") == "600" && Engine.Find(Bibei + "Button/Button_Start").GetComponent<Button>().interactable));
+        Assert.Equal(100405, Player.score);
         Play.Do("call SHZ/Canvas/Bibei SHZ_bibeiSceneController GianReturn");
         Assert.True(Play.Until(() => Active("SHZ/Canvas/Level") && !Active("SHZ/Canvas/Bibei")));
-        Assert.Equal(("100105", "0"), (Shown(Texts + "Text_Credit"), Shown(Texts + "Text_TotalWin")));
+        Assert.Equal(("100405", "0"), (Shown(Texts + "Text_Credit"), Shown(Texts + "Text_TotalWin")));
 
         // Half the win (75, rounded up) on small; 3 + 4 is a tie: lost.
         SpinAWin();
         Play.Do("click " + Level + "Button/Button_Half");
         Play.Frame();
-        Assert.Equal(("100097", "38"), (Shown(Bibei + "BibeiText/Text_Credit"), Shown(Bibei + "BibeiText/Text_TotalBet")));
+        Assert.Equal(("100397", "38"), (Shown(Bibei + "BibeiText/Text_Credit"), Shown(Bibei + "BibeiText/Text_TotalBet")));
         Deal(new[] { 3, 4 });
         Play.Do("call SHZ/Canvas/Bibei SHZ_bibeiSceneController YaXiao");
         Assert.True(Play.Until(() => Shown(Bibei + "BibeiText/Text_TotalBet") == "0" && Sprite(Bibei + "shaizi/ShaiZi") == "3-4"));
         Assert.True(Play.Until(() => Active("SHZ/Canvas/Level")));
-        Assert.Equal(("100097", 100097), (Shown(Texts + "Text_Credit"), Player.score));
-        Assert.Equal(new[] { "da_win", "he" }, Engine.Find(Bibei + "RecordGrid").GetComponentsInChildren<Image>(true).Select(i => i.sprite.name));
+        Assert.Equal(("100397", 100397), (Shown(Texts + "Text_Credit"), Player.score));
+        Assert.Equal(new[] { "da_win", "da_win", "he" }, Engine.Find(Bibei + "RecordGrid").GetComponentsInChildren<Image>(true).Select(i => i.sprite.name));
+
+        // The hall shows the score the game ended with.
+        Play.Do("click " + Level + "RightTop/Button_Return");
+        Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Play.Get<fishHall>("hallScene").bGetTableMessage));
+        Assert.Equal("100397", Play.Get<fishHall>("hallScene").userScore.text);
         Assert.Empty(Engine.Errors);
     }
 
