@@ -12,6 +12,13 @@ public static partial class Scenes
     {
         Engine.AddScene("landlord", () =>
         {
+            // Started on its own, the table makes the network object as login's DonnotDel does (once,
+            // kept across scenes), in time for SelfPlayer.Awake to find it.
+            if (!DonnotDel.startOnce)
+            {
+                DonnotDel.startOnce = true;
+                GameObject.DontDestroyOnLoad(GameObject.Instantiate(netMessage));
+            }
             var gm = Add("GameManager", typeof(GameManager_joker)).GetComponent<GameManager_joker>();
             var music = Add("MusicManager", typeof(MusicManager)).GetComponent<MusicManager>();
             var effects = Add("EffectManager", typeof(EffectManager)).GetComponent<EffectManager>();

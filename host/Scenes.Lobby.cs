@@ -4,9 +4,12 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+    /// <summary>The network object's prefab, that DonnotDel makes once and keeps across scenes.</summary>
+    static GameObject netMessage;
+
     static partial void Lobby()
     {
-        var netMessage = Prefab("NetMessage", "NetMessage", typeof(ChatClient));
+        netMessage = Prefab("NetMessage", "NetMessage", typeof(ChatClient));
         Engine.AddScene("boot", () => Add("LoaderScene", typeof(LoaderScene)));
         Engine.AddScene("login", () =>
             Set(Add("login", typeof(getPublicId), typeof(DonnotDel), typeof(InitObject), typeof(login)).GetComponent<DonnotDel>(), "netGameObject", netMessage));
