@@ -428,6 +428,12 @@ public class SelfPlayer : Player
 		}
         else if(differentCardList[2].Count==2) {
 
+			// The two triples must be consecutive values, e.g. 555 666.
+			if(differentCardList[2][0].cardCompareValue+1!=differentCardList[2][1].cardCompareValue)
+			{
+				Debug.Log("不是飞机");
+				return false;
+			}
 			// Two triples plus two other pairs.
 			if(differentCardList[1].Count==4&&differentCardList[0].Count==4)
 			{
@@ -883,12 +889,12 @@ public class SelfPlayer : Player
             int i = 0;
             // Length of the table's pair run, e.g. 334455 gives 3.
             int doubleCount = gmManager.lastDropCards.Length / 2;
-            // Counts consecutive pairs and stops once the run is long enough, leaving i on the
-            // run's last pair. Example: pairs 5,6,7,8 against a 3-pair run stop at i=2, with the
-            // run starting at 5.
+            // Counts consecutive pairs and stops once the last doubleCount of them beat the table,
+            // leaving i on the run's last pair. Example: pairs 5,6,7,8 against a 3-pair run from 4
+            // stop at i=2, with the run starting at 5; against one from 5 they go on to i=3.
             for (; i < differentCardList[1].Count - 1; i++)
             {
-                if (liandui >= doubleCount)
+                if (liandui >= doubleCount && differentCardList[1][i - doubleCount + 1].cardCompareValue > lastDropCompareValue)
                     break;
                 if (differentCardList[1][i].cardCompareValue + 1 == differentCardList[1][i + 1].cardCompareValue)
                 {
@@ -900,18 +906,18 @@ public class SelfPlayer : Player
                 }
 
             }
-            if (liandui == doubleCount)
+            if (liandui >= doubleCount)
             {
                 if (differentCardList[1][i - doubleCount + 1].cardCompareValue > lastDropCompareValue)
                 {
-                    liandui *= 2;
                     tempLastCompareValue = differentCardList[1][i - doubleCount + 1].cardCompareValue;
-                    // Walks back 2×doubleCount cards from the second copy of the top pair, which
-                    // is 7,7,6,6,5,5 in the example.
-                    i = cardsList.IndexOf(differentCardList[1][i]);
-                    for (int j = 0; j < liandui; j++)
+                    // Takes each pair's second copy and the copy before it, from the top pair
+                    // down, which is 7,7,6,6,5,5 in the example.
+                    for (int j = 0; j < doubleCount; j++)
                     {
-                        cardsList[i - j].SetIsChosen();
+                        int index_ = cardsList.IndexOf(differentCardList[1][i - j]);
+                        cardsList[index_].SetIsChosen();
+                        cardsList[index_ - 1].SetIsChosen();
                     }
                     dropKindString = "liandui";
                     return true;
@@ -934,13 +940,14 @@ public class SelfPlayer : Player
 
 
             // There must be at least as many distinct values as the table's straight has cards;
-            // otherwise this returns without trying bombs.
+            // otherwise a partner's straight returns here, and the other side's goes on to bombs.
             int cardCount = gmManager.lastDropCards.Length;
-            if (differentCardList[0].Count < cardCount)
+            if (differentCardList[0].Count < cardCount && gmManager.lastDropPlayer.isDizhu == isDizhu)
                 return false;
+            // Stops once the last cardCount values of the run beat the table.
             for (; i < differentCardList[0].Count - 1; i++)
             {
-                if (shunzi >= cardCount)
+                if (shunzi >= cardCount && differentCardList[0][i - cardCount + 1].cardCompareValue > lastDropCompareValue)
                     break;
                 if (differentCardList[0][i].cardCompareValue + 1 == differentCardList[0][i + 1].cardCompareValue)
                 {
@@ -951,19 +958,19 @@ public class SelfPlayer : Player
                     shunzi = 1;
                 }
             }
-            if (shunzi == cardCount)
+            if (shunzi >= cardCount)
             {
-                if (differentCardList[0][i - shunzi + 1].cardCompareValue > lastDropCompareValue)
+                if (differentCardList[0][i - cardCount + 1].cardCompareValue > lastDropCompareValue)
                 {
 
-                    for (int j = 0; j < shunzi; j++)
+                    for (int j = 0; j < cardCount; j++)
                     {
                         // [0] holds one card per value, so the run is selected straight from the
                         // bucket.
                         differentCardList[0][i - j].SetIsChosen();
                     }
                     dropKindString = "shunzi";
-                    tempLastCompareValue = differentCardList[0][i - shunzi + 1].cardCompareValue;
+                    tempLastCompareValue = differentCardList[0][i - cardCount + 1].cardCompareValue;
                     return true;
                 }
             }

@@ -209,6 +209,7 @@ public partial class LandlordTests
     [InlineData(DropCardKind._NoDrop, 0, new[] { 7, 7, 7, 7, 9, 11 }, "4dai2")]
     [InlineData(DropCardKind._NoDrop, 0, new[] { 5, 5, 5, 6, 6, 6, 8, 8, 9, 9 }, "feijidaidui")]
     [InlineData(DropCardKind._NoDrop, 0, new[] { 5, 5, 5, 6, 6, 6, 8, 9 }, "feijidaidanzhang")]
+    [InlineData(DropCardKind._NoDrop, 0, new[] { 5, 5, 5, 7, 7, 7, 9, 10 }, null)]
     [InlineData(DropCardKind._NoDrop, 0, new[] { 8, 8, 8 }, "3ge8")]
     [InlineData(DropCardKind._NoDrop, 0, new[] { 8, 8, 8, 4, 4 }, "3dai1dui")]
     [InlineData(DropCardKind._NoDrop, 0, new[] { 8, 8, 8, 4 }, "3dai1")]
@@ -257,6 +258,23 @@ public partial class LandlordTests
         Assert.Equal(new[] { 7, 7, 7 }, Me.choosenCardList.Select(c => c.cardCompareValue));
         Assert.Equal(5, gm.lastDropCompareValue);
         Assert.Equal(7, Me.tempLastCompareValue);
+        Assert.True(Interactable(Me.dropBtn));
+    }
+
+    [Theory]
+    [InlineData(DropCardKind._liandui, 4, 6, new[] { 4, 4, 5, 5, 6, 6, 7, 7 }, new[] { 5, 5, 6, 6, 7, 7 }, "liandui")]
+    [InlineData(DropCardKind._liandui, 4, 6, new[] { 5, 5, 6, 6, 6, 7, 7 }, new[] { 5, 5, 6, 6, 7, 7 }, "liandui")]
+    [InlineData(DropCardKind._shunzi, 3, 5, new[] { 3, 4, 5, 6, 7, 9, 10, 11, 12, 13 }, new[] { 9, 10, 11, 12, 13 }, "shunzi")]
+    [InlineData(DropCardKind._shunzi, 3, 5, new[] { 5, 5, 5, 5, 9, 9 }, new[] { 5, 5, 5, 5 }, "zhadan")]
+    public void TheHintFindsTheLowestRunOrBombThatBeatsTheTable(DropCardKind table, int value, int count, int[] hand, int[] play, string kind)
+    {
+        BecomeLandlord();
+        Hand(Me, hand);
+        Table(seats[0], table, value, count);
+        Press();
+        Do("call Canvas/Player2 SelfPlayer advise");
+        Assert.Equal(play, Me.choosenCardList.Select(c => c.cardCompareValue).OrderBy(v => v));
+        Assert.Equal(kind, Me.dropKindString);
         Assert.True(Interactable(Me.dropBtn));
     }
 
