@@ -320,10 +320,10 @@ public class EnermyPlayer : Player {
 			int count = 1;
 			int i = 0;
 			// Number of pairs in the last play: 6 cards give 3 pairs. The scan looks for that many
-			// consecutive values in list[1].
+			// consecutive values in list[1], the last of them beating the last play.
 			int numCount = gmManager.lastDropCards.Length / 2;
 			for (; i < list[1].Count - 1; i++) {
-				if (count >= numCount) {
+				if (count >= numCount && list[1][i - numCount + 1].cardCompareValue > lastDropCompareValue) {
 					break;
 				}
 				if (list[1][i].cardCompareValue + 1 == list[1][i + 1].cardCompareValue) {
@@ -332,14 +332,14 @@ public class EnermyPlayer : Player {
 					count = 1;
 				}
 			}
-			// The run's lowest value is its compare value. Cards are then taken backwards from the
-			// highest pair's second copy.
-			if (count == numCount && list[1][i - numCount + 1].cardCompareValue > lastDropCompareValue) {
+			// The run's lowest value is its compare value. Each pair is then taken as its second copy
+			// and the copy before it, from the highest pair down.
+			if (count >= numCount && list[1][i - numCount + 1].cardCompareValue > lastDropCompareValue) {
 				int dropCompareValue = list[1][i - numCount + 1].cardCompareValue;
-				count *= 2;
-				i = cardsList.IndexOf (list [1] [i]);
-				for (int j = 0; j < count; j++) {
-					choosenCardList.Add (cardsList [i - j]);
+				for (int j = 0; j < numCount; j++) {
+					int index1 = cardsList.IndexOf (list [1] [i - j]);
+					choosenCardList.Add (cardsList [index1]);
+					choosenCardList.Add (cardsList [index1 - 1]);
 				}
 
 				gmManager.lastDropCompareValue = dropCompareValue;
@@ -359,11 +359,13 @@ public class EnermyPlayer : Player {
 			int count = 1;
 			int i = 0;
 			int numCount = gmManager.lastDropCards.Length;
-			if (list [0].Count < numCount) {
+			// Too few values for the straight: a partner's play is let be, the other side's goes on
+			// to bombs.
+			if (list [0].Count < numCount && gmManager.lastDropPlayer.isDizhu == isDizhu) {
 				return false;
 			}
 			for (; i < list[0].Count - 1; i++) {
-				if (count >= numCount) {
+				if (count >= numCount && list[0][i - numCount + 1].cardCompareValue > lastDropCompareValue) {
 					break;
 				}
 				if (list[0][i].cardCompareValue + 1 == list[0][i + 1].cardCompareValue) {
@@ -373,15 +375,15 @@ public class EnermyPlayer : Player {
 				}
 			}
 			// The run's lowest value must beat the last straight's lowest value.
-			if (count == numCount && list[0][i - count + 1].cardCompareValue > lastDropCompareValue) {
-				for (int j = 0; j < count; j++) {
+			if (count >= numCount && list[0][i - numCount + 1].cardCompareValue > lastDropCompareValue) {
+				for (int j = 0; j < numCount; j++) {
 					choosenCardList.Add (list [0] [i - j]);
 				}
 				ptManager.showEffect ("顺子");
 				msManager.playEffectMusic ("shunzi", false);
 				efManager.PlayEffect ("shunzi");
 
-				gmManager.lastDropCompareValue = list[0][i - count + 1].cardCompareValue;
+				gmManager.lastDropCompareValue = list[0][i - numCount + 1].cardCompareValue;
 				gmManager.lastDriopKind = DropCardKind._shunzi;
 				return true;
 			}

@@ -109,6 +109,23 @@ public partial class LandlordTests
         Assert.False(Engine.Find("EffectManager/shunzi").activeSelf);
     }
 
+    [Theory]
+    [InlineData(DropCardKind._liandui, 4, 6, new[] { 5, 5, 6, 6, 6, 7, 7, 13 }, new[] { 5, 5, 6, 6, 7, 7 }, DropCardKind._liandui)]
+    [InlineData(DropCardKind._liandui, 4, 6, new[] { 4, 4, 5, 5, 6, 6, 7, 7, 13 }, new[] { 5, 5, 6, 6, 7, 7 }, DropCardKind._liandui)]
+    [InlineData(DropCardKind._shunzi, 3, 5, new[] { 5, 5, 5, 5, 9, 9 }, new[] { 5, 5, 5, 5 }, DropCardKind._4zhangzhadan)]
+    public void AiSeatBeatsAPairRunOrStraightWithTheLowestRunOrABomb(DropCardKind table, int value, int count, int[] hand, int[] play, DropCardKind kind)
+    {
+        seats[2].isDizhu = true;
+        Hand(seats[0], hand);
+        Table(seats[2], table, value, count);
+        seats[0].myTurn();
+        Run(3.1f);
+
+        Assert.Same(seats[0], gm.lastDropPlayer);
+        Assert.Equal(play, Values(gm.lastDropCards));
+        Assert.Equal(kind, gm.lastDriopKind);
+    }
+
     [Fact]
     public void AiSeatAnswersABombWithTheRocket()
     {
