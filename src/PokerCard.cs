@@ -27,7 +27,7 @@ public class PokerCard : MonoBehaviour, IComparable<PokerCard>
 		isChosen = !isChosen;
 		if (isChosen) {
 			// A chosen card is raised by 10; unchoosing sets y back to 0.
-			this.transform.localPosition += new Vector3 (0, 10, this.transform.localPosition.z);
+			this.transform.localPosition += new Vector3 (0, 10, 0);
 			ownedPlayer.addChoosenCard (this);
 		} else {
 			this.transform.localPosition = new Vector3 (this.transform.localPosition.x, 0, this.transform.localPosition.z);
