@@ -298,8 +298,8 @@ namespace GARSARA.Poker {
 
         /// <summary>
         /// Checks run from best to worst, and the king cards always start the hold list. When a
-        /// same-rank group is a single card, the check falls through and a later match may
-        /// overwrite type.
+        /// same-rank group is a single card, the check falls through to pick the hold; type then
+        /// keeps the stronger hand, since the checks that set it ask for type still Disorder.
         /// </summary>
         List<Card> GetHoldCards() {
             List<Card> list = GetKingCards();
@@ -324,7 +324,7 @@ namespace GARSARA.Poker {
                 }
             }
 
-            if (isStrFlush) {
+            if (type == CardType.Disorder && isStrFlush) {
                 type = CardType.StrFlush;
                 list.AddRange(listRank);
                 return list;
@@ -345,13 +345,13 @@ namespace GARSARA.Poker {
                 return list;
             }
 
-            if (isFlush) {
+            if (type == CardType.Disorder && isFlush) {
                 type = CardType.Flush;
                 list.AddRange(listSuit[0]);
                 return list;
             }
 
-            if (isStraight) {
+            if (type == CardType.Disorder && isStraight) {
                 type = CardType.Straight;
                 list.AddRange(listRank);
                 return list;
