@@ -523,7 +523,7 @@ namespace GARSARA.Poker
         {
             autoButton.normalSprite = isAuto ? auto : notAuto;
             autoButton.pressedSprite = isAuto ? auto : notAuto;
-            autoButton.GetComponent<Image>().sprite = !isAuto ? auto : notAuto;
+            autoButton.GetComponent<Image>().sprite = isAuto ? auto : notAuto;
         }
     }
 }
