@@ -296,6 +296,17 @@ public class AttTests : IDisposable
     }
 
     [Fact]
+    public void TheAutoButtonShowsWhetherAutoPlayIsOn()
+    {
+        Game(0, 0);
+        var image = Engine.Find("ATT/UI/Controls/Auto").GetComponent<UnityEngine.UI.Image>();
+        Assert.Equal("notAuto", image.sprite.name);
+        Do("click ATT/UI/Controls/Auto");
+        Run(0.1f);
+        Assert.Equal("auto", image.sprite.name);
+    }
+
+    [Fact]
     public void ExitRequestsTheLobbysExitScene()
     {
         Game(500, 300);
@@ -315,6 +326,9 @@ public class AttTests : IDisposable
     [InlineData(CardType.RoyalFlush, 9, 10, 11, 12, 52)]
     [InlineData(CardType.RoyalFlush, 13, 22, 23, 24, 25)]
     [InlineData(CardType.FiveOfAKind, 6, 19, 32, 45, 52)]
+    [InlineData(CardType.FiveOfAKind, 52, 53, 54, 55, 2)]
+    [InlineData(CardType.FourOfAKind, 52, 53, 54, 1, 10)]
+    [InlineData(CardType.FourOfAKind, 52, 53, 54, 1, 16)]
     [InlineData(CardType.StrFlush, 17, 18, 20, 21, 52)]
     [InlineData(CardType.FourOfAKind, 8, 21, 34, 52, 40)]
     [InlineData(CardType.FullHouse, 2, 15, 7, 20, 52)]
