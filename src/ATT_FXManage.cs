@@ -134,13 +134,13 @@ public class ATT_FXManage : MonoBehaviour
     }
     public void DoublePassFX()
     {
-        // Not stored in playFX, so StopFX does not end this one.
-        StartCoroutine(ShowLen(10, 2));
+        // Stored in playFX, so StopFX ends this one too.
+        playFX = StartCoroutine(ShowLen(10, 2));
     }
     public void StopFX()
     {
-        // Only the last ShowFX coroutine is stopped. Rockets already spawned still live out their
-        // 5 seconds.
+        // Only the last ShowFX or DoublePassFX coroutine is stopped. Rockets already spawned still
+        // live out their 5 seconds.
         if (playFX != null)
             StopCoroutine(playFX);
     }

@@ -192,7 +192,7 @@ namespace GARSARA.Poker
 		/// <summary>
 		/// Scrolls the message from local x 700 toward x = world x − 1400 − 37 per character,
 		/// taking (length + 46) × 0.2 s and looping forever. For example, 10 characters take 11.2
-		/// s. An empty message kills the tween.
+		/// s. A new message replaces the running tween; an empty one kills it.
 		/// </summary>
 		public void ShowWarnMessage(string message)
 		{
@@ -205,6 +205,8 @@ namespace GARSARA.Poker
 			{
 				int length = message.Length;
 				float posFinal = warnMessage.transform.position.x - 1400 - length * 37;
+				if(tween != null)
+				tween.Kill();
 				tween = DOTween.To(()=> warnMessage.transform.localPosition,x=>warnMessage.transform.localPosition=x,new Vector3(posFinal,warnMessage.transform.localPosition.y,warnMessage.transform.localPosition.z),(length + 46) * 0.2f);
 				tween.loops = -1;
 			}
