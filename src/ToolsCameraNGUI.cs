@@ -6,7 +6,7 @@ public class ToolsCameraNGUI : ToolsCamera
     {
         // Copies the viewport of the root's "Main Camera"; depth-only clearing draws this camera
         // over the main view.
-        Camera mainCamera = transform.root.Find("Main Camera").GetComponent<Camera>();
+        Camera mainCamera = transform.root.Find("Main Camera")?.GetComponent<Camera>();
         if (mainCamera == null)
         {
             return;

@@ -156,14 +156,16 @@ namespace GARSARA.Poker
         {
             if (stop)
             {
+                // The volume is saved by the first stop only, so that StopBG(false) can restore it.
+                // A restore only happens after a stop.
+                if (!isStop)
+                    bgv = audioA.volume;
                 isStop = true;
-                // The volume is saved here so that StopBG(false) can restore it. A restore only
-                // happens after a stop.
-                bgv = audioA.volume;
                 audioA.volume = 0;
             }
             else if (isStop)
             {
+                isStop = false;
                 audioA.volume = bgv;
             }
         }

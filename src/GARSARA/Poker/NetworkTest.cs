@@ -20,7 +20,7 @@ public class NetworkTest : MonoBehaviour {
 
     }
 
-    void OnApplicationQuti()
+    void OnDestroy()
     {
         LibAlg.onLogin -= OnLogin;
     }

@@ -73,6 +73,7 @@ namespace GARSARA.Poker
 			} catch (System.Net.Sockets.SocketException ex) {
 				print (ex.ErrorCode);
 				Debug.LogError (ex);
+				clientSocket.Close ();
 				return;
 			}
 
