@@ -80,9 +80,9 @@ public class SHZ_BibeiManage : MonoBehaviour
     }
     public void ResultTyoe()
     {
-        // The sum is 2–12: below 7 is xiao, above 7 is da, and 7 is he. Doubles always have an
-        // even sum, so he always pays 2. Examples: 3+3=6 gives xiao with 4, 2+4 gives xiao with 2,
-        // 4+4 gives da with 6.
+        // The sum is 2–12: below 7 is xiao, above 7 is da, and 7 is he. he pays 6, and xiao or da
+        // pays 4 for doubles and 2 otherwise, as SHZ_GameData.GetBibeiOpenResult does. Examples:
+        // 3+3=6 gives xiao with 4, 2+4 gives xiao with 2, 4+4 gives da with 4, 3+4 gives he with 6.
         if (resulitNum < 7)
         {
             resultType = BetType.xiao;
@@ -95,14 +95,14 @@ public class SHZ_BibeiManage : MonoBehaviour
                 bibeiBet = 2;
             }
         }
-        else if (resulitNum > 7)
-        {
-            resultType = BetType.da;
-            bibeiBet = 6;
-        }
         else if (resulitNum == 7)
         {
             resultType = BetType.he;
+            bibeiBet = 6;
+        }
+        else if (resulitNum > 7)
+        {
+            resultType = BetType.da;
             if (shaizi1 == shaizi2)
             {
                 bibeiBet = 4;

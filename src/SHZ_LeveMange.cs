@@ -238,7 +238,7 @@ public class SHZ_LeveMange : MonoBehaviour
         // Longer runs are tested first so that a five or four is not also reported as a shorter
         // run. The wild is not transitive, so overlapping triples are needed.
         if (IsThreeEqual(array[0], array[1], array[2]) && IsThreeEqual(array[1], array[2], array[3]) &&
-            IsThreeEqual(array[0], array[3], array[4]) && IsThreeEqual(array[2], array[3], array[4]))
+            IsThreeEqual(array[0], array[3], array[4]) && IsThreeEqual(array[1], array[2], array[4]))
         {
             for (int i = 0; i < 5; i++)
             {

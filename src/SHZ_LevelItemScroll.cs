@@ -63,6 +63,7 @@ public class SHZ_LevelItemScroll : MonoBehaviour
         StopY = NumY(num);
         transform.localPosition = new Vector3(transform.localPosition.x, StopY);
         wantStop = true;
+        isLeap = false;
     }
 
     private void OnEnable()
@@ -70,6 +71,7 @@ public class SHZ_LevelItemScroll : MonoBehaviour
         // The integer range is 0–7, so the reel never starts on 8.
         float startPosY = NumY(UnityEngine.Random.Range(0, 8));
         transform.localPosition = new Vector3(transform.localPosition.x, startPosY);
+        wantStop = false;
     }
 
     //返回编号对应的y坐标

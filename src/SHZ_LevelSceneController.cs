@@ -207,7 +207,7 @@ public class SHZ_LevelSceneController :MonoBehaviour
         // Credit is synced before Minusbet checks and deducts the bet.
         levelText.m_credit = data.credit;
 
-        if (levelText.Minusbet() && !isRunning)
+        if (!isRunning && levelText.Minusbet())
         {
             StartBtn.interactable = false;
 
@@ -223,7 +223,7 @@ public class SHZ_LevelSceneController :MonoBehaviour
             data.sendGetSlotGameMessage();
             
         }
-       else
+       else if (!isRunning)
         {
             // When the bet cannot be taken, auto-play is switched off so it stops calling Play.
             autoRun = false;

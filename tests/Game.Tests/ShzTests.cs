@@ -20,6 +20,8 @@ public class ShzTests
     static readonly int[] FourSevens = { 0, 7, 1, 1, 7, 2, 2, 7, 3, 3, 7, 0, 5, 6, 5 };
     // Line 1 holds three wilds and symbol 5 from the left: a run of four with three wilds, one bonus round.
     static readonly int[] ThreeWilds = { 0, 8, 1, 1, 8, 2, 2, 8, 3, 3, 5, 0, 5, 6, 7 };
+    // Each column holds one symbol, 0 to 4: no line pays.
+    static readonly int[] NoWin = { 0, 0, 0, 1, 1, 1, 2, 2, 2, 3, 3, 3, 4, 4, 4 };
 
     static playShareData Share => playShareData.getInstance();
     static Account Player => Server.Accounts["13800000001"];
@@ -155,6 +157,19 @@ public class ShzTests
     }
 
     [Fact]
+    public void StartPressedAgainWhileTheReelsRunTakesNoSecondBetAndAutoPlayGoesOn()
+    {
+        Enter();
+        Play.Do("wait 0.5");
+        Deal(NoWin, NoWin);
+        Play.Do("click " + Level + "Button/Button_Auto");
+        Play.Do("call SHZ/Canvas/Level SHZ_LevelSceneController Play");
+        Assert.Equal("99955", Shown(Texts + "Text_Credit"));
+        Assert.True(Play.Until(() => Player.score == 99910));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void ABonusRunsTheLampAndTheDoorsRoundByRoundThenPaysAndReturnsToTheReels()
     {
         Enter();
@@ -240,6 +255,54 @@ public class ShzTests
         Play.Do("click " + Level + "RightTop/Button_Return");
         Assert.True(Play.Until(() => Engine.SceneName == "hallScene" && Play.Get<fishHall>("hallScene").bGetTableMessage));
         Assert.Empty(Server.TablesOf(10)[0].seats);
+    }
+
+    [Fact]
+    public void TheLocalReelsPayAMixedLineOfWildsForItsLongestRunOfOneSymbol()
+    {
+        Enter();
+        var reels = Play.Get<SHZ_LeveMange>("SHZ/Canvas/Level");
+        // Line 1 holds wild, 3, wild, wild, 5: four of symbol 3 from the left at bet 5.
+        reels.test = true;
+        reels.linearray = new[] { 1, 4, 7, 10, 13 };
+        reels.proArray = new[] { 8, 3, 8, 8, 5 };
+        reels.GetIntArray(out var lines, out var links, out var wins, out _, out _);
+        int i = lines.IndexOf(1);
+        Assert.Equal((LinkType.left4, 3, 4, 80), (links[i], wins[i][0], wins[i][1], wins[i][2]));
+    }
+
+    [Fact]
+    public void AStoppedReelSpinsAgainWhenShownAgainAndDriftsIntoItsNextStop()
+    {
+        Engine.Reset();
+        var reel = new GameObject("Reel", typeof(SHZ_LevelItemScroll)).GetComponent<SHZ_LevelItemScroll>();
+        reel.StopRun(3);
+        Engine.Frame(0.05f);
+        Engine.Frame(0.05f);
+        Assert.Equal(123f, reel.transform.localPosition.y, 2);
+        reel.gameObject.SetActive(false);
+        reel.gameObject.SetActive(true);
+        float start = reel.transform.localPosition.y;
+        Engine.Frame(0.05f);
+        Assert.Equal(start - 100f, reel.transform.localPosition.y, 2);
+        // Symbol 5 stands at -287; the strip drifts past it at a fifth of the speed.
+        reel.StopRun(5);
+        Engine.Frame(0.05f);
+        Assert.Equal(-307f, reel.transform.localPosition.y, 2);
+    }
+
+    [Theory]
+    [InlineData(4, 5, BetType.da, 2)]
+    [InlineData(3, 4, BetType.he, 6)]
+    public void ARollWithoutAStakePaysAsTheServerDoesATieSixTimesAndNoPairTwice(int s1, int s2, BetType type, int times)
+    {
+        Engine.Reset();
+        var dice = new GameObject("Bibei", typeof(SHZ_BibeiManage)).GetComponent<SHZ_BibeiManage>();
+        dice.test = true;
+        dice.s1 = s1;
+        dice.s2 = s2;
+        Assert.Equal(s1 + s2, dice.GetOpenResult(out BetType open, out _, out _, out int winBet));
+        Assert.Equal((type, times), (open, winBet));
     }
 
     [Theory]
