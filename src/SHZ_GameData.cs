@@ -459,7 +459,7 @@ public class SHZ_GameData : MonoBehaviour {
     /// <param name="oshaizi1">骰子1</param>
     /// <param name="oshaizi2">骰子2</param>
     /// <param name="obibeiwinBet">赢的倍率</param>
-    /// <returns>赢的分数</returns>
+    /// <returns>骰子点数和</returns>
     public int GetBibeiOpenResult(out BetType oresultType, out int oshaizi1, out int oshaizi2, out int obibeiwinBet)
     {
         // bibeiSize 0 or any unknown value falls back to da.

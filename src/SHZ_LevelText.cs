@@ -647,7 +647,7 @@ public class SHZ_LevelText : MonoBehaviour
             // The result goes to data.tobibeicredit, not data.credit.
             data.tobibeicredit = W;
             Credit.text = W.ToString();
-            totalWin.text = (WIN * beiShu).ToString();
+            totalWin.text = m_totalwin.ToString();
 
             return true;
         }
