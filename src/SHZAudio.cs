@@ -82,6 +82,7 @@ public class SHZAudio : MonoBehaviour {
     /// </summary>
     public void PlaylightRunEnd()
     {
+        CancelInvoke("PlaylightRun");
         audio1.clip = lightEnd;
         audio1.loop = false;
         audio1.Play();

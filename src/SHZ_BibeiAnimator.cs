@@ -23,13 +23,13 @@ public class SHZ_BibeiAnimator : MonoBehaviour {
         waitT *= -1;
         if (waitT > 0)
         {
-            AnimUpdate();
             SetFloatAnimtor("wait", 0.5f);
+            AnimUpdate();
         }
         else
         {
-            AnimUpdate();
             SetFloatAnimtor("wait", 1f);
+            AnimUpdate();
         }
         
     }
