@@ -112,6 +112,8 @@ public class WZQ_Button : MonoBehaviour {
 	private bool plusDown = false;
 	private bool minusDown = false;
 	private float downTime = 0;
+	// Set once a hold has stepped the bet, so the click that ends that hold adds no step.
+	private bool isRepeat = false;
 
 	// Use this for initialization
 	void Awake () {
@@ -194,21 +196,23 @@ public class WZQ_Button : MonoBehaviour {
 		UIEventListener minusUIEventListener = UIEventListener.Get(minusBetBtn.gameObject);
 
 		plusUIEventListener.onClick = (obj)=>{
-			root.data.PlusBet();
+			if(!isRepeat)root.data.PlusBet();
 		};
 		// Press and release only track holding; single steps come from onClick, repeated steps
 		// from Update.
 		plusUIEventListener.onPress = (obj, isPress)=>{
 			plusDown = isPress;
 			if(!isPress)downTime = 0;
+			if(isPress)isRepeat = false;
 		};
 
 		minusUIEventListener.onClick = (obj)=>{
-			root.data.MinusBet();
+			if(!isRepeat)root.data.MinusBet();
 		};
 		minusUIEventListener.onPress = (obj, isPress)=>{
 			minusDown = isPress;
 			if(!isPress)downTime = 0;
+			if(isPress)isRepeat = false;
 		};
 
 		setBGBtn.onClick.Add(new EventDelegate(OnSetOnClick));
@@ -260,6 +264,7 @@ public class WZQ_Button : MonoBehaviour {
 				}else{
 					root.data.MinusBet();
 				}
+				isRepeat = true;
 				// Rewinding to waitPressTime - pressTime makes the next step come pressTime later:
 				// the first repeat after 0.6 s held, then one every 0.1 s.
 				downTime = waitPressTime-pressTime;
@@ -351,6 +356,7 @@ public class WZQ_Button : MonoBehaviour {
 	{
 		PlaySound();
 		peacePanel.gameObject.SetActive(false);
+		root.data.isPeace = false;
 		root.net.send_WZQ_RequestPeace();
 
 	}
@@ -362,10 +368,9 @@ public class WZQ_Button : MonoBehaviour {
 	{
 		PlaySound();
 		if(root.gameState != WZQ_Root.GameState.Playing)return;
-		// A draw may be offered only while root.data.isPeace is true; opening the panel clears it,
+		// A draw may be offered only while root.data.isPeace is true; sending the offer clears it,
 		// and nothing in this class sets it back.
 		if(!root.data.isPeace)return;
-		root.data.isPeace = false;
 		peacePanel.gameObject.SetActive(!peacePanel.gameObject.activeInHierarchy);
 	}
 

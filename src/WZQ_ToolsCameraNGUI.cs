@@ -4,7 +4,9 @@ public class WZQ_ToolsCameraNGUI : WZQ_ToolsCamera {
 
 	void SetUICamera()
 	{
-		Camera UICamera = transform.root.Find("Main Camera").GetComponent<Camera>();
+		Transform mainCamera = transform.root.Find("Main Camera");
+		if(mainCamera == null)return;
+		Camera UICamera = mainCamera.GetComponent<Camera>();
 		if(UICamera == null)return;
 		gameObject.GetComponent<Camera>().clearFlags = CameraClearFlags.Depth;
 		gameObject.GetComponent<Camera>().orthographic = true;
