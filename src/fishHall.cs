@@ -692,8 +692,10 @@ public class fishHall : MonoBehaviour
 				for (int i = 0; i < shareDate.table_info.Count; ++i)
 				{
 					
-
-					sixLionChild[i].SetActive(false);
+					if (i < sixLionChild.Length)
+					{
+						sixLionChild[i].SetActive(false);
+					}
 					PLAY_TABLE_INFO tble_info = (PLAY_TABLE_INFO)shareDate.table_info[i];
 					
 					if (iCurrentIndex == tble_info.table_id - 1)
@@ -911,22 +913,22 @@ public class fishHall : MonoBehaviour
 				
 				if (tb.table_id == info.table_id) {
 					exist = true;
-				} else {
-					for (int j = 0; j < corssSetList.Count; ++j) {
-						GameObject obj = (GameObject)corssSetList [j];
-						if (obj != null && obj.activeSelf) {
-							updateSeat upSeat = obj.GetComponent<updateSeat> ();
-							if(shareDate.play_currentGame == playShareData.GAME_FISH_PERSON || shareDate.play_currentGame == playShareData.GAME_FISH_PERSON + 100)
-								upSeat.initInfo (tb, true);
-							else
-								upSeat.initInfo (tb, false);
-						}
-					}			
 				}
 			}
 
 			if (!exist) {
 				shareDate.table_info.Add (info);
+
+				for (int j = 0; j < corssSetList.Count; ++j) {
+					GameObject obj = (GameObject)corssSetList [j];
+					if (obj != null && obj.activeSelf && info.table_id - 1 == j) {
+						updateSeat upSeat = obj.GetComponent<updateSeat> ();
+						if(shareDate.play_currentGame == playShareData.GAME_FISH_PERSON || shareDate.play_currentGame == playShareData.GAME_FISH_PERSON + 100)
+							upSeat.initInfo (info, true);
+						else
+							upSeat.initInfo (info, false);
+					}
+				}
 			}
 		}
 
@@ -964,11 +966,11 @@ public class fishHall : MonoBehaviour
 				
 				if (playSet.playset_nm - 1 == iCurrentIndex)
 				{
-					if (playSet.playset_pos <= sixLionPlay.Length)
+					if (playSet.playset_pos > 0 && playSet.playset_pos <= sixLionPlay.Length)
 					{
 					sixLionChild[playSet.playset_pos - 1].SetActive(true);
 					}
-					else
+					else if (playSet.playset_pos > 0)
 					{
 						Debug.Log(playSet.playset_id + "号玩家在" + playSet.playset_nm + "号桌子的" + 
 						          playSet.playset_pos + "号位置");
@@ -1608,27 +1610,25 @@ public class fishHall : MonoBehaviour
 							{
 								exist = true;
 							}
-							else
-							{
-								for (int k = 0; k < corssSetList.Count; ++k)
-								{
-									GameObject obj = (GameObject)corssSetList[k];
-									if (obj != null && obj.activeSelf)
-									{
-										updateSeat upSeat = obj.GetComponent<updateSeat>();
-										
-										if(shareDate.play_currentGame == playShareData.GAME_FISH_PERSON || shareDate.play_currentGame == playShareData.GAME_FISH_PERSON + 100)
-											upSeat.initInfo(table_info, true);
-										else
-											upSeat.initInfo(table_info, false);
-									}
-								}						
-							}
 						}
 						
 						if (!exist)
 						{
 							shareDate.table_info.Add(info);
+
+							for (int k = 0; k < corssSetList.Count; ++k)
+							{
+								GameObject obj = (GameObject)corssSetList[k];
+								if (obj != null && obj.activeSelf && info.table_id - 1 == k)
+								{
+									updateSeat upSeat = obj.GetComponent<updateSeat>();
+									
+									if(shareDate.play_currentGame == playShareData.GAME_FISH_PERSON || shareDate.play_currentGame == playShareData.GAME_FISH_PERSON + 100)
+										upSeat.initInfo(info, true);
+									else
+										upSeat.initInfo(info, false);
+								}
+							}
 						}
 					}
 				}

@@ -1,4 +1,5 @@
 extern alias server;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -192,6 +193,36 @@ public class FishTests
         Send(peer, 34, 300);
         Assert.True(Play.Until(() => Play.Text("Main Camera/tPlay4/bullet") == "300"));
         Assert.Equal("cannon1", Play.Get<UISprite>("Main Camera/tPlay4/cannon").spriteName);
+    }
+
+    [Fact]
+    public void TheInfoOfANewTableLeavesTheOtherTablesTheirOwnInTheHall()
+    {
+        Play.LogIn();
+        LobbyTests.EnterHall(0);
+        Assert.True(Play.Until(() => Share.table_info.Count == 3 && Engine.Find("Scroll View/All_corssSet/corssSet1/message/min") != null
+            && Play.Text("Scroll View/All_corssSet/corssSet1/message/min") == "20"));
+        lock (Server.Lock) server::GameServer.Hall.Sessions.Single(s => s.account?.acc == "13800000001").Send(49, 4, 40, 4000, 10, 400000, 20, 1, 200000);
+        Assert.True(Play.Until(() => Share.table_info.Count == 4));
+        Assert.Equal(("10", "20"), (Play.Text("Scroll View/All_corssSet/corssSet0/message/min"), Play.Text("Scroll View/All_corssSet/corssSet1/message/min")));
+    }
+
+    [Fact]
+    public void TheSixLionHallTakesMoreThanEightTablesAndPagesLeftToATableWithAnUnseatedPlayer()
+    {
+        Play.LogIn();
+        lock (Server.Lock)
+        {
+            var tables = Server.TablesOf(playShareData.GAME_FISH_LUCK_LION);
+            for (int i = 4; i <= 9; i++)
+                tables.Add(new server::GameServer.Table { id = i, minBet = 10 * i, maxBet = 1000 * i, addBet = 10, bossBet = 100000 * i, betTime = 20, scale = 1, limit = 50000 * i });
+            tables[8].seats[0] = "玩家二";
+        }
+        LobbyTests.EnterHall(6);
+        Assert.True(Play.Until(() => Play.Get<fishHall>("hallScene").bGetTableMessage && Share.play_setCount == 9 && Share.table_info.Count == 9));
+        Play.Do("call hallScene fishHall sixLionLeft");
+        Assert.Equal(("第9桌", "最小押注:90"), (Play.Text("hallScene/sixLionName"), Play.Text("hallScene/sixLionMin")));
+        Assert.Empty(Engine.Errors);
     }
 
     static void Send(Socket s, int id, params object[] fields)
