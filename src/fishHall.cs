@@ -435,7 +435,7 @@ public class fishHall : MonoBehaviour
 
 				if(Mathf.Abs(m_screenpos.x - m_touchPos.x) > Mathf.Abs(m_screenpos.y - m_touchPos.y))
 				{
-					precent =  Screen.width/Mathf.Abs(m_screenpos.x - m_touchPos.x);
+					precent =  Mathf.Abs(m_screenpos.x - m_touchPos.x)/Screen.width;
 
 					if(m_screenpos.x > m_touchPos.x)
 					{
@@ -448,7 +448,7 @@ public class fishHall : MonoBehaviour
 				}
 				else
 				{
-					precent =  Screen.width/Mathf.Abs(m_screenpos.y - m_touchPos.y);
+					precent =  Mathf.Abs(m_screenpos.y - m_touchPos.y)/Screen.width;
 
 					if(m_screenpos.y > m_touchPos.y)
 					{
