@@ -336,8 +336,13 @@ public class fishMainUI : MonoBehaviour
 			return;
 		}
 		this.fMain.tPlay[this.fMain.iCurrentPlay].m_iBet -= this.shareDate.play_betPlus;
-		// Wraps to the maximum only when the bet fell a full step or more below the minimum. With
-		// min 10 and step 20, a bet of 10 becomes -10, which is at most -10, so it wraps to max.
+		// Lowering past the minimum by less than one step lands on the minimum; a full step or more
+		// wraps to the maximum. With min 10 and step 20, a bet of 20 becomes 0 and is clamped to
+		// 10, while 10 becomes -10, which is at most -10, so it wraps to max.
+		if (this.fMain.tPlay[this.fMain.iCurrentPlay].m_iBet < this.shareDate.play_betMin && this.fMain.tPlay[this.fMain.iCurrentPlay].m_iBet > this.shareDate.play_betMin - this.shareDate.play_betPlus)
+		{
+			this.fMain.tPlay[this.fMain.iCurrentPlay].m_iBet = this.shareDate.play_betMin;
+		}
 		if (this.fMain.tPlay[this.fMain.iCurrentPlay].m_iBet < this.shareDate.play_betMin && this.fMain.tPlay[this.fMain.iCurrentPlay].m_iBet <= this.shareDate.play_betMin - this.shareDate.play_betPlus)
 		{
 			this.fMain.tPlay[this.fMain.iCurrentPlay].m_iBet = this.shareDate.play_betMax;

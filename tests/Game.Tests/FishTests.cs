@@ -17,9 +17,10 @@ public class FishTests
     static string Cannon => Play.Get<UISprite>("Main Camera/tPlay2/cannon").spriteName;
 
     /// <summary>Logs in and opens game_fishfrog at table 1, seat 3, as the hall's seat does; waits for the seat.</summary>
-    static fishMain Enter()
+    static fishMain Enter(int addBet = 10)
     {
         Play.LogIn();
+        lock (Server.Lock) Server.TablesOf(1)[0].addBet = addBet;
         Share.play_currentGame = playShareData.GAME_FISH_JINCHAN;
         (Share.play_currentTable, Share.play_currentSeat) = (1, 3);
         Play.Do("load game_fishfrog");
@@ -80,6 +81,17 @@ public class FishTests
         Assert.Equal(held >= main.changeCannonScore1 ? "cannon1" : "cannon0", Cannon);
         Play.Do("wait 0.5");
         Assert.Equal(held, main.tPlay[2].m_iBet);
+    }
+
+    [Fact]
+    public void LoweringTheBetLessThanAStepBelowTheMinimumLandsOnTheMinimum()
+    {
+        var main = Enter(addBet: 20);
+        Play.Do(UI + "currentPlay_decPower");
+        Assert.Equal("1000", Bullet);
+        while (main.tPlay[2].m_iBet > 20) Play.Do(UI + "currentPlay_decPower");
+        Play.Do(UI + "currentPlay_decPower");
+        Assert.Equal((10, "10"), (main.tPlay[2].m_iBet, Bullet));
     }
 
     [Fact]
