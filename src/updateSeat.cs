@@ -17,6 +17,7 @@ public class updateSeat : MonoBehaviour {
     UILabel add;
     UILabel get;
     UILabel hong;
+    bool infoShow;
 
     GameObject message;
     GameObject message2;
@@ -187,13 +188,21 @@ public class updateSeat : MonoBehaviour {
         {
             message2 = gameObject.transform.FindChild("message2").gameObject;
         }
+        // Labels are cached for the panel last chosen; a call with the other flag looks them up
+        // again under its own panel.
+        if (show != infoShow)
+        {
+            max = null;
+            min = null;
+            add = null;
+            get = null;
+            infoShow = show;
+        }
         if (!show)
         {
             message.SetActive(true);
             message2.SetActive(false);
 
-            // Labels are cached on the first lookup. They stay bound to whichever panel the first
-            // call chose, even if a later call passes the other flag.
             if (max == null)
             {
                 max = gameObject.transform.FindChild("message").FindChild("max").GetComponent<UILabel>();
