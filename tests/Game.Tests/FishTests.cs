@@ -1,4 +1,5 @@
 extern alias server;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -16,9 +17,10 @@ public class FishTests
     static string Cannon => Play.Get<UISprite>("Main Camera/tPlay2/cannon").spriteName;
 
     /// <summary>Logs in and opens game_fishfrog at table 1, seat 3, as the hall's seat does; waits for the seat.</summary>
-    static fishMain Enter()
+    static fishMain Enter(int addBet = 10)
     {
         Play.LogIn();
+        lock (Server.Lock) Server.TablesOf(1)[0].addBet = addBet;
         Share.play_currentGame = playShareData.GAME_FISH_JINCHAN;
         (Share.play_currentTable, Share.play_currentSeat) = (1, 3);
         Play.Do("load game_fishfrog");
@@ -79,6 +81,17 @@ public class FishTests
         Assert.Equal(held >= main.changeCannonScore1 ? "cannon1" : "cannon0", Cannon);
         Play.Do("wait 0.5");
         Assert.Equal(held, main.tPlay[2].m_iBet);
+    }
+
+    [Fact]
+    public void LoweringTheBetLessThanAStepBelowTheMinimumLandsOnTheMinimum()
+    {
+        var main = Enter(addBet: 20);
+        Play.Do(UI + "currentPlay_decPower");
+        Assert.Equal("1000", Bullet);
+        while (main.tPlay[2].m_iBet > 20) Play.Do(UI + "currentPlay_decPower");
+        Play.Do(UI + "currentPlay_decPower");
+        Assert.Equal((10, "10"), (main.tPlay[2].m_iBet, Bullet));
     }
 
     [Fact]
@@ -192,6 +205,36 @@ public class FishTests
         Send(peer, 34, 300);
         Assert.True(Play.Until(() => Play.Text("Main Camera/tPlay4/bullet") == "300"));
         Assert.Equal("cannon1", Play.Get<UISprite>("Main Camera/tPlay4/cannon").spriteName);
+    }
+
+    [Fact]
+    public void TheInfoOfANewTableLeavesTheOtherTablesTheirOwnInTheHall()
+    {
+        Play.LogIn();
+        LobbyTests.EnterHall(0);
+        Assert.True(Play.Until(() => Share.table_info.Count == 3 && Engine.Find("Scroll View/All_corssSet/corssSet1/message/min") != null
+            && Play.Text("Scroll View/All_corssSet/corssSet1/message/min") == "20"));
+        lock (Server.Lock) server::GameServer.Hall.Sessions.Single(s => s.account?.acc == "13800000001").Send(49, 4, 40, 4000, 10, 400000, 20, 1, 200000);
+        Assert.True(Play.Until(() => Share.table_info.Count == 4));
+        Assert.Equal(("10", "20"), (Play.Text("Scroll View/All_corssSet/corssSet0/message/min"), Play.Text("Scroll View/All_corssSet/corssSet1/message/min")));
+    }
+
+    [Fact]
+    public void TheSixLionHallTakesMoreThanEightTablesAndPagesLeftToATableWithAnUnseatedPlayer()
+    {
+        Play.LogIn();
+        lock (Server.Lock)
+        {
+            var tables = Server.TablesOf(playShareData.GAME_FISH_LUCK_LION);
+            for (int i = 4; i <= 9; i++)
+                tables.Add(new server::GameServer.Table { id = i, minBet = 10 * i, maxBet = 1000 * i, addBet = 10, bossBet = 100000 * i, betTime = 20, scale = 1, limit = 50000 * i });
+            tables[8].seats[0] = "玩家二";
+        }
+        LobbyTests.EnterHall(6);
+        Assert.True(Play.Until(() => Play.Get<fishHall>("hallScene").bGetTableMessage && Share.play_setCount == 9 && Share.table_info.Count == 9));
+        Play.Do("call hallScene fishHall sixLionLeft");
+        Assert.Equal(("第9桌", "最小押注:90"), (Play.Text("hallScene/sixLionName"), Play.Text("hallScene/sixLionMin")));
+        Assert.Empty(Engine.Errors);
     }
 
     static void Send(Socket s, int id, params object[] fields)
