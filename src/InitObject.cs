@@ -47,9 +47,8 @@ public class InitObject : MonoBehaviour {
                         obj.transform.localScale = new Vector3(float.Parse(scaleNode.Attributes["x"].Value), float.Parse(scaleNode.Attributes["y"].Value), float.Parse(scaleNode.Attributes["z"].Value));
                     }
                 }
-                // Unload(true) also frees every asset loaded from the bundle, including assets the
-                // new instance uses.
-                assetbundle.Unload(true);
+                // Unload(false) frees only the bundle: the assets the new instance uses stay loaded.
+                assetbundle.Unload(false);
             }
         }
 
