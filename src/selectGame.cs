@@ -120,6 +120,11 @@ public class selectGame : MonoBehaviour
         else
         {
             Debug.LogError("收到错误消息" + wwwDown.error);
+            //下载失败，不标记为已下载，可再次点击下载
+            BeforeObject[currentButtonId].transform.localScale = new Vector3(1, 1, 1);
+            wwwDown = null;
+            currentDownload = false;
+            yield break;
         }
         wwwDown = null;
         initAll = true;

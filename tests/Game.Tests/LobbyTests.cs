@@ -79,6 +79,26 @@ public class LobbyTests
         Assert.True(Play.Until(() => Play.Text("selectGame/userOnline") == "1"));
     }
 
+    [Fact]
+    public void AFailedDownloadLeavesTheGameToBeDownloadedAgain()
+    {
+        Play.LogIn();
+        var list = Play.Get<selectGame>("selectGame");
+        var url = typeof(selectGame).GetField("downloadUrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        string served = (string)url.GetValue(list);
+        url.SetValue(list, "http://127.0.0.1:" + Play.FreePort() + "/games");
+        Play.Do("call selectGame selectGame onclck 0");
+        Assert.True(Play.Until(() => Engine.Errors.Any(e => e.StartsWith("收到错误消息"))));
+        Play.Frame();
+        Assert.Equal(0, PlayerPrefs.GetInt("SelectGameObject0"));
+        Assert.Equal(Vector3.one, Engine.Find("selectGame/UIGrid/Item0/before").transform.localScale);
+
+        url.SetValue(list, served);
+        Play.Do("call selectGame selectGame onclck 0");
+        Assert.True(Play.Until(() => PlayerPrefs.GetInt("SelectGameObject0") == 1));
+        Assert.Equal("selectGame", Engine.SceneName);
+    }
+
     /// <summary>Opens register in a mode from the game list (or login for 206), as the buttons do.</summary>
     static void Register(string start)
     {
