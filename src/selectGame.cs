@@ -362,7 +362,7 @@ public class selectGame : MonoBehaviour
 
                 if (Mathf.Abs(m_screenpos.x - position.x) > Mathf.Abs(m_screenpos.y - position.y))
                 {
-                    precent = Screen.width / Mathf.Abs(m_screenpos.x - position.x);
+                    precent = Mathf.Abs(m_screenpos.x - position.x) / Screen.width;
                     
                     if (m_screenpos.x > position.x)
                     {
@@ -375,7 +375,7 @@ public class selectGame : MonoBehaviour
                 }
                 else
                 {
-                    precent = Screen.width / Mathf.Abs(m_screenpos.y - position.y);
+                    precent = Mathf.Abs(m_screenpos.y - position.y) / Screen.width;
 
                     if (m_screenpos.y > position.y)
                     {
