@@ -391,7 +391,7 @@ public class register : MonoBehaviour {
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
 			stream.WriteInt (42);
-			stream.WriteString (shareDate.play_ID);
+			stream.WriteString (pay_name.value);
 			stream.WriteString (shareDate.play_password);
 			stream.WriteInt (pay_score_value);
 			stream.EncodeHeader ();
@@ -418,7 +418,7 @@ public class register : MonoBehaviour {
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
 			stream.WriteInt (42);
-			stream.WriteString (shareDate.play_ID);
+			stream.WriteString (pay_name.value);
 			stream.WriteString (shareDate.play_password);
 			stream.WriteInt (pay_score_value);
 			stream.EncodeHeader ();

@@ -175,13 +175,14 @@ public class LobbyTests
         Register("call register register onExit");
         Register("call selectGame selectGame recharge");
         Assert.True(Play.Until(() => Play.Text("register/payScoreLabel") == "客服微信 kefu0002"));
-        Play.Do("type register/pay_name 13800000002");
+        Play.Do("type register/pay_name 13800000001");
         Play.Do("type register/pay_score 100");
         Play.Do("call register register paySubmit_ALI");
         Assert.Equal("充值失败！", Answer());
         Server.Paid = true;
         Play.Do("call register register paySubmit_UN");
         Assert.Equal("充值成功！", Answer());
+        Assert.Equal((100600, 49500), (Server.Accounts["13800000001"].score, Server.Accounts["13800000002"].score));
     }
 
     [Fact]
