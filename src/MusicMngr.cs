@@ -421,6 +421,7 @@ public class MusicMngr : MonoBehaviour
 
 	public void stopWinSound()
 	{
+		StopCoroutine ("delayPlaySound");
 		if(audioET != null)
 		{
 			audioET.Stop();

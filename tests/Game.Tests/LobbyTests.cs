@@ -99,6 +99,18 @@ public class LobbyTests
         Assert.Equal("selectGame", Engine.SceneName);
     }
 
+    [Fact]
+    public void AWinSoundStoppedBeforeItsDelayedStartStaysSilent()
+    {
+        Play.LogIn();
+        var music = MusicMngr.GetSingleton();
+        music.winSound = new[] { new AudioClip() };
+        music.playWinSound(0);
+        music.stopWinSound();
+        Play.Do("wait 1.5");
+        Assert.DoesNotContain(music.GetComponents<AudioSource>(), a => a.clip == music.winSound[0]);
+    }
+
     /// <summary>Opens register in a mode from the game list (or login for 206), as the buttons do.</summary>
     static void Register(string start)
     {
