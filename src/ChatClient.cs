@@ -140,7 +140,7 @@ public class ChatClient: MonoBehaviour {
 			_chatMgr.Send (streamHeart);
 			DateTime time = DateTime.Now;
 			//记录发送时间
-			playShareData.getInstance ().ping_start_time = time.Millisecond;
+			playShareData.getInstance ().ping_start_time = time.Ticks / TimeSpan.TicksPerMillisecond;
 		}
 	}
 	void heartMessage(NetBitStream stream) {

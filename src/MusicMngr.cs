@@ -164,7 +164,7 @@ public class MusicMngr : MonoBehaviour
 
 	public void DestroySound(Transform sound)
 	{
-		_soundList.Remove(sound);
+		_soundList.Remove(sound.GetComponent<AudioSource>());
 	}
 
 

@@ -39,14 +39,17 @@ public class button_chat : MonoBehaviour {
 			{
 				Debug.LogError("获得网络消息对象错误");
 			}
-			
-			cclient = netMessage.GetComponent<ChatClient>();
+			else
+			{
+				cclient = netMessage.GetComponent<ChatClient>();
+			}
 			Messenger.AddListener<NetBitStream>("chatMessage", chatMessage);
 		}
 		textList.Clear ();
 
 		//过滤关键字
-		filterWord = GameObject.Find ("GameObject").transform.GetComponent<FilterWord> ();
+		GameObject filterObj = GameObject.Find ("GameObject");
+		filterWord = filterObj != null ? filterObj.GetComponent<FilterWord> () : null;
 		// The filter is taken from an object named "GameObject", and OnClick needs it.
 		if (filterWord == null) 
 		{
