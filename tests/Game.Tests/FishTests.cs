@@ -43,7 +43,7 @@ public class FishTests
         Play.Do(UI + "currentPlay_exit");
         Assert.True(Play.Until(() => Engine.SceneName == "hallScene"));
         Play.Do("call hallScene fishHall onExit");
-        Assert.True(Play.Until(() => Engine.SceneName == "selectGame"));
+        Assert.True(Play.Until(() => Engine.SceneName == "selectGame" && Play.Text("selectGame/labelText") != ""));
         Play.Do("call selectGame selectGame onclck 0");
         Assert.True(Play.Until(() => PlayerPrefs.GetInt("SelectGameObject0") == 1));
         Play.Do("call selectGame selectGame onclck 0");
