@@ -164,7 +164,7 @@ public class MusicMngr : MonoBehaviour
 
 	public void DestroySound(Transform sound)
 	{
-		_soundList.Remove(sound);
+		_soundList.Remove(sound.GetComponent<AudioSource>());
 	}
 
 
@@ -421,6 +421,7 @@ public class MusicMngr : MonoBehaviour
 
 	public void stopWinSound()
 	{
+		StopCoroutine ("delayPlaySound");
 		if(audioET != null)
 		{
 			audioET.Stop();

@@ -120,6 +120,11 @@ public class selectGame : MonoBehaviour
         else
         {
             Debug.LogError("收到错误消息" + wwwDown.error);
+            //下载失败，不标记为已下载，可再次点击下载
+            BeforeObject[currentButtonId].transform.localScale = new Vector3(1, 1, 1);
+            wwwDown = null;
+            currentDownload = false;
+            yield break;
         }
         wwwDown = null;
         initAll = true;
@@ -357,7 +362,7 @@ public class selectGame : MonoBehaviour
 
                 if (Mathf.Abs(m_screenpos.x - position.x) > Mathf.Abs(m_screenpos.y - position.y))
                 {
-                    precent = Screen.width / Mathf.Abs(m_screenpos.x - position.x);
+                    precent = Mathf.Abs(m_screenpos.x - position.x) / Screen.width;
                     
                     if (m_screenpos.x > position.x)
                     {
@@ -370,7 +375,7 @@ public class selectGame : MonoBehaviour
                 }
                 else
                 {
-                    precent = Screen.width / Mathf.Abs(m_screenpos.y - position.y);
+                    precent = Mathf.Abs(m_screenpos.y - position.y) / Screen.width;
 
                     if (m_screenpos.y > position.y)
                     {

@@ -79,6 +79,38 @@ public class LobbyTests
         Assert.True(Play.Until(() => Play.Text("selectGame/userOnline") == "1"));
     }
 
+    [Fact]
+    public void AFailedDownloadLeavesTheGameToBeDownloadedAgain()
+    {
+        Play.LogIn();
+        var list = Play.Get<selectGame>("selectGame");
+        var url = typeof(selectGame).GetField("downloadUrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        string served = (string)url.GetValue(list);
+        url.SetValue(list, "http://127.0.0.1:" + Play.FreePort() + "/games");
+        Play.Do("call selectGame selectGame onclck 0");
+        Assert.True(Play.Until(() => Engine.Errors.Any(e => e.StartsWith("收到错误消息"))));
+        Play.Frame();
+        Assert.Equal(0, PlayerPrefs.GetInt("SelectGameObject0"));
+        Assert.Equal(Vector3.one, Engine.Find("selectGame/UIGrid/Item0/before").transform.localScale);
+
+        url.SetValue(list, served);
+        Play.Do("call selectGame selectGame onclck 0");
+        Assert.True(Play.Until(() => PlayerPrefs.GetInt("SelectGameObject0") == 1));
+        Assert.Equal("selectGame", Engine.SceneName);
+    }
+
+    [Fact]
+    public void AWinSoundStoppedBeforeItsDelayedStartStaysSilent()
+    {
+        Play.LogIn();
+        var music = MusicMngr.GetSingleton();
+        music.winSound = new[] { new AudioClip() };
+        music.playWinSound(0);
+        music.stopWinSound();
+        Play.Do("wait 1.5");
+        Assert.DoesNotContain(music.GetComponents<AudioSource>(), a => a.clip == music.winSound[0]);
+    }
+
     /// <summary>Opens register in a mode from the game list (or login for 206), as the buttons do.</summary>
     static void Register(string start)
     {
@@ -155,13 +187,14 @@ public class LobbyTests
         Register("call register register onExit");
         Register("call selectGame selectGame recharge");
         Assert.True(Play.Until(() => Play.Text("register/payScoreLabel") == "客服微信 kefu0002"));
-        Play.Do("type register/pay_name 13800000002");
+        Play.Do("type register/pay_name 13800000001");
         Play.Do("type register/pay_score 100");
         Play.Do("call register register paySubmit_ALI");
         Assert.Equal("充值失败！", Answer());
         Server.Paid = true;
         Play.Do("call register register paySubmit_UN");
         Assert.Equal("充值成功！", Answer());
+        Assert.Equal((100600, 49500), (Server.Accounts["13800000001"].score, Server.Accounts["13800000002"].score));
     }
 
     [Fact]
