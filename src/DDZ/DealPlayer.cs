@@ -447,9 +447,9 @@ namespace DDZ {
         /// <summary>查看卡牌是否是连续</summary>
         public bool CardIsContinuous(List<DDZ_Card> card)
         {
-            // An empty list is an error, and one group is always a run. Otherwise the first group
-            // must be at most grade 12 and at least the group count. After sorting, each group
-            // must be exactly one grade above the next.
+            // An empty list is an error, and one group is always a run. Otherwise, after sorting,
+            // the first group must be at most grade 12 and at least the group count, and each
+            // group must be exactly one grade above the next.
             bool iss = true;
             if (card.Count <= 0)
             {
@@ -459,14 +459,14 @@ namespace DDZ {
             }
             else
             {
+                // The highest grade comes first, matching the [0] grade used for the result.
+                card.Sort();
                 if (card.Count == 1)
                 {
                     iss = true;
                 }
                 else if (card[0].grade - card.Count >= 0 && card[0].grade <= 12)
                 {
-                    // The highest grade comes first, matching the [0] grade used for the result.
-                    card.Sort();
                     for (int i = 0; i < card.Count - 1; i++)
                     {
                         if (card[i].grade != card[i + 1].grade + 1 && card.Count > 1)
@@ -993,22 +993,22 @@ namespace DDZ {
         public bool ContainsOf(DDZ_Card item)
         {
             bool temp = false;
-            _A.ForEach(p => { temp = p.numType == item.numType; });
+            temp = _A.Exists(p => { return p.numType == item.numType; });
             if (!temp)
             {
-                _AA.ForEach(p => { temp = p.numType == item.numType; });
+                temp = _AA.Exists(p => { return p.numType == item.numType; });
             }
             if (!temp)
             {
-                _AAA.ForEach(p => { temp = p.numType == item.numType; });
+                temp = _AAA.Exists(p => { return p.numType == item.numType; });
             }
             if (!temp)
             {
-                _AAAA.ForEach(p => { temp = p.numType == item.numType; });
+                temp = _AAAA.Exists(p => { return p.numType == item.numType; });
             }
             if (!temp)
             {
-                _TwoJoker.ForEach(p => { temp = p.grade >= 14 ? (item.grade >= 14 ? true : false) : false; });
+                temp = _TwoJoker.Exists(p => { return p.grade >= 14 ? (item.grade >= 14 ? true : false) : false; });
             }
             return temp;
         }
@@ -1018,27 +1018,27 @@ namespace DDZ {
         {
             // Codes: 1 single, 2 pair, 3 triple, 4 four, 5 joker pair, 0 found in none.
             bool temp = false;
-            _A.ForEach(p => { temp = p.numType == item.numType; });
+            temp = _A.Exists(p => { return p.numType == item.numType; });
             if (temp)
             {
                 return 1;
             }
-            _AA.ForEach(p => { temp = p.numType == item.numType; });
+            temp = _AA.Exists(p => { return p.numType == item.numType; });
             if (temp)
             {
                 return 2;
             }
-            _AAA.ForEach(p => { temp = p.numType == item.numType; });
+            temp = _AAA.Exists(p => { return p.numType == item.numType; });
             if (temp)
             {
                 return 3;
             }
-            _AAAA.ForEach(p => { temp = p.numType == item.numType; });
+            temp = _AAAA.Exists(p => { return p.numType == item.numType; });
             if (temp)
             {
                 return 4;
             }
-            _TwoJoker.ForEach(p => { temp = p.grade >= 14 ? (item.grade >= 14 ? true : false) : false; });
+            temp = _TwoJoker.Exists(p => { return p.grade >= 14 ? (item.grade >= 14 ? true : false) : false; });
             if (temp)
             {
                 return 5;

@@ -274,6 +274,19 @@ public class DdzTests
         Assert.Equal(grade, r.grade);
     }
 
+    [Theory]
+    // Ids as selected, unsorted: equal values apart, and a run with the 2 listed from its low end.
+    [InlineData(PokerGroup.AA, 3, 3, 5, 4, 18, 17, 3, 16)]
+    [InlineData(PokerGroup.Error, 0, 0, 11, 12, 13, 1, 2)]
+    public void SelectionsAreTypedWhateverTheirOrder(PokerGroup type, int length, int grade, params int[] ids)
+    {
+        var r = new DealPlayer().GetPokerGroupForID(ids.ToList());
+        Assert.Equal(type, r.pokerGroupType);
+        if (type == PokerGroup.Error) return;
+        Assert.Equal(length, r.length);
+        Assert.Equal(grade, r.grade);
+    }
+
     [Fact]
     public void APlayBeatsOnlyAnEmptyTableTheSameShapeHigherOrAsBomb()
     {
