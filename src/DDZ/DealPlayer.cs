@@ -676,8 +676,8 @@ namespace DDZ {
         /// <summary>找出应该出的卡牌</summary>
         private List<DDZ_Card> FindDealCard()
         {
-            // Returns either findDealCard, a fresh FindAll list or a grouping list, all of which
-            // later calls reuse or replace.
+            // Returns either findDealCard or a fresh FindAll list, which later calls reuse or
+            // replace.
             findDealCard.Clear();
             DealPlayer playerDeal = deal.GetPlayer(deal.lastpokerResult.playerDealID);
             allPokerlist = FindPokerType(cards);//找出自己的卡牌里每种类型的牌
@@ -701,19 +701,17 @@ namespace DDZ {
                 int maxTemp = 0;
                 do
                 {   maxTemp++;
-                    // The sorted hand puts the lowest card last, so the lead starts from there.
-                    minCard = cards[cards.Count - 1];
+                    // The sorted hand puts the lowest card last, so the lead starts from there and
+                    // steps up past the cards of a four.
+                    minCard = cards[cards.Count - maxTemp];
                     cardType = allPokerlist.ContainsOfList(minCard);
-                    if (cardType == 4 && cards.Count != 4 || (allPokerlist.aCount == 0 && allPokerlist.aaCount == 0 && allPokerlist.aaaCount == 0))
+                    if (cardType == 4 && cards.Count == 4 || (allPokerlist.aCount == 0 && allPokerlist.aaCount == 0 && allPokerlist.aaaCount == 0))
                     {
                         List<DDZ_Card> _card = cards.FindAll(p => { return p.grade == minCard.grade; });
                         noBomb = false;
                         return _card;
                     }
-                    if (cardType==4)
-                    {
-                        noBomb = true;
-                    }
+                    noBomb = cardType == 4;
                     if (maxTemp>15)
                     {
                         Debug.LogError("找不是炸弹最小牌出出错，进入死循环");
@@ -880,11 +878,10 @@ namespace DDZ {
                 }
                 else
                 {
-                    if (allPokerlist._TwoJokerCount==2)
+                    if (allPokerlist._TwoJokerCount > 0)
                     {
-                        // This is the shared grouping list. PlayCard copies its ids before
-                        // FindPokerType clears it.
-                        return allPokerlist._TwoJoker;
+                        // The grouping keeps one joker for the pair, so both are taken from the hand.
+                        return cards.FindAll(p => { return p.grade >= 14; });
                     }
                     else
                     {

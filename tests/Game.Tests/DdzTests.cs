@@ -311,6 +311,8 @@ public class DdzTests
     // A four alone answers a straight, and a higher four a four.
     [InlineData(PokerGroup.ABCDE, 5, 5, new[] { 8, 21, 34, 47 })]
     [InlineData(PokerGroup.Bomb, 1, 6, new[] { 13, 26, 39, 52 })]
+    // Both jokers answer a straight.
+    [InlineData(PokerGroup.ABCDE, 5, 5, new[] { 53, 54 })]
     public void TheAiAnswersWithABombWithoutASingleInHand(PokerGroup last, int length, int grade, int[] hand)
     {
         var deal = new DDZ_CardDeal(null);
@@ -319,5 +321,15 @@ public class DdzTests
         deal.playerB.cards.Sort();
         deal.lastpokerResult = new PokerGroupResult { pokerGroupType = last, length = length, grade = grade, playerDealID = 1 };
         Assert.Equal(hand.OrderBy(id => id), deal.playerB.DealHint().OrderBy(id => id));
+    }
+
+    [Fact]
+    public void TheAiLeadsItsLowestCardOutsideAFour()
+    {
+        var deal = new DDZ_CardDeal(null);
+        deal.playerB.cards.AddRange(new[] { 9, 3, 16, 29, 42 }.Select(id => new DDZ_Card(id)));
+        deal.playerB.cards.Sort();
+        deal.lastpokerResult = new PokerGroupResult { pokerGroupType = PokerGroup.Nothing, playerDealID = 2 };
+        Assert.Equal(new[] { 9 }, deal.playerB.DealHint());
     }
 }
