@@ -274,6 +274,19 @@ public class DdzTests
         Assert.Equal(grade, r.grade);
     }
 
+    [Theory]
+    // Ids as selected, unsorted: equal values apart, and a run with the 2 listed from its low end.
+    [InlineData(PokerGroup.AA, 3, 3, 5, 4, 18, 17, 3, 16)]
+    [InlineData(PokerGroup.Error, 0, 0, 11, 12, 13, 1, 2)]
+    public void SelectionsAreTypedWhateverTheirOrder(PokerGroup type, int length, int grade, params int[] ids)
+    {
+        var r = new DealPlayer().GetPokerGroupForID(ids.ToList());
+        Assert.Equal(type, r.pokerGroupType);
+        if (type == PokerGroup.Error) return;
+        Assert.Equal(length, r.length);
+        Assert.Equal(grade, r.grade);
+    }
+
     [Fact]
     public void APlayBeatsOnlyAnEmptyTableTheSameShapeHigherOrAsBomb()
     {
@@ -298,6 +311,8 @@ public class DdzTests
     // A four alone answers a straight, and a higher four a four.
     [InlineData(PokerGroup.ABCDE, 5, 5, new[] { 8, 21, 34, 47 })]
     [InlineData(PokerGroup.Bomb, 1, 6, new[] { 13, 26, 39, 52 })]
+    // Both jokers answer a straight.
+    [InlineData(PokerGroup.ABCDE, 5, 5, new[] { 53, 54 })]
     public void TheAiAnswersWithABombWithoutASingleInHand(PokerGroup last, int length, int grade, int[] hand)
     {
         var deal = new DDZ_CardDeal(null);
@@ -306,5 +321,15 @@ public class DdzTests
         deal.playerB.cards.Sort();
         deal.lastpokerResult = new PokerGroupResult { pokerGroupType = last, length = length, grade = grade, playerDealID = 1 };
         Assert.Equal(hand.OrderBy(id => id), deal.playerB.DealHint().OrderBy(id => id));
+    }
+
+    [Fact]
+    public void TheAiLeadsItsLowestCardOutsideAFour()
+    {
+        var deal = new DDZ_CardDeal(null);
+        deal.playerB.cards.AddRange(new[] { 9, 3, 16, 29, 42 }.Select(id => new DDZ_Card(id)));
+        deal.playerB.cards.Sort();
+        deal.lastpokerResult = new PokerGroupResult { pokerGroupType = PokerGroup.Nothing, playerDealID = 2 };
+        Assert.Equal(new[] { 9 }, deal.playerB.DealHint());
     }
 }
