@@ -662,15 +662,14 @@ public class Animal_UIRoot : MonoBehaviour
 			if ( shareDate.game_show_score > 0 )
 			{
 				// Partial repeat. Spots are taken in order and a spot is copied only if it plus
-				// the spots before it still fits. For example, score 100, previous 60/50/30 on
-				// empty spots gives 60/0/30. Spots after q are not counted, and a skipped spot
-				// keeps its current value.
+				// the current bets on all other spots still fits. For example, score 100, previous
+				// 60/50/30 on empty spots gives 60/0/30. A skipped spot keeps its current value.
 				for ( int q = 0; q < MAX_BET_POINT; q++ )
 				{
 					int totalBet = 0;
-					for ( int j = 0; j < q; j++ )
+					for ( int j = 0; j < MAX_BET_POINT; j++ )
 					{
-						totalBet = totalBet + this.play_3d_betPoint_curr[ j ];
+						totalBet = totalBet + ( j == q ? 0 : this.play_3d_betPoint_curr[ j ] );
 					}
 					if ( ( totalBet + this.play_3d_betPoint_temp[ q ] ) <= shareDate.game_show_score )
 					{

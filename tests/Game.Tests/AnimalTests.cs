@@ -122,6 +122,24 @@ public class AnimalTests
     }
 
     [Fact]
+    public void ARepeatThatDoesNotAllFitCountsTheBetsAlreadyOnLaterSpots()
+    {
+        Enter(2, 500);
+        // Kind 3 wins (spots 9-11), so last round's 100 on spot 0 and 200 on spot 5 are lost: 200 left.
+        Hall.AnimalNextTypes.Enqueue(10);
+        Do("betIndex_100");
+        foreach (int spot in new[] { 0, 5, 5 }) Do("betButton_" + spot);
+        NextRound();
+        Assert.True(Until(() => Text("userScore") == "200"));
+        Do("betButton_5");
+        Do("betButton_5");
+        // 200 already stands on spot 5, so spot 0 no longer fits.
+        Do("operator_continue");
+        Assert.Equal(("0", "200", "0"), (Text("scoreLabel0"), Text("scoreLabel5"), Text("userScore")));
+        Assert.True(Until(() => Text("totalLabel5") == "200"));
+    }
+
+    [Fact]
     public void TheChipPanelTakesAllChipsAndStoresTheScoreUnlessItIsBet()
     {
         Enter(30, 0);
