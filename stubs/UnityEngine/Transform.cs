@@ -7,6 +7,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public enum Space { World, Self }
+
     public class Transform : Component, IEnumerable
     {
         internal Transform m_parent;
@@ -68,6 +70,11 @@ namespace UnityEngine
         public void Translate(Vector3 v) => position += rotation * v;
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            if (relativeTo == Space.Self) Rotate(axis, angle);
+            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
 
         public bool IsChildOf(Transform p)
         {

@@ -168,6 +168,25 @@ public class PriravioTests
     }
 
     [Fact]
+    public void AFishTurnedAwayLinesUpWithItsPathAndTurnsWithIt()
+    {
+        Engine.Reset();
+        var fish = new GameObject("fish", typeof(PRIRAVIO_Fish)).GetComponent<PRIRAVIO_Fish>();
+        fish.transform.rotation = Quaternion.Euler(0, 0, 90);
+        fish.path = new[] { Vector3.zero, new Vector3(0, 0, 10), new Vector3(50, 0, 10) };
+        fish.speed = 10;
+        Play.Frame();
+        Assert.True(Vector3.Angle(fish.transform.right, Vector3.forward) < 1);
+        // Past the corner (1 s) it turns in the plane of the path, 90 degrees in 1.8 s, to travel along x.
+        for (int i = 0; i < 70; i++)
+        {
+            Play.Frame();
+            Assert.True(Mathf.Abs(fish.transform.right.y) < 0.05f);
+        }
+        Assert.True(Vector3.Angle(fish.transform.right, Vector3.right) < 5);
+    }
+
+    [Fact]
     public void TheBoardKeepsTheLastTwentyResultsAndLeavesOutSeatsAndSpotsOffIt()
     {
         Play.Start("game_PRIRAVIO");
