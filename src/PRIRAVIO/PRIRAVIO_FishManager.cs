@@ -49,6 +49,10 @@ namespace PRIRAVIO
         public void createFish()
         {
             fishRoot.gameObject.SetActive(true);
+            if (createFishRoutine != null)
+            {
+                StopCoroutine(createFishRoutine);
+            }
             createFishRoutine = StartCoroutine(CreateFishCoroutine());
         }
 
@@ -56,7 +60,10 @@ namespace PRIRAVIO
         {
             // Works on a copy so that removing used paths leaves paths intact.
             List<Vector3[]> pathList = new List<Vector3[]>(paths);
-            FishCreated=new List<GameObject>();
+            if (FishCreated == null)
+            {
+                FishCreated = new List<GameObject>();
+            }
             for (int i = 0; i < FishPrefabs.Length; i++)
             {
                 // Needs at least as many paths as prefabs, because each group takes a path that no
@@ -87,6 +94,7 @@ namespace PRIRAVIO
             {
                 Destroy(FishCreated[i]);
             }
+            FishCreated.Clear();
         }
 
         public void stopCreateFish()
