@@ -54,7 +54,7 @@ public class WZQ_Network : MonoBehaviour
 	{
 		//坐下，服务器回 1509 后等待准备
 		root.data.mySeat = shareDate.play_currentSeat;
-		Send(1509, shareDate.play_currentGame, shareDate.play_currentTable, shareDate.play_currentSeat);
+		Send((int)MessageIdentifiers.ID.ID_SEND_GET_WZQ_IN_TABLE, shareDate.play_currentGame, shareDate.play_currentTable, shareDate.play_currentSeat);
 	}
 
 	private void Send(int id, params int[] values)
@@ -72,23 +72,23 @@ public class WZQ_Network : MonoBehaviour
 	#region 发送
 	public void WaitReadyClick()
 	{
-		Send(1501, root.data.GetBet());
+		Send((int)MessageIdentifiers.ID.ID_SEND_GET_WZQ_REALDY, root.data.GetBet());
 	}
 	public void SendMyDownChessInfo(int x, int y)
 	{
-		Send(1503, x, y);
+		Send((int)MessageIdentifiers.ID.ID_SEND_GET_WZQ_DOWNCHESS, x, y);
 	}
 	public void send_WZQ_GiveLoes()
 	{
-		Send(1505);
+		Send((int)MessageIdentifiers.ID.ID_SEND_GET_WZQ_GIVELOES);
 	}
 	public void send_WZQ_RequestPeace()
 	{
-		Send(1506);
+		Send((int)MessageIdentifiers.ID.ID_SEND_GET_WZQ_REQUEST_PEACE);
 	}
 	public void send_WZQ_DealPeace(bool agree)
 	{
-		Send(1507, agree ? 1 : 0);
+		Send((int)MessageIdentifiers.ID.ID_SEND_GET_WZQ_DEAL_PEACE, agree ? 1 : 0);
 	}
 	public void sendExitGameMessage()
 	{
