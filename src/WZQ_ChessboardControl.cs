@@ -96,7 +96,7 @@ public class WZQ_ChessboardControl : MonoBehaviour {
 				boardId[x, y] = y * lineCount + x;
 				boardPois.Add(boardId[x, y],  new Vector2(x * distance, y *-distance));
 				chessposition.Add(boardId[x, y], 0);
-				GameObject go = (GameObject)Instantiate(ass.boradCollider);
+				GameObject go = Instantiate(ass.boradCollider);
 				go.transform.SetParent(grid.transform);
                 go.transform.localScale = Vector3.one;
 				go.GetComponent<WZQ_BoradCollider>().Initialize(OnBoradCollider, x, y);
@@ -116,7 +116,7 @@ public class WZQ_ChessboardControl : MonoBehaviour {
 		{
 			_x = x;
 			_y = y;
-			nowChessSpr = (GameObject)Instantiate(ass.chessSprite);
+			nowChessSpr = Instantiate(ass.chessSprite);
 			nowChessSpr.GetComponent<UISprite>().spriteName = root.myChessColor == 1 ? "黑棋子2" : "白棋子2";
 			nowChessSpr.transform.SetParent(transform);
             nowChessSpr.transform.localScale = Vector3.one;
@@ -142,7 +142,7 @@ public class WZQ_ChessboardControl : MonoBehaviour {
 	//添加棋子
 	public void AddChess(int x, int y,bool isBlack)
 	{
-		GameObject go = (GameObject)Instantiate(ass.chessSprite);
+		GameObject go = Instantiate(ass.chessSprite);
 		go.GetComponent<UISprite>().spriteName = isBlack ? "黑棋子" : "白棋子";
 		go.transform.SetParent(transform);
         go.transform.localScale = Vector3.one;
