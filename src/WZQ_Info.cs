@@ -292,9 +292,9 @@ public class WZQ_Info : MonoBehaviour
         }
     }
 
-    public void SetBetHint(string p)
+    public void SetBetHint(string hint)
     {
-        betHint.text = p;
+        betHint.text = hint;
     }
 
     /// <summary>

@@ -22,9 +22,9 @@ public class WZQ_Sound : MonoBehaviour
 	{
 		instance = this;
 		// Relies on component order: 0 for music, 1 for effects.
-		AudioSource[] audio1 = GetComponents<AudioSource>();
-		audioBG = audio1[0];
-		audioEffect = audio1[1];
+		AudioSource[] sources = GetComponents<AudioSource>();
+		audioBG = sources[0];
+		audioEffect = sources[1];
 	}
 
 	void Start()
