@@ -55,8 +55,8 @@ public class SHZ_LeveMange : MonoBehaviour
     //开始运行函数
     private void Start()
     {
-        bool b;
-        CheckeArray(new[] { 8, 8, 2, 8, 8 }, out b);
+        bool isLR;
+        CheckeArray(new[] { 8, 8, 2, 8, 8 }, out isLR);
         net = SHZ_SceneManager.instance.transform.GetComponent<SHZ_netMessage>();
         data = SHZ_GameData.instance;
         data.leveMange = this;
@@ -121,19 +121,19 @@ public class SHZ_LeveMange : MonoBehaviour
     {
         // The three win lists are read by shared index. Every win must add one winType entry
         // (inside CheckeArray) and one WinLinkAdd entry.
-        bool b = false;
+        bool isLR = false;
         ma = 0;
         winType.Clear();
         winLineNum.Clear();
         winLinkType.Clear();
         //第1
-        LinkType link = CheckeArray(new[] { nums[1], nums[4], nums[7], nums[10], nums[13] }, out b);
+        LinkType link = CheckeArray(new[] { nums[1], nums[4], nums[7], nums[10], nums[13] }, out isLR);
         // When isLR is set, CheckeArray has already added two winType entries. The second
         // WinLinkAdd keeps the lists aligned.
         if (link != LinkType.Null)
         {
             WinLinkAdd(1, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(1, LinkType.right3);
         }
 
@@ -141,81 +141,81 @@ public class SHZ_LeveMange : MonoBehaviour
         // check all nine.
         if (data.line == 1) return;
         //第2
-        link = CheckeArray(new[] { nums[0], nums[3], nums[6], nums[9], nums[12] }, out b);
+        link = CheckeArray(new[] { nums[0], nums[3], nums[6], nums[9], nums[12] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(2, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(2, LinkType.right3);
         }
 
         if (data.line == 2) return;
         //第3
-        link = CheckeArray(new[] { nums[2], nums[5], nums[8], nums[11], nums[14] }, out b);
+        link = CheckeArray(new[] { nums[2], nums[5], nums[8], nums[11], nums[14] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(3, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(3, LinkType.right3);
         }
 
         if (data.line == 3) return;
         //第4
-        link = CheckeArray(new[] { nums[0], nums[4], nums[8], nums[10], nums[12] }, out b);
+        link = CheckeArray(new[] { nums[0], nums[4], nums[8], nums[10], nums[12] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(4, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(4, LinkType.right3);
         }
 
         if (data.line == 4) return;
         //第5
-        link = CheckeArray(new[] { nums[2], nums[4], nums[6], nums[10], nums[14] }, out b);
+        link = CheckeArray(new[] { nums[2], nums[4], nums[6], nums[10], nums[14] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(5, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(5, LinkType.right3);
         }
 
         if (data.line == 5) return;
         //第6
-        link = CheckeArray(new[] { nums[0], nums[3], nums[7], nums[9], nums[12] }, out b);
+        link = CheckeArray(new[] { nums[0], nums[3], nums[7], nums[9], nums[12] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(6, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(6, LinkType.right3);
         }
 
         if (data.line == 6) return;
         //第7
-        link = CheckeArray(new[] { nums[2], nums[5], nums[7], nums[11], nums[14] }, out b);
+        link = CheckeArray(new[] { nums[2], nums[5], nums[7], nums[11], nums[14] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(7, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(7, LinkType.right3);
         }
 
         if (data.line == 7) return;
         //第8
-        link = CheckeArray(new[] { nums[1], nums[5], nums[8], nums[11], nums[13] }, out b);
+        link = CheckeArray(new[] { nums[1], nums[5], nums[8], nums[11], nums[13] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(8, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(8, LinkType.right3);
         }
 
         if (data.line == 8) return;
         //第9
-        link = CheckeArray(new[] { nums[1], nums[3], nums[6], nums[9], nums[13] }, out b);
+        link = CheckeArray(new[] { nums[1], nums[3], nums[6], nums[9], nums[13] }, out isLR);
         if (link != LinkType.Null)
         {
             WinLinkAdd(9, link);
-            if (b)
+            if (isLR)
                 WinLinkAdd(9, LinkType.right3);
         }
     }

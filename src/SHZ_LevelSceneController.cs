@@ -852,29 +852,29 @@ public void StopList1()
         BetButtonsActive(!isActive);
     }
 
-    private void ShowAutoHint(bool p)
+    private void ShowAutoHint(bool isAuto)
     {
-        autoHint.SetBool("Auto", p);
-        SpriteState a;
-        a = new SpriteState();
+        autoHint.SetBool("Auto", isAuto);
+        SpriteState spriteState;
+        spriteState = new SpriteState();
         // AutoSprite needs at least four entries: 0 and 1 for off, 2 and 3 for on.
         if (SHZ_SceneManager.instance.isAuto)
         {
-            a.highlightedSprite = AutoSprite[2];
-            a.pressedSprite = AutoSprite[3];
-            a.disabledSprite = AutoSprite[3];
+            spriteState.highlightedSprite = AutoSprite[2];
+            spriteState.pressedSprite = AutoSprite[3];
+            spriteState.disabledSprite = AutoSprite[3];
         }
         else
         {
-            a.highlightedSprite = AutoSprite[0];
-            a.pressedSprite = AutoSprite[1];
-            a.disabledSprite = AutoSprite[1];
+            spriteState.highlightedSprite = AutoSprite[0];
+            spriteState.pressedSprite = AutoSprite[1];
+            spriteState.disabledSprite = AutoSprite[1];
         }
 
         // The button's resting image uses the highlighted sprite so it matches the current auto
         // state.
-        AutoButton.GetComponent<Image>().sprite = a.highlightedSprite;
-        AutoButton.spriteState = a;
+        AutoButton.GetComponent<Image>().sprite = spriteState.highlightedSprite;
+        AutoButton.spriteState = spriteState;
     }
 
     private void BetCheckButtonInt(bool active)

@@ -19,12 +19,12 @@ public class SHZ_netMessage : MonoBehaviour
         {
             return;
         }
-        GameObject obj = GameObject.FindGameObjectWithTag("NetMessage");
-        if (obj == null)
+        GameObject netMessageObj = GameObject.FindGameObjectWithTag("NetMessage");
+        if (netMessageObj == null)
         {
             Debug.LogError("获得网络消息对象错误");
         }
-        cclient = obj.GetComponent<ChatClient>();
+        cclient = netMessageObj.GetComponent<ChatClient>();
         //添加消息监听
         Messenger.AddListener<NetBitStream>("playGetPersonalMessage", getPersonalMessage);
         Messenger.AddListener<NetBitStream>("gameResultMessage", getSlotResult);
