@@ -136,23 +136,23 @@ public class ChatManager : NetworkManager
             { 
                 lock (packet)
                 {
-                    int len;
+                    int messageId;
                     NetBitStream stream = new NetBitStream();
-                    // The value returned through len is the message id that selects the case
+                    // The value returned through messageId is the message id that selects the case
                     // below.
-                    stream.BeginRead(packet,out len);
+                    stream.BeginRead(packet,out messageId);
                     // Leaves Update at once, so any packets still queued wait for a later frame.
                     if (stream ==null)
                     {
                         return;
                     }
-                    switch (len)
+                    switch (messageId)
                     {
                         // Ids 1, 2 and 3 are connection events, not server messages, and all
                         // broadcast the raw id on loginDispatch.
                         case 1: //connection 
                             UnityEngine.Debug.Log ("----------------------链接成功-----------------------");
-                            Messenger.Broadcast<int>("loginDispatch", len);
+                            Messenger.Broadcast<int>("loginDispatch", messageId);
                             bLoadingSuccess = true;
                             connectToServer = true;
                             break;
@@ -166,7 +166,7 @@ public class ChatManager : NetworkManager
                             UnityEngine.Debug.Log ("CONNECTION_ATTEMPT_FAILED----------------------链接失败-----------------------");
                             // Listeners on loginDispatch get the id before play_loginIn and the
                             // connection flags are cleared below.
-                            Messenger.Broadcast<int>("loginDispatch", len);
+                            Messenger.Broadcast<int>("loginDispatch", messageId);
                             shareData.play_loginIn = false;
                             bLoadingSuccess = false;
                             connectToServer = false;
@@ -195,7 +195,7 @@ public class ChatManager : NetworkManager
                                 Application.LoadLevel(playShareData.FISH_LOGIN);
                             }
                             UnityEngine.Debug.Log ("CONNECTION_LOST----------------------链接失败-----------------------");
-                            Messenger.Broadcast<int>("loginDispatch", len);
+                            Messenger.Broadcast<int>("loginDispatch", messageId);
                             shareData.play_loginIn = false;
                             bLoadingSuccess = false;
                             connectToServer = false;
@@ -368,12 +368,12 @@ public class ChatManager : NetworkManager
                         // counts the packets.
                         case (int)3000: //鱼的状态
                             stream.ReadInt(out new1);
-                            int aaa;
+                            int skipped;
                             // Runs exactly once, so each packet takes two ints in total, for
                             // example 8 bytes.
                             for (int i = 0; i < 1; ++i)
                             {
-                                stream.ReadInt(out aaa);
+                                stream.ReadInt(out skipped);
                             }
                             m_old = new1;
                             playShareData.play_test_count++;
