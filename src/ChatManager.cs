@@ -102,7 +102,7 @@ public class ChatManager : NetworkManager
             // With no network interface yet, the message is dropped without any error.
             if (netInterFace != null)
             {
-                netInterFace.send(((NetBitStream)stream).BYTES);
+                netInterFace.send(stream.BYTES);
             }
         }
         else
@@ -183,7 +183,7 @@ public class ChatManager : NetworkManager
                                 {
                                     // Only the transport selected by USING_KBE is closed. The
                                     // other one is left as it is.
-                                    client.Disconnect((int)0);
+                                    client.Disconnect(0);
                                 }
                             }
                             break;
@@ -210,7 +210,7 @@ public class ChatManager : NetworkManager
                             {
                                 if (client != null)
                                 {
-                                    client.Disconnect((int)0);
+                                    client.Disconnect(0);
                                 }
                             }
                             break;
@@ -366,7 +366,7 @@ public class ChatManager : NetworkManager
                         // Fish state packets are not broadcast. The first int goes into new1 and
                         // then m_old, one more int is read and discarded, and play_test_count
                         // counts the packets.
-                        case (int)3000: //鱼的状态
+                        case 3000: //鱼的状态
                             stream.ReadInt(out new1);
                             int skipped;
                             // Runs exactly once, so each packet takes two ints in total, for

@@ -15,7 +15,7 @@ public class DonnotDel : MonoBehaviour
 	void Start ()
 	{
 		if (!startOnce) {
-			clone= Instantiate(netGameObject) as GameObject;		
+			clone= Instantiate(netGameObject);		
 			DontDestroyOnLoad(clone);
 			startOnce = true;
 		}

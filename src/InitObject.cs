@@ -31,7 +31,7 @@ public class InitObject : MonoBehaviour {
                 GameObject go = assetbundle.Load(assetPath, typeof(GameObject)) as GameObject;
                 if (go != null)
                 {
-                    GameObject obj = (GameObject)Instantiate(go);
+                    GameObject obj = Instantiate(go);
 
                     XmlNode positionNode = node.SelectSingleNode("descendant::position");
                     XmlNode rotationNode = node.SelectSingleNode("descendant::rotation");
