@@ -97,7 +97,7 @@ public class ChatClient: MonoBehaviour {
 					byte[] data={3};
 					_chatMgr.netInterFace.send(data);
 				}else{
-					_chatMgr.client.PushPacket (3, string.Empty);
+					_chatMgr.client.PushPacket ((int)MessageIdentifiers.ID.CONNECTION_LOST, string.Empty);
 				}
 				Debug.Log ("主动断开重新链接服务器"+Time.time+"系统当前时间"+DateTime.Now.ToString());
 				DebugM.debug ("主动断开重新链接服务器"+Time.time+"系统当前时间"+DateTime.Now.ToString());
@@ -118,7 +118,7 @@ public class ChatClient: MonoBehaviour {
 	{
 		if (playShareData.DEBUG_GAME) {
 			NetBitStream stream = new NetBitStream ();
-			stream.WriteInt (3000);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_TEST_MESSAGE);
 			stream.WriteInt (1);
 			stream.EncodeHeader ();
 			_chatMgr.Send (stream);
@@ -134,7 +134,7 @@ public class ChatClient: MonoBehaviour {
 		if (!playShareData.DEBUG_GAME) {
 			//连接状态监听心跳断开
 			NetBitStream streamHeart = new NetBitStream ();
-			streamHeart.WriteInt (99);
+			streamHeart.WriteInt ((int)MessageIdentifiers.ID.ID_GET_HEART);
 			streamHeart.WriteInt (1);
 			streamHeart.EncodeHeader ();
 			_chatMgr.Send (streamHeart);
