@@ -11,12 +11,12 @@ public class InitObject : MonoBehaviour {
 	void Awake () 
     {
         string path = (UnityNetwork.playShareData.GAME_LOAD_TYPE == 0 ? UnityNetwork.playShareData.IP_local : UnityNetwork.playShareData.IP_web) + "windows/login/{0}.assetbundle";
-        string temps = Application.dataPath + "/Assets/login.xml";
+        string xmlPath = Application.dataPath + "/Assets/login.xml";
 
         XmlDocument xmlDoc = new XmlDocument();
         // With no resolver, external references in the document are not fetched.
         xmlDoc.XmlResolver = null;
-        xmlDoc.Load(temps);
+        xmlDoc.Load(xmlPath);
 
         XmlNodeList nodeList = xmlDoc.SelectNodes("//gameObject");
         foreach (XmlNode node in nodeList)

@@ -177,9 +177,9 @@ public class LoaderScene : MonoBehaviour {
 		GUI.Label(new Rect(30,30,350,50),Application.dataPath);
 		GUI.Label(new Rect(30,80,350,50),xmlPath);
 		
-		string strss="";
-		strss=Application.dataPath+"/Raw/AllXml/"+gamePath+".xml";
-		GUI.Label(new Rect(30,180,350,50),strss);
+		string rawXmlPath="";
+		rawXmlPath=Application.dataPath+"/Raw/AllXml/"+gamePath+".xml";
+		GUI.Label(new Rect(30,180,350,50),rawXmlPath);
 	}
 
     #region local load
