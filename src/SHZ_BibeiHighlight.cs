@@ -91,8 +91,8 @@ public class SHZ_BibeiHighlight : MonoBehaviour
     }
 
     /// <summary>
-    /// Only da, he and xiao assign nowText. Any other BetType leaves nowText as it was, so line 105
-    /// writes to the previously chosen area, or fails if none was set.
+    /// Only da, he and xiao assign nowText. Any other BetType leaves nowText as it was, so the write after
+    /// the switch goes to the previously chosen area, or fails if none was set.
     /// </summary>
     public void Yazhu(BetType hint,int bet)
     {
