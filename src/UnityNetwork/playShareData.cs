@@ -119,7 +119,7 @@ namespace UnityNetwork
 		//****是否打开永久服务器开关****//
 		public static bool OUT_GAME = false;							
 		
-		//****是否打开Unisttins2D开关****//
+		//****是否打开KBEngine开关****//
 		public static bool USING_KBE = false;							
 		
 		//****是否打开DBUG开关****//
