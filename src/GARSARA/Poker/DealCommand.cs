@@ -135,12 +135,12 @@ namespace GARSARA.Poker
                 {
                     // This assigns rather than ORs, replacing every other down bit for the frame.
                     // If both controls are active, the second assignment wins.
-                    g_key.down = 1024u;
+                    g_key.down = (uint)AppKeyCode.Start;
                 }
                 //拾取(H)
                 if (ETCInput.GetControlActivated(g_key.remap_virtual[GetKeyIndex(AppKeyCode.Get)]))
                 {
-                    g_key.down = 512u;
+                    g_key.down = (uint)AppKeyCode.Get;
                 }
             }
             else

@@ -113,7 +113,7 @@ namespace GARSARA.Poker
             cnt = 0;
             Network.StringToUc(LibAlg.run.id, buf, ref cnt);
             Network.StringToUc(LibAlg.run.password, buf, ref cnt);
-            mNetwork.SendCommand((ushort)0xAA01, buf, cnt);
+            mNetwork.SendCommand(CmdType.Login, buf, cnt);
         }
 
     }

@@ -82,7 +82,7 @@ namespace GARSARA.Poker
 			ushort message, bodyLength;
 			string password = "123456";
 
-			message = 43523;
+			message = (ushort)CmdType.Regist;
 			bodyLength = (ushort)(userName.Length + 1 + System.Text.Encoding.UTF8.GetBytes (userName).Length + 1 + password.Length + 1);
 			Network.U2ToUc (message, memStream, ref pos);
 			Network.U2ToUc (bodyLength, memStream, ref pos);
