@@ -475,7 +475,7 @@ namespace GARSARA.Poker {
 
                 for (int i = 0; i < listRank.Count; i++) {
                     // Only ranks 10 through K and rank 0 pass. Kings are never in listRank.
-                    if (listRank[i].rank != Rank.R10 && listRank[i].rank != Rank.RJ && listRank[i].rank != Rank.RQ && listRank[i].rank != Rank.RK && listRank[i].rank != 0)
+                    if (listRank[i].rank != Rank.R10 && listRank[i].rank != Rank.RJ && listRank[i].rank != Rank.RQ && listRank[i].rank != Rank.RK && listRank[i].rank != Rank.RA)
                         return false;
                 }
                 return true;
@@ -498,13 +498,13 @@ namespace GARSARA.Poker {
             get {
                 // This variant applies to ranks 10 and up or RA, and the L variant to ranks 1 to
                 // 9.
-                return (listSame[0].Count + kingAmount == 4 && ((int)listSame[0][0].rank >= 10 || listSame[0][0].rank == Rank.RA));
+                return (listSame[0].Count + kingAmount == 4 && (listSame[0][0].rank >= Rank.RJ || listSame[0][0].rank == Rank.RA));
             }
         }
         // 四条2
         public bool isFourOfAKindL {
             get {
-                return ((listSame[0].Count + kingAmount) == 4 && ((int)listSame[0][0].rank >= 1 && (int)listSame[0][0].rank <= 9));
+                return ((listSame[0].Count + kingAmount) == 4 && (listSame[0][0].rank >= Rank.R2 && listSame[0][0].rank <= Rank.R10));
             }
         }
         // 葫芦
@@ -545,7 +545,7 @@ namespace GARSARA.Poker {
         public bool isSevBetter {
             get {
                 // A single card plus one king counts as a pair.
-                return (listSame[0].Count + kingAmount == 2 && (listSame[0][0].rank == 0 || (int)listSame[0][0].rank >= 9));
+                return (listSame[0].Count + kingAmount == 2 && (listSame[0][0].rank == Rank.RA || listSame[0][0].rank >= Rank.R10));
             }
         }
     }
