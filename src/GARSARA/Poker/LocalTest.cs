@@ -100,7 +100,7 @@ namespace GARSARA.Poker
             {
                 mDeck.Insert(Random.Range(0, mDeck.Count + 1), (byte)i);
             }
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < AlgDef.CARDS_MAX; i++)
             {
                 LibAlg.player.onceCard[i] = Deal();
             }
@@ -122,7 +122,7 @@ namespace GARSARA.Poker
         /// </summary>
         public void SendTwiceCard(byte[] hold)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < AlgDef.CARDS_MAX; i++)
             {
                 LibAlg.player.twiceCard[i] = hold[i] > 0 ? LibAlg.player.onceCard[i] : Deal();
             }

@@ -130,7 +130,7 @@ namespace GARSARA.Poker
                     break;
 
                 case CmdType.OnceCardBack:
-                    for (i = 0; i < 5; i++)
+                    for (i = 0; i < AlgDef.CARDS_MAX; i++)
                         player.onceCard[i] = mCmdBuf[n++];
 
                     player.onceType = (CardType)(mCmdBuf[n++]);
@@ -144,7 +144,7 @@ namespace GARSARA.Poker
                     break;
 
                 case CmdType.TwiceCardBack:
-                    for (i = 0; i < 5; i++)
+                    for (i = 0; i < AlgDef.CARDS_MAX; i++)
                         player.twiceCard[i] = mCmdBuf[n++];
 
                     player.twiceType = (CardType)(mCmdBuf[n++]);
@@ -165,7 +165,7 @@ namespace GARSARA.Poker
                             player.doubleCards[i, 0] = mCmdBuf[n++];
                             player.doubleCards[i, 1] = mCmdBuf[n++];
                         }
-                        for (i = 0; i < 6; i++)
+                        for (i = 0; i < AlgDef.HISTORY_MAX; i++)
                             player.doubleHistory[i] = mCmdBuf[n++];
                     }
 
