@@ -427,14 +427,14 @@ namespace GARSARA.Poker {
             Init(c);
 
             List<Card> list = GetHoldCards();
-            List<int> list2 = new List<int>();
+            List<int> ids = new List<int>();
             for (int i = 0; i < list.Count; i++) {
-                list2.Add(list[i].id);
+                ids.Add(list[i].id);
             }
-            list2.Sort((int left, int right) => {
+            ids.Sort((int left, int right) => {
                 return right - left;
             });
-            return list2;
+            return ids;
         }
 
         /// <summary>

@@ -150,13 +150,13 @@ namespace GARSARA.Poker
         {
             get
             {
-                bool flag = true;
+                bool standby = true;
                 //当没有即时得分，也没有预操作得分的时候，算为随时操作状态
                 if (player.score + player.workingScore > 0)
                 {
-                    flag = false;
+                    standby = false;
                 }
-                return flag;
+                return standby;
             }
         }
     }
