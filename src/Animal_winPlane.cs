@@ -182,7 +182,7 @@ public class Animal_winPlane : MonoBehaviour
 				initNormalResult(normal_result,false);
 				// The normal result plays a sound chosen by the first shown position rather than
 				// one of the big-win cues.
-				Animal_music.GetSingleton().play_animalNormal((int)(shareDate.animal_result.animal3d_showPos[0]));
+				Animal_music.GetSingleton().play_animalNormal(shareDate.animal_result.animal3d_showPos[0]);
 				break;
             case 1://+++++++++单中猜猜乐
                 // A positive win count shows the single-hit panel with the lucky number. Zero or
@@ -224,7 +224,7 @@ public class Animal_winPlane : MonoBehaviour
 						if(shareDate.animal_result.animal3d_showPos[i]>=0)
 						{
 							mc_winSprite[i].SetActive(true);
-							mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[(int)(shareDate.animal_result.animal3d_showPos[i])];
+							mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[shareDate.animal_result.animal3d_showPos[i]];
 							mc_winMulti[i] = mc_winSprite[i].transform.FindChild("Label").GetComponent<UILabel>();
 							mc_winMulti[i].text = (shareDate.animal_result.animal3d_multi[i]).ToString();
 						}
@@ -280,7 +280,7 @@ public class Animal_winPlane : MonoBehaviour
 							// This branch takes slot sprites from history_huanGuan instead of
 							// sp_winAnimal, matching the initNormalResult(..., true) call above.
 							// Both tables use the same 0..11 positions.
-							mc_winSprite[i].GetComponent<UISprite>().spriteName = history_huanGuan[(int)(shareDate.animal_result.animal3d_showPos[i])];
+							mc_winSprite[i].GetComponent<UISprite>().spriteName = history_huanGuan[shareDate.animal_result.animal3d_showPos[i]];
 							mc_winMulti[i] = mc_winSprite[i].transform.FindChild("Label").GetComponent<UILabel>();
 							mc_winMulti[i].text = (shareDate.animal_result.animal3d_multi[i]).ToString();
 						}
@@ -330,7 +330,7 @@ public class Animal_winPlane : MonoBehaviour
 						if(shareDate.animal_result.animal3d_showPos[i]>=0)
 						{
 							mc_winSprite[i].SetActive(true);
-							mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[(int)(shareDate.animal_result.animal3d_showPos[i])];
+							mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[shareDate.animal_result.animal3d_showPos[i]];
 							mc_winMulti[i] = mc_winSprite[i].transform.FindChild("Label").GetComponent<UILabel>();
 							mc_winMulti[i].text = (shareDate.animal_result.animal3d_multi[i]).ToString();
 						}
@@ -353,7 +353,7 @@ public class Animal_winPlane : MonoBehaviour
 						if(shareDate.animal_result.animal3d_showPos[i]>=0)
 						{
 							mc_winSprite[i].SetActive(true);
-							mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[(int)(shareDate.animal_result.animal3d_showPos[i])];
+							mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[shareDate.animal_result.animal3d_showPos[i]];
 							mc_winMulti[i] = mc_winSprite[i].transform.FindChild("Label").GetComponent<UILabel>();
 							mc_winMulti[i].text = (shareDate.animal_result.animal3d_multi[i]).ToString();
 						}
@@ -402,7 +402,7 @@ public class Animal_winPlane : MonoBehaviour
 					if(shareDate.animal_result.animal3d_showPos[i]>=0)
 					{
 						mc_winSprite[i].SetActive(true);
-						mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[(int)(shareDate.animal_result.animal3d_showPos[i])];
+						mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[shareDate.animal_result.animal3d_showPos[i]];
 						mc_winMulti[i] = mc_winSprite[i].transform.FindChild("Label").GetComponent<UILabel>();
 						mc_winMulti[i].text = (shareDate.animal_result.animal3d_multi[i]).ToString();
 					}
@@ -443,7 +443,7 @@ public class Animal_winPlane : MonoBehaviour
 					if(shareDate.animal_result.animal3d_showPos[i]>=0)
 					{
 						mc_winSprite[i].SetActive(true);
-						mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[(int)(shareDate.animal_result.animal3d_showPos[i])];
+						mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[shareDate.animal_result.animal3d_showPos[i]];
 						mc_winMulti[i] = mc_winSprite[i].transform.FindChild("Label").GetComponent<UILabel>();
 						mc_winMulti[i].text = (shareDate.animal_result.animal3d_multi[i]).ToString();
 					}
@@ -484,7 +484,7 @@ public class Animal_winPlane : MonoBehaviour
 					if(shareDate.animal_result.animal3d_showPos[i]>=0)
 					{
 						mc_winSprite[i].SetActive(true);
-						mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[(int)(shareDate.animal_result.animal3d_showPos[i])];
+						mc_winSprite[i].GetComponent<UISprite>().spriteName = sp_winAnimal[shareDate.animal_result.animal3d_showPos[i]];
 						mc_winMulti[i] = mc_winSprite[i].transform.FindChild("Label").GetComponent<UILabel>();
 						mc_winMulti[i].text = (shareDate.animal_result.animal3d_multi[i]).ToString();
 					}
@@ -720,9 +720,9 @@ public class Animal_winPlane : MonoBehaviour
         //显示中奖图片
         if(caijin)
         {
-            mc_winAnimal.spriteName = history_huanGuan[(int)(shareDate.animal_result.animal3d_showPos[0])];
+            mc_winAnimal.spriteName = history_huanGuan[shareDate.animal_result.animal3d_showPos[0]];
         }else{
-            mc_winAnimal.spriteName = sp_winAnimal[(int)(shareDate.animal_result.animal3d_showPos[0])];
+            mc_winAnimal.spriteName = sp_winAnimal[shareDate.animal_result.animal3d_showPos[0]];
         }
         mc_winAnimalMulti = mc_winAnimal.transform.FindChild("Label").GetComponent<UILabel>();
         mc_winAnimalMulti.text = (shareDate.animal_result.animal3d_multi[0]).ToString();
