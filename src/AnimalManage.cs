@@ -161,11 +161,11 @@ public class AnimalManage : MonoBehaviour {
             {
                 // Angle is 2π(24−i)/24, so i=0 sits at (radios,0,0) and i=6 at 3π/2, which is
                 // (0,0,−radios); the angle falls as i rises.
-                angle = (float)(2 * (Mathf.PI) * (((float)(MAX_ANIMAL - i)) / ((float)(MAX_ANIMAL))));
+                angle = 2 * Mathf.PI * ((float)(MAX_ANIMAL - i) / MAX_ANIMAL);
 
-                x = ((float)(radios * Mathf.Cos(angle)));
+                x = radios * Mathf.Cos(angle);
 
-                z = ((float)(radios * Mathf.Sin(angle)));
+                z = radios * Mathf.Sin(angle);
 
                 // Placed in world space at height 0; the resulting local position is stored so
                 // later resets restore it relative to the parent.
