@@ -258,7 +258,6 @@ public class Animal_UIRoot : MonoBehaviour
 			this.history_big[ 1 ] = "滚轮2";
 			this.history_big[ 2 ] = "送灯";
 
-			int tempHistory = 0;
 			// Replaces the inspector array with one of historyResult.Length, which is MAX_HISTORY.
 			this.historyChildObjType = new UISprite[ this.historyResult.Length ];
 			//显示面板
@@ -274,8 +273,7 @@ public class Animal_UIRoot : MonoBehaviour
 			string name = string.Empty;
 			for ( int i = 0; i < MAX_HISTORY; i++ )
 			{
-				tempHistory = 0;
-				this.historyResult[ i ] = tempHistory;
+				this.historyResult[ i ] = 0;
 				name = "head" + i;
 				// Children "head0" to "head20" must exist under mc_historyObj, each with "type",
 				// "luck" and "big" children.
