@@ -80,8 +80,8 @@ namespace PRIRAVIO
                     GameObject tempFish = (GameObject)Instantiate(FishPrefabs[i]);
                     FishCreated.Add(tempFish);
                     tempFish.transform.SetParent(fishRoot);
-                    PRIRAVIO_Fish PRIRAVIO_Fish = tempFish.GetComponent<PRIRAVIO_Fish>();
-                    PRIRAVIO_Fish.path = pathList[pathIndex];
+                    PRIRAVIO_Fish fish = tempFish.GetComponent<PRIRAVIO_Fish>();
+                    fish.path = pathList[pathIndex];
                     tempFish.transform.position= tempFish.GetComponent<PRIRAVIO_Fish>().path[0];
                 }
                 pathList.RemoveAt(pathIndex);
