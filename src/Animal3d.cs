@@ -103,7 +103,7 @@ public class Animal3d : MonoBehaviour
 	{
 		uiRoot.nextGame.SetActive( true );
 		sendMessage( 27, shareDate.play_currentGame, shareDate.play_currentTable, shareDate.play_currentSeat );
-		sendMessage( 36 );
+		sendMessage( (int)MessageIdentifiers.ID.ID_SEND_GET_ALL_PLAY_COUNT );
 	}
 
 	void Update()
@@ -174,25 +174,25 @@ public class Animal3d : MonoBehaviour
 	//发送押注: 全部15个押注位置
 	public void sendBetMessage()
 	{
-		sendMessage( 101, uiRoot.play_3d_betPoint_curr );
+		sendMessage( (int)MessageIdentifiers.ID.ID_SEND_BET_INFO, uiRoot.play_3d_betPoint_curr );
 	}
 
 	//领取筹码
 	public void sendGetWareScore205()
 	{
-		sendMessage( 205 );
+		sendMessage( (int)MessageIdentifiers.ID.ID_SEND_GET_WAREHOUSE_SCORE );
 	}
 
 	//保存筹码
 	public void sendGetWareScore207()
 	{
-		sendMessage( 207 );
+		sendMessage( (int)MessageIdentifiers.ID.ID_SEND_SAVE_WAREHOUSE_SCORE );
 	}
 
 	//退出: 离开桌子, 回到大厅
 	public void onExit()
 	{
-		sendMessage( 28 );
+		sendMessage( (int)MessageIdentifiers.ID.ID_SEND_OUTER_TABLE );
 		Application.LoadLevel( playShareData.FISH_EXIT_GAME );
 	}
 

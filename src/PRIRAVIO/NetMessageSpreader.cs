@@ -90,22 +90,22 @@ namespace PRIRAVIO
 
         public void sendGetPlayCountMessage()
         {
-            send(36);
+            send((int)MessageIdentifiers.ID.ID_SEND_GET_ALL_PLAY_COUNT);
         }
 
         public void sendPlayBetMessage()
         {
-            send(101, PRIRAVIO_SceneManager.instance.AnimalScore);
+            send((int)MessageIdentifiers.ID.ID_SEND_BET_INFO, PRIRAVIO_SceneManager.instance.AnimalScore);
         }
 
         public void sendGetWareScore205()
         {
-            send(205);
+            send((int)MessageIdentifiers.ID.ID_SEND_GET_WAREHOUSE_SCORE);
         }
 
         public void sendGetWareScore207()
         {
-            send(207);
+            send((int)MessageIdentifiers.ID.ID_SEND_SAVE_WAREHOUSE_SCORE);
         }
 
         public void onQuiteClick()
