@@ -734,8 +734,8 @@ public class Animal_winPlane : MonoBehaviour
         //显示胜负和的赔率
         mc_winTypeMulti = mc_winType_Sp.transform.FindChild("Label").GetComponent<UILabel>();
         // The payout label depends only on the type. Index 1 shows 8, and indexes 0 and 2 both
-        // show 2. Any other value also shows 2 here, but sp_winType would already have thrown on
-        // line 675.
+        // show 2. Any other value also shows 2 here, but the sp_winType lookup above would already
+        // have thrown.
         if(shareDate.animal_result.animal3d_type_zhx == 0)
 		{
 			mc_winTypeMulti.text = "2";
