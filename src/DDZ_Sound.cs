@@ -24,10 +24,10 @@ public class DDZ_Sound : MonoBehaviour
 	{
 		// Relies on component order with at least three sources: 0 for music, 1 for effects, 2 for
 		// animation sounds.
-		AudioSource[] audio1 = GetComponents<AudioSource>();
-		audioBG = audio1[0];
-		audioEffect = audio1[1];
-		audioAnimEffect = audio1[2];
+		AudioSource[] sources = GetComponents<AudioSource>();
+		audioBG = sources[0];
+		audioEffect = sources[1];
+		audioAnimEffect = sources[2];
 		// With looping off, Update sees each track end and SetBG moves to the next one.
 		audioBG.loop = false;
 		UpdateSoundPaly();
@@ -243,22 +243,22 @@ public class DDZ_Sound : MonoBehaviour
 
 
 	//声音
-	void PlayEffect(AudioClip num)
+	void PlayEffect(AudioClip clip)
 	{
-		audioEffect.clip = num;
+		audioEffect.clip = clip;
 		audioEffect.Play();
 	}
 
-	void PlayEffectAnim(AudioClip num)
+	void PlayEffectAnim(AudioClip clip)
 	{
-		audioAnimEffect.clip = num;
+		audioAnimEffect.clip = clip;
 		audioAnimEffect.Play();
 	}
 
-	IEnumerator PlayAnimEffectWiatIE(float waitTime,AudioClip num)
+	IEnumerator PlayAnimEffectWiatIE(float waitTime,AudioClip clip)
 	{
 		yield return new WaitForSeconds(waitTime);
-		audioAnimEffect.clip = num;
+		audioAnimEffect.clip = clip;
 		audioAnimEffect.Play();
 	}
 }
