@@ -48,7 +48,7 @@ public class DDZ_PokerControl : MonoBehaviour
 	private float pokerInterval = 40;
 	private float oppSlope = 1.3333334f;//对家的牌斜率以及默认出牌延展方向
 	private float oppPlus_Y = 6;//对家的牌递增量
-	private float pkSelectUp_X = 20;
+	private float pkSelectUp_Y = 20;
 	private int lastSelectPk;
 	/// <summary>
 	/// -1 means no drag selection is in progress.
@@ -181,7 +181,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		DestroyMyPlayPoker();
 		for (int i = 0; i < myPokerRoot.childCount; i++)
 		{
-			// A card counts as raised when y is above 0. MoveSelectUp puts it at pkSelectUp_X.
+			// A card counts as raised when y is above 0. MoveSelectUp puts it at pkSelectUp_Y.
 			if(myPokerRoot.GetChild(i).transform.localPosition.y > 0.01f)
 			{
 				Transform selectTran = myPokerRoot.GetChild(i);
@@ -295,7 +295,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		}
 		else
 		{
-			go.transform.localPosition = new Vector3(go.transform.localPosition.x,pkSelectUp_X,0);
+			go.transform.localPosition = new Vector3(go.transform.localPosition.x,pkSelectUp_Y,0);
 		}
 	}
 
@@ -570,15 +570,15 @@ public class DDZ_PokerControl : MonoBehaviour
 			}
 			else
 			{
-				Transform tempDic = posi == 2 ? rightTablePokerRoot : leftTablePokerRoot;
+				Transform tempParent = posi == 2 ? rightTablePokerRoot : leftTablePokerRoot;
 				for (int j = 0; j < list.Count; j++)
 				{
 					// Hidden hands remove backs from the end: with 10 backs and 3 played, children
 					// 7, 8 and 9 go.
-					GameObject oldCard = tempDic.GetChild(tempDic.childCount - list.Count + j).gameObject;
+					GameObject oldCard = tempParent.GetChild(tempParent.childCount - list.Count + j).gameObject;
 					Destroy(oldCard);
 				}
-				StartCoroutine(PlayOnlyOneOrTwoCard(tempDic));
+				StartCoroutine(PlayOnlyOneOrTwoCard(tempParent));
 			}
 		
 
