@@ -106,7 +106,7 @@ public class DDZ_AnimEffect : MonoBehaviour {
         {
             path[i] = parentPatn[i].position;
         }
-        GameObject bomb = (GameObject)Object.Instantiate(root.ass.bombPrefed);
+        GameObject bomb = Object.Instantiate(root.ass.bombPrefed);
         bomb.transform.SetParent(transform);
         bomb.transform.localScale = Vector3.one;
         bomb.transform.position = path[0];
@@ -128,7 +128,7 @@ public class DDZ_AnimEffect : MonoBehaviour {
     /// </summary>
     public void PlayFeiji(bool isRight)
     {
-        GameObject feiji = (GameObject)Object.Instantiate(root.ass.feijiPrefed);
+        GameObject feiji = Object.Instantiate(root.ass.feijiPrefed);
         feiji.transform.SetParent(transform);
 
         // The plane is mirrored on X when it flies from the left. The right start of 821 moves by
@@ -162,7 +162,7 @@ public class DDZ_AnimEffect : MonoBehaviour {
     /// </summary>
     void InsShunlian(int posi, GameObject go)
     {
-        GameObject effe = (GameObject)Object.Instantiate(go);
+        GameObject effe = Object.Instantiate(go);
         effe.transform.SetParent(transform);
         // The effect pops from zero to full size over 0.8s, then stays 0.4s more until it is
         // destroyed at 1.2s.

@@ -107,7 +107,7 @@ public class DDZ_PokerControl : MonoBehaviour
 
 	GameObject InstantiateCard(Transform parent)
 	{
-		GameObject go = (GameObject)Instantiate(root.ass.myPokerPrefed);
+		GameObject go = Instantiate(root.ass.myPokerPrefed);
 		UIEventListener p = UIEventListener.Get(go);
 		p.onClick = OnPKClick;
 		p.onDragOver = OnPKOver;
@@ -363,7 +363,7 @@ public class DDZ_PokerControl : MonoBehaviour
 			Vector3 localOppPokerlw = isRight ? new Vector3(-1,1,1) : Vector3.one;
 			for (int i = 0; i < count; i++)
 			{
-				GameObject pk = (GameObject)Instantiate(root.ass.oppPokerBackPrefed);
+				GameObject pk = Instantiate(root.ass.oppPokerBackPrefed);
 				pk.transform.SetParent(tableParent);
 				pk.transform.localScale = localOppPokerlw;
 				// childCount already includes this card, so the first back sits at Y = 6 rather
@@ -384,7 +384,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		leftMingPaiID.Clear();
 		for (int i = 0; i < root.data.leftMingPaoPokerlist.Count; i++)
 		{
-			GameObject pk = (GameObject)Instantiate(root.ass.myPokerPrefed);
+			GameObject pk = Instantiate(root.ass.myPokerPrefed);
 			leftMingPaiID.Add(root.data.leftMingPaoPokerlist[i],pk);
 			pk.transform.SetParent(leftMingPaiPokerRoot.transform);
 			pk.transform.localScale = Vector3.one;
@@ -406,7 +406,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		rightMingPaiID.Clear();
 		for (int i = 0; i < root.data.rightMingPaoPokerlist.Count; i++)
 		{
-			GameObject pk = (GameObject)Instantiate(root.ass.myPokerPrefed);
+			GameObject pk = Instantiate(root.ass.myPokerPrefed);
 			rightMingPaiID.Add(root.data.rightMingPaoPokerlist[i],pk);
 			pk.transform.SetParent(rightMingPaiPokerRoot.transform);
 			pk.transform.localScale = Vector3.one;
@@ -426,7 +426,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		DestroyAllChild(grid.transform);
 		for (int i = 0; i < pokerId.Count; i++)
 		{
-			GameObject pk = (GameObject)Instantiate(root.ass.myPokerPrefed);
+			GameObject pk = Instantiate(root.ass.myPokerPrefed);
 			// Ids in pokerId start at 1. Id 1 maps to sprite 0 and is stored under key 0.
 			dc.Add(pokerId[i]-1,pk);
 			pk.transform.SetParent(grid.transform);
