@@ -133,8 +133,8 @@ public class DDZ_Button : MonoBehaviour
     /// </summary>
     public void UpdateSoundSwitch()
     {
-        soundEffect.normalSprite = DDZ_Data.isPlaySoundEffect ? "ON" : "OFF";
-        soundBG.normalSprite = DDZ_Data.isPlaySoundGB ? "ON" : "OFF";
+        soundEffect.normalSprite = DDZ_Data.isPlaySoundEffect ? DDZ_Data.SwitchOn : DDZ_Data.SwitchOff;
+        soundBG.normalSprite = DDZ_Data.isPlaySoundGB ? DDZ_Data.SwitchOn : DDZ_Data.SwitchOff;
         root.sound.UpdateSoundPaly();
     }
 
