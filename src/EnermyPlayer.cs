@@ -496,17 +496,17 @@ public class EnermyPlayer : Player {
 	public void invokeQiangdizhu ()
 	{
 		cardsList.Sort ();
-		int num = 0;
+		int bigCardScore = 0;
 		// Scans down from the highest card. Each card of value 15 or more adds value - 14, and the
 		// scan stops at the first card below 15. Values 17 and 16 give 3 + 2 = 5.
 		for (int i = cardsList.Count - 1; i >= 0; i--) {
 			if (cardsList [i].cardCompareValue >= 15) {
-				num += cardsList [i].cardCompareValue - 14;
+				bigCardScore += cardsList [i].cardCompareValue - 14;
 			} else {
 				break;
 			}
 		}
-		if (num >= 3) {
+		if (bigCardScore >= 3) {
 			// Random.Range over ints excludes the upper bound, so a strong hand bids with 50%
 			// odds.
 			isQiangdizhu (UnityEngine.Random.Range (0, 2) == 0 ? true : false);

@@ -117,8 +117,8 @@ public class GameManager_joker : MonoBehaviour
 
 	PokerCard createCard (int id)
 	{
-		GameObject obj = (GameObject)Instantiate (pokerCardPrefab, transform);
-		PokerCard card = obj.GetComponent<PokerCard> ();
+		GameObject cardObject = (GameObject)Instantiate (pokerCardPrefab, transform);
+		PokerCard card = cardObject.GetComponent<PokerCard> ();
 		card.cardNumber = id;
 		if (id < 52) {
 			card.cardKind = id / 13;
@@ -132,8 +132,8 @@ public class GameManager_joker : MonoBehaviour
 			card.cardSymbol = id == 52 ? "小王" : "大王";
 		}
 		card.texture = cardSprites [id];
-		obj.GetComponent<Image> ().sprite = card.texture;
-		obj.name = card.texture.name;
+		cardObject.GetComponent<Image> ().sprite = card.texture;
+		cardObject.name = card.texture.name;
 		return card;
 	}
 
