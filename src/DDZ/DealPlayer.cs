@@ -450,11 +450,11 @@ namespace DDZ {
             // An empty list is an error, and one group is always a run. Otherwise, after sorting,
             // the first group must be at most grade 12 and at least the group count, and each
             // group must be exactly one grade above the next.
-            bool iss = true;
+            bool isContinuous = true;
             if (card.Count <= 0)
             {
                 Debug.LogError("类别数组个数不对" + card.Count);
-                iss = false;
+                isContinuous = false;
                 return false;
             }
             else
@@ -463,7 +463,7 @@ namespace DDZ {
                 card.Sort();
                 if (card.Count == 1)
                 {
-                    iss = true;
+                    isContinuous = true;
                 }
                 else if (card[0].grade - card.Count >= 0 && card[0].grade <= 12)
                 {
@@ -471,15 +471,15 @@ namespace DDZ {
                     {
                         if (card[i].grade != card[i + 1].grade + 1 && card.Count > 1)
                         {
-                            iss = false; break;
+                            isContinuous = false; break;
                         }
                     }
                 }
                 else
                 {
-                    iss = false;
+                    isContinuous = false;
                 }
-                return iss;
+                return isContinuous;
             }
 
         }
@@ -499,30 +499,30 @@ namespace DDZ {
                 ptl._TwoJoker = c_TwoJoker;
             }
             ptl.Clear();
-            int h = 0;
+            int sameCount = 0;
             for (int i = 0; i < f_card.Count; i++)
             {
                 // Only the first card of each value is counted. Cards that ContainsOf reports as
-                // already grouped get h = 0 and are not added, so each group list holds one
+                // already grouped get sameCount = 0 and are not added, so each group list holds one
                 // representative card per group.
-                h = 0;
+                sameCount = 0;
                 if (!ptl.ContainsOf(f_card[i]))
                 {
-                    h = 1;
+                    sameCount = 1;
                     for (int j = i + 1; j < f_card.Count; j++)
                     {
                         //主宰牌的数字相同的时候或 等级相同的时候
                         if (f_card[i].numType == f_card[j].numType && j > i || f_card[i].grade >= 14 && f_card[j].grade >= 14)
                         {
-                            h++;
+                            sameCount++;
                         }
                     }
                 }
-                if (h == 1)
+                if (sameCount == 1)
                 {
                     ptl._A.Add(f_card[i]);
                 }
-                else if (h == 2)
+                else if (sameCount == 2)
                 {
                     // Two jokers count as a pair of different values, so they go to _TwoJoker. A
                     // lone joker stays a single.
@@ -535,17 +535,17 @@ namespace DDZ {
                         ptl._AA.Add(f_card[i]);
                     }
                 }
-                else if (h == 3)
+                else if (sameCount == 3)
                 {
                     ptl._AAA.Add(f_card[i]);
                 }
-                else if (h == 4)
+                else if (sameCount == 4)
                 {
                     ptl._AAAA.Add(f_card[i]);
                 }
-                else if (h > 4)
+                else if (sameCount > 4)
                 {
-                    Debug.LogError(string.Format("一副牌不会有{0}张相同的牌", h));
+                    Debug.LogError(string.Format("一副牌不会有{0}张相同的牌", sameCount));
                 }
             }
 
