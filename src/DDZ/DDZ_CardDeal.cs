@@ -183,8 +183,8 @@ namespace DDZ
         {
             // Only player A plays through here. The drive is told whether PlayCard accepted the
             // cards.
-            bool b= playerA.PlayCard(list);
-            drive.ChuPaiResult(b);
+            bool isOk= playerA.PlayCard(list);
+            drive.ChuPaiResult(isOk);
         }
 
         /// <summary>
