@@ -48,7 +48,7 @@ public class DDZ_PokerControl : MonoBehaviour
 	private float pokerInterval = 40;
 	private float oppSlope = 1.3333334f;//对家的牌斜率以及默认出牌延展方向
 	private float oppPlus_Y = 6;//对家的牌递增量
-	private float pkSelectUp_X = 20;
+	private float pkSelectUp_Y = 20;
 	private int lastSelectPk;
 	/// <summary>
 	/// -1 means no drag selection is in progress.
@@ -107,7 +107,7 @@ public class DDZ_PokerControl : MonoBehaviour
 
 	GameObject InstantiateCard(Transform parent)
 	{
-		GameObject go = (GameObject)Instantiate(root.ass.myPokerPrefed);
+		GameObject go = Instantiate(root.ass.myPokerPrefed);
 		UIEventListener p = UIEventListener.Get(go);
 		p.onClick = OnPKClick;
 		p.onDragOver = OnPKOver;
@@ -181,7 +181,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		DestroyMyPlayPoker();
 		for (int i = 0; i < myPokerRoot.childCount; i++)
 		{
-			// A card counts as raised when y is above 0. MoveSelectUp puts it at pkSelectUp_X.
+			// A card counts as raised when y is above 0. MoveSelectUp puts it at pkSelectUp_Y.
 			if(myPokerRoot.GetChild(i).transform.localPosition.y > 0.01f)
 			{
 				Transform selectTran = myPokerRoot.GetChild(i);
@@ -295,7 +295,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		}
 		else
 		{
-			go.transform.localPosition = new Vector3(go.transform.localPosition.x,pkSelectUp_X,0);
+			go.transform.localPosition = new Vector3(go.transform.localPosition.x,pkSelectUp_Y,0);
 		}
 	}
 
@@ -363,7 +363,7 @@ public class DDZ_PokerControl : MonoBehaviour
 			Vector3 localOppPokerlw = isRight ? new Vector3(-1,1,1) : Vector3.one;
 			for (int i = 0; i < count; i++)
 			{
-				GameObject pk = (GameObject)Instantiate(root.ass.oppPokerBackPrefed);
+				GameObject pk = Instantiate(root.ass.oppPokerBackPrefed);
 				pk.transform.SetParent(tableParent);
 				pk.transform.localScale = localOppPokerlw;
 				// childCount already includes this card, so the first back sits at Y = 6 rather
@@ -384,7 +384,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		leftMingPaiID.Clear();
 		for (int i = 0; i < root.data.leftMingPaoPokerlist.Count; i++)
 		{
-			GameObject pk = (GameObject)Instantiate(root.ass.myPokerPrefed);
+			GameObject pk = Instantiate(root.ass.myPokerPrefed);
 			leftMingPaiID.Add(root.data.leftMingPaoPokerlist[i],pk);
 			pk.transform.SetParent(leftMingPaiPokerRoot.transform);
 			pk.transform.localScale = Vector3.one;
@@ -406,7 +406,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		rightMingPaiID.Clear();
 		for (int i = 0; i < root.data.rightMingPaoPokerlist.Count; i++)
 		{
-			GameObject pk = (GameObject)Instantiate(root.ass.myPokerPrefed);
+			GameObject pk = Instantiate(root.ass.myPokerPrefed);
 			rightMingPaiID.Add(root.data.rightMingPaoPokerlist[i],pk);
 			pk.transform.SetParent(rightMingPaiPokerRoot.transform);
 			pk.transform.localScale = Vector3.one;
@@ -426,7 +426,7 @@ public class DDZ_PokerControl : MonoBehaviour
 		DestroyAllChild(grid.transform);
 		for (int i = 0; i < pokerId.Count; i++)
 		{
-			GameObject pk = (GameObject)Instantiate(root.ass.myPokerPrefed);
+			GameObject pk = Instantiate(root.ass.myPokerPrefed);
 			// Ids in pokerId start at 1. Id 1 maps to sprite 0 and is stored under key 0.
 			dc.Add(pokerId[i]-1,pk);
 			pk.transform.SetParent(grid.transform);
@@ -570,15 +570,15 @@ public class DDZ_PokerControl : MonoBehaviour
 			}
 			else
 			{
-				Transform tempDic = posi == 2 ? rightTablePokerRoot : leftTablePokerRoot;
+				Transform tempParent = posi == 2 ? rightTablePokerRoot : leftTablePokerRoot;
 				for (int j = 0; j < list.Count; j++)
 				{
 					// Hidden hands remove backs from the end: with 10 backs and 3 played, children
 					// 7, 8 and 9 go.
-					GameObject oldCard = tempDic.GetChild(tempDic.childCount - list.Count + j).gameObject;
+					GameObject oldCard = tempParent.GetChild(tempParent.childCount - list.Count + j).gameObject;
 					Destroy(oldCard);
 				}
-				StartCoroutine(PlayOnlyOneOrTwoCard(tempDic));
+				StartCoroutine(PlayOnlyOneOrTwoCard(tempParent));
 			}
 		
 
