@@ -144,7 +144,7 @@ public class button_chat : MonoBehaviour {
 		if(!playShareData.DEBUG_GAME)
 		{
 			NetBitStream stream = new NetBitStream();
-			stream.WriteInt(11);
+			stream.WriteInt((int)MessageIdentifiers.ID.ID_CHAT);
 			stream.WriteInt(playShareData.getInstance().play_currentGame);
 			stream.WriteInt(playShareData.getInstance().play_currentTable);
 			stream.WriteInt(playShareData.getInstance().play_currentSeat);

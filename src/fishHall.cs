@@ -1318,7 +1318,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (22);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_GET_SELECT_GAME);
 			
 			stream.WriteInt (shareDate.play_currentGame);
 			
@@ -1331,7 +1331,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (37);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_GET_HLL_PLAY_TABLE);
 			
 			stream.WriteInt (shareDate.play_currentGame);
 			
@@ -1352,7 +1352,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (36);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_GET_ALL_PLAY_COUNT);
 			
 			
 			stream.EncodeHeader();
@@ -1391,7 +1391,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (201);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_ONE_PLAY_SCORE);
 			
 			stream.EncodeHeader();
 			
@@ -1674,7 +1674,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (37);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_GET_HLL_PLAY_TABLE);
 			stream.WriteInt (shareDate.play_currentGame);
 			stream.WriteString (shareDate.play_ID);
 			stream.WriteString (shareDate.token);

@@ -65,7 +65,7 @@ public class fishMain : MonoBehaviour
 			Messenger.AddListener<NetBitStream>("playGetSaveWarehouseMessage", this.getWareScoreMessage);
 			Messenger.AddListener<NetBitStream>("playSystemWarningMessage", this.mainUI.playSystemWarningMessage);
 			// Takes the seat chosen in the hall.
-			this.send(27, this.shareDate.play_currentGame, this.shareDate.play_currentTable, this.shareDate.play_currentSeat);
+			this.send((int)MessageIdentifiers.ID.ID_SEND_ENTER_FISH, this.shareDate.play_currentGame, this.shareDate.play_currentTable, this.shareDate.play_currentSeat);
 		}
 	}
 
@@ -96,7 +96,7 @@ public class fishMain : MonoBehaviour
 	public void sendGetWareScore205()
 	{
 		this.playAct();
-		this.send(205);
+		this.send((int)MessageIdentifiers.ID.ID_SEND_GET_WAREHOUSE_SCORE);
 	}
 
 	/// <summary>
@@ -105,23 +105,23 @@ public class fishMain : MonoBehaviour
 	public void sendGetWareScore207()
 	{
 		this.playAct();
-		this.send(207);
+		this.send((int)MessageIdentifiers.ID.ID_SEND_SAVE_WAREHOUSE_SCORE);
 	}
 
 	public void sendPlayChangeBet(int bet)
 	{
 		this.playAct();
-		this.send(34, bet);
+		this.send((int)MessageIdentifiers.ID.ID_SEND_ADD_CANNON, bet);
 	}
 
 	public void sendOutTimeExitMsg()
 	{
-		this.send(10001);
+		this.send((int)MessageIdentifiers.ID.ID_SEND_GET_SIT_OUT_TIME);
 	}
 
 	public void exitLogint()
 	{
-		this.send(23);
+		this.send((int)MessageIdentifiers.ID.ID_SEND_PLAY_EXIT_GAME);
 		Application.LoadLevel(playShareData.FISH_EXIT_GAME);
 	}
 

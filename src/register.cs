@@ -352,7 +352,7 @@ public class register : MonoBehaviour {
 		}
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
-			stream.WriteInt (41);
+			stream.WriteInt ((int)UnityNetwork.MessageIdentifiers.ID.ID_SEND_GET_PLAY_GIVESCORE);
 			stream.WriteString (giveScore_funsName.value);
 			stream.WriteInt (giveScore_value);
 			stream.EncodeHeader ();
@@ -390,7 +390,7 @@ public class register : MonoBehaviour {
 		}
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
-			stream.WriteInt (42);
+			stream.WriteInt ((int)UnityNetwork.MessageIdentifiers.ID.ID_SEND_GET_PLAY_RECHARGE);
 			stream.WriteString (pay_name.value);
 			stream.WriteString (shareDate.play_password);
 			stream.WriteInt (pay_score_value);
@@ -417,7 +417,7 @@ public class register : MonoBehaviour {
 		}
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
-			stream.WriteInt (42);
+			stream.WriteInt ((int)UnityNetwork.MessageIdentifiers.ID.ID_SEND_GET_PLAY_RECHARGE);
 			stream.WriteString (pay_name.value);
 			stream.WriteString (shareDate.play_password);
 			stream.WriteInt (pay_score_value);
@@ -488,7 +488,7 @@ public class register : MonoBehaviour {
 		}
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
-			stream.WriteInt (43);
+			stream.WriteInt ((int)UnityNetwork.MessageIdentifiers.ID.ID_SEND_GET_PLAY_POINTSCORE);
 			stream.WriteString (shareDate.play_ID);
 			stream.WriteString (pointCard.value);
 			stream.WriteString (pswdCard.value);
@@ -546,7 +546,7 @@ public class register : MonoBehaviour {
 		}
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
-			stream.WriteInt (45);
+			stream.WriteInt ((int)UnityNetwork.MessageIdentifiers.ID.ID_SEND_GET_PLAY_UPSCORE);
 			stream.WriteString (shareDate.play_ID);
 			stream.WriteInt (playUpScore_value);
 			stream.WriteString (warnUpScore.text);
@@ -601,7 +601,7 @@ public class register : MonoBehaviour {
 		}
 		if (!UnityNetwork.playShareData.DEBUG_GAME) {
 			UnityNetwork.NetBitStream stream = new UnityNetwork.NetBitStream ();
-			stream.WriteInt (46);
+			stream.WriteInt ((int)UnityNetwork.MessageIdentifiers.ID.ID_SEND_GET_PLAY_DOWNSCORE);
 			stream.WriteString (shareDate.play_ID);
 			stream.WriteInt (playDownScore_value);
 			stream.WriteString (warnDownScore.text);

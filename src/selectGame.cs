@@ -815,7 +815,7 @@ public class selectGame : MonoBehaviour
         if (!playShareData.DEBUG_GAME)
         {
             NetBitStream streamMessage = new NetBitStream();
-            streamMessage.WriteInt(36);
+            streamMessage.WriteInt((int)MessageIdentifiers.ID.ID_SEND_GET_ALL_PLAY_COUNT);
             //这一步必须调用
             streamMessage.EncodeHeader();
             cclient._chatMgr.Send(streamMessage);
@@ -930,7 +930,7 @@ public class selectGame : MonoBehaviour
         if (!playShareData.DEBUG_GAME)
         {
             NetBitStream streamMessage = new NetBitStream();
-            streamMessage.WriteInt(201);
+            streamMessage.WriteInt((int)MessageIdentifiers.ID.ID_SEND_ONE_PLAY_SCORE);
             //这一步必须调用
 
 
