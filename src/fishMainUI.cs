@@ -66,9 +66,9 @@ public class fishMainUI : MonoBehaviour
 
 	public GameObject tween_button_b;
 
-	private float[] currentTimes = new float[2];
+	private float[] currentTimes = new float[MAX_BET_POINT];
 
-	private bool[] tempBetPress = new bool[2];
+	private bool[] tempBetPress = new bool[MAX_BET_POINT];
 
 	private float deltaTime = 0.1f;
 
@@ -497,7 +497,7 @@ public class fishMainUI : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < MAX_BET_POINT; i++)
 		{
 			if (this.tempBetPress[i] && Time.time - this.currentTimes[i] > this.deltaTime)
 			{
