@@ -177,7 +177,7 @@ public class fishHall : MonoBehaviour
 		{
 			corssSetList =  new ArrayList();
 
-			corssSetFather = GameObject.FindGameObjectWithTag("All_corssSet") as GameObject;
+			corssSetFather = GameObject.FindGameObjectWithTag("All_corssSet");
 			if (corssSetFather == null) 
 			{
 				Debug.Log("hall 大厅找不到装载座位的父节点 corssSetFather child count");

@@ -82,7 +82,7 @@ public class fishMainUI : MonoBehaviour
 	{
 		// Outside debug mode, the shared data comes from the chat client. Otherwise, or if that
 		// gives null, the singleton is used.
-		if (!UnityNetwork.playShareData.DEBUG_GAME)
+		if (!playShareData.DEBUG_GAME)
 		{
 			GameObject gameObject = GameObject.FindGameObjectWithTag("NetMessage");
 			if (gameObject == null)
@@ -195,7 +195,6 @@ public class fishMainUI : MonoBehaviour
 	public void button_hiddenGuiButton()
 	{
 		MusicMngr.GetSingleton().playButtonMusic(MusicMngr.BUTTON_MUSIC.clickButton);
-		int num = this.ui_button.Length;
 		if (this.hiddenGuiButton)
 		{
 			this.hiddenGuiButton = false;
@@ -509,32 +508,32 @@ public class fishMainUI : MonoBehaviour
 		// The branches are checked from the longest idle time down, so each elapsed time matches
 		// exactly one branch. Example: 57.5 s idle is past 57 but not 58, so the countdown shows
 		// 2.
-		if (Time.time - this.m_outGameTime > (float)OUTGAME_TIME) {
+		if (Time.time - this.m_outGameTime > OUTGAME_TIME) {
 			if (this.fMain.exitEndTime == 1) {
 				this.fMain.exitLogint ();
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 1)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 1) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (0);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 2)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 2) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (1);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 3)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 3) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (2);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 4)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 4) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (3);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 5)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 5) {
 			if (this.fMain == null) {
 				this.fMain = GameObject.FindWithTag ("MainCamera").GetComponent<fishMain> ();
 			}
