@@ -84,12 +84,12 @@ public class fishMainUI : MonoBehaviour
 		// gives null, the singleton is used.
 		if (!playShareData.DEBUG_GAME)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("NetMessage");
-			if (gameObject == null)
+			GameObject netMessageObj = GameObject.FindGameObjectWithTag("NetMessage");
+			if (netMessageObj == null)
 			{
 				Debug.LogError("获得网络消息对象错误");
 			}
-			this.cclient = gameObject.GetComponent<ChatClient>();
+			this.cclient = netMessageObj.GetComponent<ChatClient>();
 			this.shareDate = this.cclient._chatMgr.shareData;
 		}
 		if (this.shareDate == null)
@@ -449,10 +449,10 @@ public class fishMainUI : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = this.fMain.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 clickPos = this.fMain.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 		// z is set to 0 so the lock point lies on the game plane and not at the camera's depth.
-		vector = new Vector3(vector.x, vector.y, 0f);
-		this.fMain.autoLockFishPos(vector);
+		clickPos = new Vector3(clickPos.x, clickPos.y, 0f);
+		this.fMain.autoLockFishPos(clickPos);
 	}
 
 	public void pressAddBetButton()
@@ -566,13 +566,13 @@ public class fishMainUI : MonoBehaviour
 	/// </summary>
 	public void playSystemWarningMessage(NetBitStream stream)
 	{
-		int num = 0;
-		string text = string.Empty;
-		stream.ReadInt(out num);
-		stream.ReadString(out text);
-		if (num == 1)
+		int iOn = 0;
+		string szMessage = string.Empty;
+		stream.ReadInt(out iOn);
+		stream.ReadString(out szMessage);
+		if (iOn == 1)
 		{
-			this.systemmessage.text = text;
+			this.systemmessage.text = szMessage;
 		}
 		else
 		{
