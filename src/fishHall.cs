@@ -43,7 +43,7 @@ public class fishHall : MonoBehaviour
 	public GameObject corssSetObj_five;
 	
 	ArrayList corssSetList = new ArrayList();
-	updateSeat seatIndex = null;
+	updateSeat tableSeats = null;
 
 	private Vector3 corssScale = new Vector3 (1.0f, 1.0f, 1.0f);
 	private Vector3 m_screenpos;
@@ -207,15 +207,15 @@ public class fishHall : MonoBehaviour
 
 				corssObj.SetActive(true);
 
-				seatIndex = corssObj.GetComponent<updateSeat>();
+				tableSeats = corssObj.GetComponent<updateSeat>();
 
 				if (shareDate.play_currentGame == playShareData.GAME_FISH_PERSON || shareDate.play_currentGame == playShareData.GAME_FISH_PERSON + 100)
 				{
-					seatIndex.setIndex(this,i,shareDate.play_currentGame,8);
+					tableSeats.setIndex(this,i,shareDate.play_currentGame,8);
 				}
 				else
 				{
-					seatIndex.setIndex(this,i,shareDate.play_currentGame,6);
+					tableSeats.setIndex(this,i,shareDate.play_currentGame,6);
 				}
 			}
 			
@@ -498,8 +498,8 @@ public class fishHall : MonoBehaviour
 						corssSetList.Add (obj);
 						obj.SetActive (true);
 
-						seatIndex = obj.GetComponent<updateSeat> ();
-						seatIndex.setIndex (this, index, shareDate.play_currentGame, 8);
+						tableSeats = obj.GetComponent<updateSeat> ();
+						tableSeats.setIndex (this, index, shareDate.play_currentGame, 8);
 						index++;
 					}
 				}
@@ -546,8 +546,8 @@ public class fishHall : MonoBehaviour
 						corssSetList.Add(obj);
 						obj.SetActive(true);
 
-						seatIndex = obj.GetComponent<updateSeat>();
-						seatIndex.setIndex(this,index,shareDate.play_currentGame,6);
+						tableSeats = obj.GetComponent<updateSeat>();
+						tableSeats.setIndex(this,index,shareDate.play_currentGame,6);
 						index++;
 					}
 				}
