@@ -1689,16 +1689,16 @@ public class fishHall : MonoBehaviour
 	{
 		switch (ids)
 		{
-		case 1:
+		case (int)MessageIdentifiers.ID.CONNECTION_REQUEST_ACCEPTED:
 			Debug.Log("----------------------链接服务器成功----------------------" + ids);
 			ChatClient.GetSingleton()._chatMgr.connectToServer = true;
 			sendToServerMsg();
 			break;
-		case 2:
+		case (int)MessageIdentifiers.ID.CONNECTION_ATTEMPT_FAILED:
 			Debug.Log("----------------------链接服务器失败----------------------" + ids);
 			ChatClient.GetSingleton()._chatMgr.connectToServer = false;
 			break;
-		case 3:
+		case (int)MessageIdentifiers.ID.CONNECTION_LOST:
 			Debug.Log("----------------------链接服务器失败----------------------" + ids);
 			ChatClient.GetSingleton()._chatMgr.connectToServer = false;
 			break;
