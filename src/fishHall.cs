@@ -43,7 +43,7 @@ public class fishHall : MonoBehaviour
 	public GameObject corssSetObj_five;
 	
 	ArrayList corssSetList = new ArrayList();
-	updateSeat seatIndex = null;
+	updateSeat tableSeats = null;
 
 	private Vector3 corssScale = new Vector3 (1.0f, 1.0f, 1.0f);
 	private Vector3 m_screenpos;
@@ -177,7 +177,7 @@ public class fishHall : MonoBehaviour
 		{
 			corssSetList =  new ArrayList();
 
-			corssSetFather = GameObject.FindGameObjectWithTag("All_corssSet") as GameObject;
+			corssSetFather = GameObject.FindGameObjectWithTag("All_corssSet");
 			if (corssSetFather == null) 
 			{
 				Debug.Log("hall 大厅找不到装载座位的父节点 corssSetFather child count");
@@ -207,15 +207,15 @@ public class fishHall : MonoBehaviour
 
 				corssObj.SetActive(true);
 
-				seatIndex = corssObj.GetComponent<updateSeat>();
+				tableSeats = corssObj.GetComponent<updateSeat>();
 
 				if (shareDate.play_currentGame == playShareData.GAME_FISH_PERSON || shareDate.play_currentGame == playShareData.GAME_FISH_PERSON + 100)
 				{
-					seatIndex.setIndex(this,i,shareDate.play_currentGame,8);
+					tableSeats.setIndex(this,i,shareDate.play_currentGame,8);
 				}
 				else
 				{
-					seatIndex.setIndex(this,i,shareDate.play_currentGame,6);
+					tableSeats.setIndex(this,i,shareDate.play_currentGame,6);
 				}
 			}
 			
@@ -498,8 +498,8 @@ public class fishHall : MonoBehaviour
 						corssSetList.Add (obj);
 						obj.SetActive (true);
 
-						seatIndex = obj.GetComponent<updateSeat> ();
-						seatIndex.setIndex (this, index, shareDate.play_currentGame, 8);
+						tableSeats = obj.GetComponent<updateSeat> ();
+						tableSeats.setIndex (this, index, shareDate.play_currentGame, 8);
 						index++;
 					}
 				}
@@ -546,8 +546,8 @@ public class fishHall : MonoBehaviour
 						corssSetList.Add(obj);
 						obj.SetActive(true);
 
-						seatIndex = obj.GetComponent<updateSeat>();
-						seatIndex.setIndex(this,index,shareDate.play_currentGame,6);
+						tableSeats = obj.GetComponent<updateSeat>();
+						tableSeats.setIndex(this,index,shareDate.play_currentGame,6);
 						index++;
 					}
 				}
@@ -1318,7 +1318,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (22);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_GET_SELECT_GAME);
 			
 			stream.WriteInt (shareDate.play_currentGame);
 			
@@ -1331,7 +1331,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (37);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_GET_HLL_PLAY_TABLE);
 			
 			stream.WriteInt (shareDate.play_currentGame);
 			
@@ -1352,7 +1352,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (36);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_GET_ALL_PLAY_COUNT);
 			
 			
 			stream.EncodeHeader();
@@ -1391,7 +1391,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (201);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_ONE_PLAY_SCORE);
 			
 			stream.EncodeHeader();
 			
@@ -1674,7 +1674,7 @@ public class fishHall : MonoBehaviour
 		{
 			NetBitStream stream = new NetBitStream();
 			
-			stream.WriteInt (37);
+			stream.WriteInt ((int)MessageIdentifiers.ID.ID_SEND_GET_HLL_PLAY_TABLE);
 			stream.WriteInt (shareDate.play_currentGame);
 			stream.WriteString (shareDate.play_ID);
 			stream.WriteString (shareDate.token);
@@ -1689,16 +1689,16 @@ public class fishHall : MonoBehaviour
 	{
 		switch (ids)
 		{
-		case 1:
+		case (int)MessageIdentifiers.ID.CONNECTION_REQUEST_ACCEPTED:
 			Debug.Log("----------------------链接服务器成功----------------------" + ids);
 			ChatClient.GetSingleton()._chatMgr.connectToServer = true;
 			sendToServerMsg();
 			break;
-		case 2:
+		case (int)MessageIdentifiers.ID.CONNECTION_ATTEMPT_FAILED:
 			Debug.Log("----------------------链接服务器失败----------------------" + ids);
 			ChatClient.GetSingleton()._chatMgr.connectToServer = false;
 			break;
-		case 3:
+		case (int)MessageIdentifiers.ID.CONNECTION_LOST:
 			Debug.Log("----------------------链接服务器失败----------------------" + ids);
 			ChatClient.GetSingleton()._chatMgr.connectToServer = false;
 			break;

@@ -66,9 +66,9 @@ public class fishMainUI : MonoBehaviour
 
 	public GameObject tween_button_b;
 
-	private float[] currentTimes = new float[2];
+	private float[] currentTimes = new float[MAX_BET_POINT];
 
-	private bool[] tempBetPress = new bool[2];
+	private bool[] tempBetPress = new bool[MAX_BET_POINT];
 
 	private float deltaTime = 0.1f;
 
@@ -82,14 +82,14 @@ public class fishMainUI : MonoBehaviour
 	{
 		// Outside debug mode, the shared data comes from the chat client. Otherwise, or if that
 		// gives null, the singleton is used.
-		if (!UnityNetwork.playShareData.DEBUG_GAME)
+		if (!playShareData.DEBUG_GAME)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("NetMessage");
-			if (gameObject == null)
+			GameObject netMessageObj = GameObject.FindGameObjectWithTag("NetMessage");
+			if (netMessageObj == null)
 			{
 				Debug.LogError("获得网络消息对象错误");
 			}
-			this.cclient = gameObject.GetComponent<ChatClient>();
+			this.cclient = netMessageObj.GetComponent<ChatClient>();
 			this.shareDate = this.cclient._chatMgr.shareData;
 		}
 		if (this.shareDate == null)
@@ -195,7 +195,6 @@ public class fishMainUI : MonoBehaviour
 	public void button_hiddenGuiButton()
 	{
 		MusicMngr.GetSingleton().playButtonMusic(MusicMngr.BUTTON_MUSIC.clickButton);
-		int num = this.ui_button.Length;
 		if (this.hiddenGuiButton)
 		{
 			this.hiddenGuiButton = false;
@@ -450,10 +449,10 @@ public class fishMainUI : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = this.fMain.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 clickPos = this.fMain.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 		// z is set to 0 so the lock point lies on the game plane and not at the camera's depth.
-		vector = new Vector3(vector.x, vector.y, 0f);
-		this.fMain.autoLockFishPos(vector);
+		clickPos = new Vector3(clickPos.x, clickPos.y, 0f);
+		this.fMain.autoLockFishPos(clickPos);
 	}
 
 	public void pressAddBetButton()
@@ -497,7 +496,7 @@ public class fishMainUI : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < MAX_BET_POINT; i++)
 		{
 			if (this.tempBetPress[i] && Time.time - this.currentTimes[i] > this.deltaTime)
 			{
@@ -509,32 +508,32 @@ public class fishMainUI : MonoBehaviour
 		// The branches are checked from the longest idle time down, so each elapsed time matches
 		// exactly one branch. Example: 57.5 s idle is past 57 but not 58, so the countdown shows
 		// 2.
-		if (Time.time - this.m_outGameTime > (float)OUTGAME_TIME) {
+		if (Time.time - this.m_outGameTime > OUTGAME_TIME) {
 			if (this.fMain.exitEndTime == 1) {
 				this.fMain.exitLogint ();
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 1)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 1) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (0);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 2)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 2) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (1);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 3)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 3) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (2);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 4)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 4) {
 			if (this.fMain.exitEndTime == 1) {
 				this.showOutGameMessage (3);
 			}
 
-		} else if (Time.time - this.m_outGameTime > (float)(OUTGAME_TIME - 5)) {
+		} else if (Time.time - this.m_outGameTime > OUTGAME_TIME - 5) {
 			if (this.fMain == null) {
 				this.fMain = GameObject.FindWithTag ("MainCamera").GetComponent<fishMain> ();
 			}
@@ -567,13 +566,13 @@ public class fishMainUI : MonoBehaviour
 	/// </summary>
 	public void playSystemWarningMessage(NetBitStream stream)
 	{
-		int num = 0;
-		string text = string.Empty;
-		stream.ReadInt(out num);
-		stream.ReadString(out text);
-		if (num == 1)
+		int iOn = 0;
+		string szMessage = string.Empty;
+		stream.ReadInt(out iOn);
+		stream.ReadString(out szMessage);
+		if (iOn == 1)
 		{
-			this.systemmessage.text = text;
+			this.systemmessage.text = szMessage;
 		}
 		else
 		{
