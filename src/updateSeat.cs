@@ -34,7 +34,7 @@ public class updateSeat : MonoBehaviour {
     /// <summary>
     /// 设置牌桌状态
     /// </summary>
-    /// <param name="tableIndex">桌面状态</param>
+    /// <param name="tableIndex">桌子序号</param>
     /// <param name="index">椅子编号</param>
     /// <param name="names">玩家名称</param>
     public void setButtonState(int tableIndex , int index , string names)
