@@ -284,14 +284,14 @@ public class AttTests : IDisposable
         Run(3f);
         Assert.Equal(score + win * 32, LibAlg.player.score);
 
-        // Auto play deals and draws by itself.
+        // Auto play deals and draws by itself; a big win's fireworks pause it for 10 s.
         Run(12f);
         int deals = 0;
         LibAlg.onOnceCard += () => deals++;
         Do("click ATT/UI/Controls/Auto");
         Run(1f);
         Assert.True(Player.dealCommand.isAuto);
-        Run(30f);
+        Run(60f);
         Assert.True(deals >= 3, "auto play dealt " + deals);
     }
 
